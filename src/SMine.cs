@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members; every behaviour comes from SBuilding.
+/// </summary>
+public class SMine : SBuilding {
+}
