@@ -74,7 +74,7 @@ public class DBPrefsTask {
 		DBPrefs.setInt (robShipTimes, val);
 	}
 
-	public static void addRobPlayerTimes(int num) {
+	public static void addRobPlayerTimes(int num = 1) {
 		int hasNum = getRobPlayerTimes ();
 		setRobPlayerTimes (hasNum + num);
 	}

@@ -667,10 +667,10 @@ public class FBattle : MonoBehaviour {
 	private IEnumerator doPlayBackDeploy(ServiceClientBuilder.NAttackInfo ed) {
 		yield return new WaitForSeconds((float)ed.diffTime / 1000.0f);
 		if(ed.type == 1) {
-			deployCharacter(ed.gid, ed.lvl, new Vector3(ed.x, 0.0f, ed.y), true);
+			deployCharacter(ed.gid, ed.lvl, new Vector3((float)ed.x, 0.0f, (float)ed.y), true);
 		} else if(ed.type == 3) {
 			SMagic magic=WarUnitPool.borrowMagic();
-			magic.init(ed.gid, ed.lvl, new Vector3(ed.x, 0.0f, ed.y));
+			magic.init(ed.gid, ed.lvl, new Vector3((float)ed.x, 0.0f, (float)ed.y));
 			magic.playMagic();
 		}
 	}

@@ -41,7 +41,7 @@ public class FPublic {
 	/// targetIsCenter is false. Results are filtered by what the attacker can hit and sorted
 	/// nearest first from the chosen center.
 	/// </summary>
-	public static ArrayList getUnitsInRadius(SUnit attacker, SUnit target, float r, bool targetIsCenter) {
+	public static ArrayList getUnitsInRadius(SUnit attacker, SUnit target, float r, bool targetIsCenter = true) {
 		ArrayList ret = new ArrayList();
 		if(target == null && targetIsCenter) {
 			return ret;
@@ -86,7 +86,7 @@ public class FPublic {
 	/// Same as the overload above, but centered on the attacker, with the side given explicitly.
 	/// Returns live units the attacker can hit, nearest first.
 	/// </summary>
-	public static ArrayList getUnitsInRadius(SUnit attacker, float r, bool isDefense) {
+	public static ArrayList getUnitsInRadius(SUnit attacker, float r, bool isDefense = false) {
 		ArrayList ret = new ArrayList();
 		ArrayList tmpUnits = new ArrayList();
 		if(isDefense) {
@@ -150,7 +150,7 @@ public class FPublic {
 	/// buildings of its preferred target type win outright: if any are in range, only they are
 	/// returned. Walls are otherwise skipped.
 	/// </summary>
-	public static ArrayList getUnitsInScan(SUnit unit, float r, SGrid4Terrain.TerrainType terrType) {
+	public static ArrayList getUnitsInScan(SUnit unit, float r, SGrid4Terrain.TerrainType terrType = SGrid4Terrain.TerrainType.none) {
 		ArrayList ret = new ArrayList();
 		ArrayList wallList = new ArrayList();
 		if(unit == null) {

@@ -693,6 +693,7 @@ public class NBuildingProc : MonoBehaviour
         if (diff < 0)
         {
             NPanelCrystalExchange.self().init(obs.attr.BuildRscType, diff, doRemoveObstruct, obs);
+            NPanelManager.showTopPanel(NPanelCrystalExchange.self(), true);
         }
         else
         {

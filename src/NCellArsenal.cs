@@ -126,7 +126,7 @@ public class NCellArsenal : NAbsCell
 			NGUITools.SetActive(Sprite_CostIcon.gameObject, false);
 			this.LabelNum.text = this.data.num.ToString();
 
-			if((int)GlVar.gameMode == (int)GameMode.BUILDMODE)
+			if((int)GlVar.gameMode == (int)GameMode.normal)
 			{
 				// In build mode the reverse cell is flipped on X, and its later localScale writes
 				// overwrite this.
@@ -272,7 +272,7 @@ public class NCellArsenal : NAbsCell
 			return;
 		}
 
-		if((int)GlVar.gameMode == (int)GameMode.BUILDMODE)
+		if((int)GlVar.gameMode == (int)GameMode.normal)
 		{
 			if(this.isForward)
 			{
@@ -336,7 +336,7 @@ public class NCellArsenal : NAbsCell
 	/// </summary>
 	public void OnPress(bool isPressed)
 	{
-		if((int)GlVar.gameMode != (int)GameMode.BUILDMODE)
+		if((int)GlVar.gameMode != (int)GameMode.normal)
 		{
 			return;
 		}
@@ -519,7 +519,7 @@ public class NCellArsenal : NAbsCell
 	/// Only the reverse cell changes data.num and its label. When the arsenal panel is on top, the
 	/// resource store is always adjusted by -n × cost, so a removal (n = -1) returns the cost.
 	/// </summary>
-	public void updateCutNum(int n)
+	public void updateCutNum(int n = 0)
 	{
 		if(!isForward)
 		{

@@ -38,18 +38,16 @@ public class NCellResGoods : UIEventListener
         this.isHaveMonthGem = false;
         if (data.Monthly)
         {
-            // monthGemEndTime is in milliseconds; multiplying by 10000 turns it into ticks, so the
-            // result counts from year 1 until the 1970 offset below is added.
+            // monthGemEndTime is in milliseconds; multiplying by 10000 turns it into ticks, and the
+            // 1970-01-01 offset (its ticks / 10000 = milliseconds) makes it a Unix-epoch time.
             System.DateTime endTime = new System.DateTime(GlVar.userInfor.monthGemEndTime * (long)10000);
+            endTime = endTime.AddMilliseconds((double)new System.DateTime(1970, 1, 1, 0, 0, 0).Ticks / 10000);
             System.DateTime now = Utl.now();
             // Compares whole days as yyyymmdd numbers, e.g. 20240315 < 20240316, so the card
             // counts as held only before its end day, ignoring time of day.
             if ((now.Year * 10000 + now.Month * 100 + now.Day) < (endTime.Year * 10000 + endTime.Month * 100 + endTime.Day))
             {
                 isHaveMonthGem = true;
-                // Adds the 1970-01-01 offset (its ticks / 10000 = milliseconds) so the end date
-                // reads as a Unix-epoch time for display.
-                endTime = endTime.AddMilliseconds((double)new System.DateTime(1970, 1, 1, 0, 0, 0).Ticks / 10000);
                 LabelMonthGoods.text = PStr.begin().a(Utl.getLocString("HaveMonthGem")).a("\n").a(Utl.getLocString("EndTime")).a(DateEx.format(endTime, "yyyy-MM-dd")).end();               
             }            
         }

@@ -44,7 +44,7 @@ public class NCellUnitAttr : MonoBehaviour {
 		float addHP = 0f;
 		// Alliance HP bonus counts only in PvP and only when the player is in an alliance
 		// (non-empty id). Example: addHP 10 and eachHP 2 give 0.2, so 1000 hitpoints shows "+200".
-		if (GlVar.gameMode == GlVar.GameMode.Pvp) {
+		if (GlVar.gameMode == GameMode.fight) {
 			var a = GlVar.getAlliance();
 			addHP = string.IsNullOrEmpty(a.id) ? 0 : a.addHP*a.eachHP/100f;
 		}
@@ -393,7 +393,7 @@ public class NCellUnitAttr : MonoBehaviour {
 		int attrV = 0;
 		string addString = string.Empty;
 		
-		if (GlVar.gameMode == GlVar.GameMode.Pvp) {
+		if (GlVar.gameMode == GameMode.fight) {
 			var a = GlVar.getAlliance();
 			// Here addHP holds the alliance attack bonus in PvP and is added to Damage, not
 			// Hitpoints. Example: addAttack 5 and eachAtt 4 give 0.2.

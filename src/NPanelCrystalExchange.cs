@@ -23,7 +23,7 @@ public class NPanelCrystalExchange : NAbsPanel
 				return NPanelManager.getPanel (pName) as NPanelCrystalExchange;
 		}
 
-		public void init (string resType, int diffRes, ExchangeCallback callback, object callbackPara, DelegateWithNoneParam cancelCallback = null)
+		public void init (string resType, int diffRes, ExchangeCallback callback, object callbackPara = null, DelegateWithNoneParam cancelCallback = null)
 		{
 				this.callback = callback;
 				this.cancelCallback = cancelCallback;

@@ -23,7 +23,7 @@ public class NPanelFightMail : NAbsPanel
     public override void refreshPanel()
     {
         selectedAttMail = null;
-        GlVar.isGetNewMail = false;
+        GlVar.isGetNewFightMail = false;
 
         showContent();
     }

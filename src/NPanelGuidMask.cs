@@ -446,7 +446,7 @@ public class NPanelGuidMask : NAbsPanel
 			b = sb[i] as SBuilding;
 			// The step counts as done once a building with this gid has left both normal and
 			// broken, that is, once the instant-finish request has put it into some other state.
-			if(b.gid==gid && b.data.state!=DBIslandUnit.Status.normal && b.data.state!=DBIslandUnit.Status.broken){
+			if(b.gid==gid && b.data.state!=BState.Idle && b.data.state!=BState.Destroied){
 				return true;
 			}
 		}
@@ -1098,7 +1098,7 @@ private Transform getCanCollectResBuilding(){
 		b = SIsland.self.buildings[i] as SBuilding;
 		// The first resource building whose state is hasbuff is the one that can be collected.
 		// Returns null if none, which leaves the step without a hole.
-		if((b as SBuildingRes)!=null && b.data.state == DBIslandUnit.Status.hasbuff) {
+		if((b as SBuildingRes)!=null && b.data.state == BState.Collect) {
 			return b.transform;
 		}
 	}

@@ -48,7 +48,7 @@ public class NPanelManager : MonoBehaviour {
 	
 	public static bool isShowPrePanel = false;
 	
-	public static void showTopPanel(NAbsPanel panel, bool isRetainCurr, bool isShowCurr)
+	public static void showTopPanel(NAbsPanel panel, bool isRetainCurr, bool isShowCurr = false)
 	{	
 		doShowTopPanel(panel, isRetainCurr, isShowCurr, false);
 	}

@@ -1,9 +1,6 @@
 using System.Collections;
 using UnityEngine;
 
-public enum TalkingDir
-{ left, right, };
-
 /// <summary>
 /// Dialogue panel that shows one line at a time from a list of DBTalking entries, alternating the
 /// speaker side after each line.

@@ -1,12 +1,6 @@
 using UnityEngine;
 using System;
 
-public enum TalkingDir
-{
-	left,
-	right
-}
-
 public class TipsGuidContent
 {
 	public NPanelTipsGuid.PersonType person;

@@ -333,7 +333,7 @@ public class NPanelUnitInfor : NAbsPanel
 		
 		SIsland.self.headquarters.storageRes(nextLevDataUnit.BuildRscType2, (long)(-upCost));
 		
-		Net.upgradeTech(SIsland.self.techCenter.data.bid, dataUnit.GID, nextLevDataUnit.BuildRscType2, upCost, nextLevDataUnit.BuildTimeM, gem);
+		Net.upgradeTech(SIsland.self.techCenter.data.bid, dataUnit.GID, nextLevDataUnit.BuildRscType2, upCost, nextLevDataUnit.BuildTimeM * 60000, gem);
 		
 		if (NPanelMain._self != null)
 		{

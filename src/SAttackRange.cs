@@ -24,13 +24,13 @@ public class SAttackRange : MonoBehaviour
 		}
 	}
 
-	public void show(Transform target, float r, Color color)
+	public void show(Transform target, float r, Color? color = null)
 	{
 		this.target = target;
 		// Radius scales x and z only; y stays 1 so the ring keeps flat.
 		this.tr.localScale = new Vector3(r, 1f, r);
 		this.isShow = true;
-		this.setColor(color);
+		this.setColor(color ?? Color.white);
 		// Snapping to the target before activation avoids one frame at the old position.
 		this.Update();
 		NGUITools.SetActive(base.gameObject, true);

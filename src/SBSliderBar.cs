@@ -56,7 +56,7 @@ public class SBSliderBar : MonoBehaviour
 
     }
 
-    public void show(float sliderValue, string spriteUnit)
+    public void show(float sliderValue, string spriteUnit = null)
     {
         NGUITools.SetActive(this.gameObject, true);
         this.slider.sliderValue = sliderValue;

@@ -41,8 +41,8 @@ public class SBuilding : SUnitScene
 		// 1000 + 150 = 1150.
 		currHP = attr.Hitpoints + Mathf.CeilToInt(attr.Hitpoints * GlVar.allianceHPAddTarget);
 		size = attr.Width;
-		if (GlVar.gameMode != GameMode.island) {
-			state = SUnit.State.idle;
+		if (GlVar.gameMode != GameMode.normal) {
+			state = State.idle;
 			hideCanUpgradeFlag();
 		}
 	}
@@ -366,7 +366,7 @@ public class SBuilding : SUnitScene
 	{
 		long now = Utl.nowMS();
 		if (now - data.endCooldownMS > 0) {
-			if (data.state == (int)SBuildingState.building) {
+			if (data.state == (int)BState.Upgrading) {
 				finishUpgrade();
 			}
 			return;
@@ -416,7 +416,7 @@ public class SBuilding : SUnitScene
 			// The finish effect and sound only play if the upgrade ended within the last 5
 			// seconds, so a finish that has been waiting since load stays quiet.
 			if (Utl.nowMS() - data.endCooldownMS < 5000) {
-				if (data.state == (int)SBuildingState.building || lev == 0) {
+				if (data.state == (int)BState.Upgrading || lev == 0) {
 					if (transform.parent != SSelectedWalls.self.transform) {
 						SEffect.play("FinishCreating", transform.position + Vector3.up, null, null, true);
 						Utl.playSound("aif/building_finished_01", 5f, 2);
@@ -428,7 +428,7 @@ public class SBuilding : SUnitScene
 		isUpgrade = false;
 
 		hiddenLifeBar();
-		data.state = (int)SBuildingState.normal;
+		data.state = (int)BState.Idle;
 
 		// A finished obstacle is removed rather than given a level.
 		if (isObstruct && !GlVar.isEditNPC) {
@@ -448,8 +448,8 @@ public class SBuilding : SUnitScene
 				data.endCooldownMS = 0;
 				data.lev++;
 				lev = data.lev;
-				data.gIndex = gird;
 				SIsland.self.data.layoutOfDock[data.gIndex] = null;
+				data.gIndex = gird;
 				SIsland.self.data.layoutOfDock[gird] = data;
 				attr = DBCFBuilding.getbyGIDAndLev(data.gid, data.lev);
 				showName();
@@ -550,7 +550,7 @@ public class SBuilding : SUnitScene
 		
 		isDead = true;
 		hiddenLifeBar();
-		state = SUnit.State.idle;
+		state = State.idle;
 		if (target != null) {
 			target.onRelaseTarget(this);
 		}
@@ -745,10 +745,10 @@ public class SBuilding : SUnitScene
 	public bool checkCanUpgrade()
 	{
 		bool isCan = true;
-		// An upgrade needs an idle normal or defended building, a free builder, a level below max,
+		// An upgrade needs an idle building or one with output to collect, a free builder, a level below max,
 		// enough resources and a high enough headquarters.
 		if (isUpgrade
-		    ||(data.state != (int)SBuildingState.normal && data.state != (int)SBuildingState.defended)) {
+		    ||(data.state != (int)BState.Idle && data.state != (int)BState.Collect)) {
 			isCan = false;
 		}else {
 			if (DBUtl.getFreeBuilders() <= 0) {
@@ -771,7 +771,7 @@ public class SBuilding : SUnitScene
 
 	public void showCanUpgradeFlag()
 	{
-		if (GlVar.gameMode == GameMode.island) {
+		if (GlVar.gameMode == GameMode.normal) {
 			if (_canUpgradeFlag == null
 			    && canUpgradeFlagRoot != null) {
 				_canUpgradeFlag =  SEffectPool.arrow3DPool.borrowObject() as GameObject;
@@ -867,7 +867,7 @@ public class SBuilding : SUnitScene
 	
 	private void finishRepair()
 	{
-		data.state = (int)SBuildingState.normal;
+		data.state = (int)BState.Idle;
 		_endRegainTime = 0;
 		// A repair that ends during a pending upgrade goes on to the upgrade countdown.
 		if (data.endCooldownMS > 0) {

@@ -40,12 +40,12 @@ public class SBuildingArsenal : SBuildingDockyard
         // ones are scheduled.
         CancelInvoke();
         base.init(type, gid, lev, isOffense);
-        if (GlVar.gameMode == GameMode.singlePlayer || GlVar.gameMode == GameMode.visit)
+        if (GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit)
         {
             initShips();
         }
 
-        if (GlVar.gameMode == GameMode.singlePlayer || GlVar.gameMode == GameMode.visit)
+        if (GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit)
         {
             // Training is not resumed in the army or cave-jam states; the 2 second delay lets the
             // base init settle first.

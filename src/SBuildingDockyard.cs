@@ -26,7 +26,7 @@ public class SBuildingDockyard : SBuilding
     public override void init(int type, int gid, int lev, bool isOffense)
     {
         base.init(type, gid, lev, isOffense);
-        if (GlVar.gameMode == GameMode.singlePlayer || GlVar.gameMode == GameMode.visit)
+        if (GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit)
         {
             if (data.state != (int)STATE.stateArmy && data.state != (int)STATE.stateCaveJam)
                 Invoke("shipWander", wanderTime / 2);
@@ -73,7 +73,7 @@ public class SBuildingDockyard : SBuilding
             Invoke("shipWander", wanderTime);
             return;
         }
-        if (GlVar.gameMode == GameMode.singlePlayer || GlVar.gameMode == GameMode.visit)
+        if (GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit)
         {
 
             if (IsInvoking("shipWander"))

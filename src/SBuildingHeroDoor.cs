@@ -54,7 +54,7 @@ public class SBuildingHeroDoor : SBuilding
     public override void init(int type, int gid, int lev, bool isOffense)
     {
         base.init(type, gid, lev, isOffense);
-        if (GlVar.gameMode == GameMode.singlePlayer)
+        if (GlVar.gameMode == GameMode.normal)
         {
             refreshHeroState();
         }

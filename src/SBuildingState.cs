@@ -19,7 +19,7 @@ public class SBuildingState : UIEventListener
     /// <summary>
     /// Text-only variant. It hides the resource icon a pooled label may still show.
     /// </summary>
-    public void show(string msg, Color color, DelegateWithParam clickCallback)
+    public void show(string msg, Color color, DelegateWithParam clickCallback = null)
     {
         onClickCallback = clickCallback;
         background.color = color;

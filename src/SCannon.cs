@@ -54,7 +54,7 @@ public class SCannon : MonoBehaviour
 	/// <param name="target">目标.</param>
 	/// <param name="finishCallback">Finish callback.</param>
 	/// <param name="isOffense">If set to <c>true</c> is offense (true攻击者 false 防御者).</param>
-	public void fire(Transform attacker, Transform target, DBBullet bulletData, DelegateWithParam finishCallback, bool isOffense)
+	public void fire(Transform attacker, Transform target, DBBullet bulletData, DelegateWithParam finishCallback, bool isOffense = true)
 	{
 		this.attacker = attacker;
 		this.onFinishCallback = finishCallback;
@@ -169,7 +169,7 @@ public class SCannon : MonoBehaviour
 		if(obj != null)
 		{
 			var fb = (FBullet)obj;
-			if(GlVar.gameMode == GameMode.sim)
+			if(GlVar.gameMode == GameMode.normal)
 			{
 				SEffectPool.returnBullet(this.bulletData.Resouce, fb);
 				return;

@@ -63,7 +63,7 @@ public class SEffect : MonoBehaviour
 	/// <summary>
 	/// 播放动画.
 	/// </summary>
-	public static SEffect play(string name, Vector3 pos, AnimationProc.FinishCallback callback, object callbackPara, bool returnAuto = true)
+	public static SEffect play(string name, Vector3 pos, AnimationProc.FinishCallback callback = null, object callbackPara = null, bool returnAuto = true)
 	{
 		// Returns null when the pool has nothing for the name; callers must check.
 		var ret = SEffectPool.borrowEffect(name);
@@ -86,7 +86,7 @@ public class SEffect : MonoBehaviour
 		NGUITools.SetActive(gameObject, true);
 	}
 
-	public void onFinish(object obj)
+	public void onFinish(object obj = null)
 	{
 		// A null finish argument forces a return to the pool even when returnAuto is off.
 		if(this.returnAuto || obj == null)

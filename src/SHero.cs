@@ -33,7 +33,7 @@ public class SHero : SSailor
 
 		try			
 		{			
-			if (GlVar.gameMode == GameMode.home || GlVar.gameMode == GameMode.visit)
+			if (GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit)
 			{
 				if (p.vectorPath.Count > 1)
 				{

@@ -177,7 +177,7 @@ public class SIsland : UIEventListener
 	
 	DelegateWithNoneParam onFinishLoadingIsland;
 	FBattle.Type islandType;
-	public void init(DBIsland data, DelegateWithNoneParam finishCallback, FBattle.Type type)
+	public void init(DBIsland data, DelegateWithNoneParam finishCallback = null, FBattle.Type type = FBattle.Type.none)
 	{
 		// A second init for a different island is dropped while one is still loading. The first
 		// load's coroutine keeps ownership of the scene until isDoingInit is cleared at its end.
@@ -1857,7 +1857,7 @@ public class SIsland : UIEventListener
 		{
 			min = (SWorker)workers[i];
 			tt = Vector3.Distance(min.transform.position, target.position);
-			if (min.state == SWorker.State.free)
+			if (min.state == State.idle)
 			{
 				// A minDis of 0 counts as unset, so a worker exactly at the target can be passed
 				// over. A free worker already on the preferred terrain overrides a closer one
@@ -1870,7 +1870,7 @@ public class SIsland : UIEventListener
 			}
 			
 			SGrid4Terrain.TerrainType wTT = SGrid4Terrain.self.getTerranType(min.transform.position);
-			if (wTT == favTerrainType && min.state == SWorker.State.free)
+			if (wTT == favTerrainType && min.state == State.idle)
 			{
 				if (tt < favDis || favDis < 0.0001f)
 				{

@@ -23,7 +23,7 @@ public class SRange : MonoBehaviour
         }
     }
 
-    public void show(Vector3 pos,float minSize,float maxSize,float speed,Color color,bool loop) {
+    public void show(Vector3 pos,float minSize,float maxSize,float speed,Color color,bool loop = false) {
         transform.position = pos;
         subRange1.color = color;
         subRange2.color = color;

@@ -80,7 +80,7 @@ public class SRoleAction : MonoBehaviour
         animator.speed = 1 + addSpeed * 0.5f;
     }
 
-    public void setAction(Action action, DelegateWithParam onCompleteMotion)
+    public void setAction(Action action, DelegateWithParam onCompleteMotion = null)
     {
         // Setting the current action again is ignored, so its callback is not replaced and
         // checking does not restart.

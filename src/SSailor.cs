@@ -89,7 +89,7 @@ public class SSailor : SShip
 	public IEnumerator _doAttack()
 	{
         // In defense mode sailors never attack from this loop.
-        if (this.isDead || GlVar.gameMode == GameMode.defense)
+        if (this.isDead || GlVar.gameMode == GameMode.normal)
             yield return null;
 		else if (target == null || target.isDead || state != State.attack
             || !this.isArriveTarget || !inAttackRange(target, attackRange+1))
@@ -190,7 +190,7 @@ public class SSailor : SShip
             this.mbody.localPosition = Vector3.zero;
             // Only in defense and visit modes is the body raised by 1 when the sailor stands on a
             // wall cell.
-            if (GlVar.gameMode == GameMode.defense || 
+            if (GlVar.gameMode == GameMode.normal || 
 				GlVar.gameMode == GameMode.visit)
             {
                 wallUnit = SGrid4Terrain.self.getUnit(transform.position);

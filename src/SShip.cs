@@ -33,14 +33,14 @@ public class SShip : SUnit {
     }
 
 
-    public override SUnit target {
+    public SUnit target {
         get { return m_target; }
         set {
             setTarget(value, true);
         }
     }
 
-    public void setTarget(SUnit val, bool doAI) {
+    public void setTarget(SUnit val, bool doAI = true) {
         // Every change of target releases the previous live target first, so that target can hide
         // its life bar.
         if (this.m_target != null && !this.m_target.isDead) {
@@ -264,7 +264,7 @@ public class SShip : SUnit {
             this.lookAtHeadBuilding();
             this.doSearchTarget();
         }
-        else if (GlVar.gameMode == GameMode.build || GlVar.gameMode == GameMode.visit) {
+        else if (GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit) {
             this.state = State.idle;
             if (isWander) {
                 doWander();
@@ -431,7 +431,7 @@ public class SShip : SUnit {
         setTail(0);
     }
 
-    public void setTail(float speed) {
+    public void setTail(float speed = 0) {
     }
 
     public float randomX = 0;
@@ -452,7 +452,7 @@ public class SShip : SUnit {
     public ArrayList unitsInScan = new ArrayList();
 
     public override void doSearchTarget() {
-        if (GlVar.gameMode == GameMode.build) {
+        if (GlVar.gameMode == GameMode.normal) {
             return;
         }
         // Searching is skipped while a live, non-wall target exists. A wall target does not block
@@ -670,7 +670,7 @@ public class SShip : SUnit {
         return FPublic.getNearstPoint(this, s.attackPoints);
     }
 
-    public virtual void canReachTarget(Path p) {
+    public virtual void canReachTarget(Pathfinding.Path p) {
         // Invoke with 0 delay defers the work to the next frame, outside the pathfinding callback.
         // It resolves to the parameterless overload by name.
         Invoke("canReachTarget", 0);
@@ -713,7 +713,7 @@ public class SShip : SUnit {
         }
     }
 
-    private void cannotReachTarget(Path p) {
+    private void cannotReachTarget(Pathfinding.Path p) {
         // Deferred in the same way as canReachTarget, to leave the pathfinder callback first.
         Invoke("cannotReachTarget", 0);
     }
@@ -798,7 +798,7 @@ public class SShip : SUnit {
     }
 
     public IEnumerator _doAttack() {
-        if ((isDead) || GlVar.gameMode == GameMode.build) {
+        if ((isDead) || GlVar.gameMode == GameMode.normal) {
             yield return null;
         }
         else if (target == null || target.isDead || state != State.attack || !isArriveTarget || !inAttackRange(target, attackRange + 2)) {

@@ -47,7 +47,7 @@ public class STrap : SBuilding {
 		// battle.
 		if(data.state == 6)
 		{
-			if(GlVar.gameMode == GameMode.City || GlVar.gameMode == GameMode.visit)
+			if(GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit)
 			{
 				showRepairState();
 			}
@@ -137,7 +137,7 @@ public class STrap : SBuilding {
 		{
 			yield return null;
 		}
-		else if(isDead || GlVar.gameMode == GameMode.City)
+		else if(isDead || GlVar.gameMode == GameMode.normal)
 		{
 			target = null;
 			yield return null;

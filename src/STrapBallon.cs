@@ -54,7 +54,7 @@ public class STrapBallon : STrap {
 		{
 			yield return null;
 		}
-		else if(isDead || GlVar.gameMode == GameMode.City)
+		else if(isDead || GlVar.gameMode == GameMode.normal)
 		{
 			target = null;
 			yield return null;

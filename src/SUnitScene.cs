@@ -78,7 +78,7 @@ public abstract class SUnitScene : SUnit {
     /// is 2. Focusing also disables other colliders so only this object gets input.
     /// </summary>
     public void OnClick() {
-        if ( GlVar.gameMode == GameMode.build || GlVar.gameMode == GameMode.visit ) { // build or visit
+        if ( GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit ) { // build or visit
             if ( GlVar.selectedBuilding != this || data.state == 2 ) {
                 boxCollider.enabled = true;
                 onFocus();
@@ -103,7 +103,7 @@ public abstract class SUnitScene : SUnit {
             return;
         }
 
-        if ( GlVar.gameMode != GameMode.build ) {
+        if ( GlVar.gameMode != GameMode.normal ) {
             return;
         }
 
@@ -213,7 +213,7 @@ public abstract class SUnitScene : SUnit {
     }
 
     public void OnPress( bool isPressed ) {
-        if ( GlVar.gameMode != GameMode.build ) {
+        if ( GlVar.gameMode != GameMode.normal ) {
             return;
         }
 
@@ -250,7 +250,7 @@ public abstract class SUnitScene : SUnit {
             Cfg.self.s_FloorShadowRootPanel.widgetsAreStatic = false;
             // On press, camera events are limited to the ground layer while this object is
             // selected, so the drag ray hits terrain and not buildings.
-            if ( GlVar.gameMode == GameMode.build || GlVar.gameMode == GameMode.visit ) {
+            if ( GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit ) {
                 boxCollider.enabled = true;
                 SIsland.self.setOtherColliderInvalid( this );
             }
@@ -277,7 +277,7 @@ public abstract class SUnitScene : SUnit {
             SFourWayArrow.show( this, size );
         }
 
-        if ( GlVar.gameMode == GameMode.build ) {
+        if ( GlVar.gameMode == GameMode.normal ) {
             NPanelMain.self().refreshBuildingPoc();
         } else if ( GlVar.gameMode == GameMode.visit ) {
             NPanelMainVisit.self().refreshBuildingPoc();
@@ -332,7 +332,7 @@ public abstract class SUnitScene : SUnit {
         if ( !isRight ) {
             SPanelRoot.self.show(size, Color.red, transform.position);
         }
-        if ( GlVar.gameMode == GameMode.build ) {
+        if ( GlVar.gameMode == GameMode.normal ) {
             for ( int i = 0; i < ownGrids.Count; i++ ) {
                 if ( data.state != 2 && SIsland.self.data.layoutOfDock[(int)ownGrids[i]] != null ) {
                     DBIslandGridCell cell = new DBIslandGridCell();
@@ -418,7 +418,7 @@ public abstract class SUnitScene : SUnit {
             SIsland.self.refreshWall();
         }
 
-        if ( GlVar.gameMode == GameMode.build ) {
+        if ( GlVar.gameMode == GameMode.normal ) {
             if ( SIsland.self.data.uid == GlVar.islandInfor.uid ) { // my island
                 GlVar.islandInfor = DBIsland.parse( SIsland.self.data.ToMap() );
                 DBUtl.saveIsland( SIsland.self.data );

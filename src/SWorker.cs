@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Common;
 
 public class SWorker : SFigure
 {
@@ -486,7 +485,7 @@ public class SWorker : SFigure
 
     public override void onClick(System.Object obj)
     {
-        if (GlVar.gameMode != GameMode.defend) return;
+        if (GlVar.gameMode != GameMode.normal) return;
 
         var content = TipsGuide.getWorkerTalking();
         if (content != null)

@@ -409,7 +409,7 @@ public class SeaWarServiceImp : CallSeaWarServiceI {
 			NetDataTrans.refreshHero(GlVar.islandInfor, heros);
 			// The displayed island copy is refreshed only in homeland mode. GlVar.islandInfor is
 			// always refreshed on success.
-			if(GlVar.gameMode == GameMode.homeland) {
+			if(GlVar.gameMode == GameMode.normal) {
 				NetDataTrans.refreshHero(SIsland.self.data, heros);
 			}
 		}
@@ -430,6 +430,7 @@ public class SeaWarServiceImp : CallSeaWarServiceI {
 			}else {
 				heroPath = new DBHeroPatch();
 				heroPath.gid = egId;
+				GlVar.userInfor.heroPatchs[egId] = heroPath;
 			}
 			// The patch count is set to the server's current total, not increased by the amount
 			// added.

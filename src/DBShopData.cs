@@ -1,0 +1,10 @@
+/// <summary>
+/// The shop catalogue's row types as NCellSkill names them (DBShop.Type).
+/// </summary>
+public class DBShopData
+{
+	public enum TypeEnum
+	{
+		skill = SType.TSkill
+	}
+}

@@ -1,0 +1,95 @@
+using ServiceClientBuilder;
+using UnityEngine;
+
+/// <summary>
+/// The main scene's start. It shows the publisher's logo, which leads to the login screen, runs
+/// the server's replies on the main thread every frame, and keeps the session: its heartbeat and
+/// polls run while isCheckAnybody is set (the login sets it, a kick clears it).
+/// </summary>
+public class Main : MonoBehaviour
+{
+	public static Main self;
+	public Main() {
+		self = this;
+	}
+
+	/// <summary>
+	/// Seconds between two rounds of the session's heartbeat and polls.
+	/// </summary>
+	public float checkInterval = 30f;
+
+	private bool _isCheckAnybody = false;
+	public bool isCheckAnybody {
+		get { return _isCheckAnybody; }
+		set {
+			// A new session first fetches what only changes on the server's side.
+			if (value && !_isCheckAnybody) {
+				Net.service.getAchievements();
+				Net.service.refreshHeros();
+				Net.service.getOwnClan();
+				checkAnybody();
+			}
+			_isCheckAnybody = value;
+		}
+	}
+
+	private bool isOffline = false;
+
+	void Start()
+	{
+		InvokeRepeating("checkAnybody", checkInterval, checkInterval);
+		NPanelManager.showTopPanel(NPanelCompany.self);
+	}
+
+	void Update()
+	{
+		Net.update();
+	}
+
+	/// <summary>
+	/// Asks for the mails and fight reports newer than the newest one held.
+	/// </summary>
+	private void checkAnybody()
+	{
+		if (!_isCheckAnybody) {
+			return;
+		}
+		Net.service.heart();
+		Net.service.getPInfo();
+		Net.service.getNChats();
+		Net.service.getNMails(GlVar.mails.Count > 0 ? ((NMail)GlVar.mails[0]).mid : 0);
+		Net.service.getAttMails(GlVar.fightReports.Count > 0 ? ((NAttMail)GlVar.fightReports[0]).mid : 0);
+	}
+
+	/// <summary>
+	/// The connection is gone or the island is out of step with the server: the session stops and
+	/// the player is asked to log in again. Later calls, while that question is up, add nothing.
+	/// </summary>
+	public void onOffline()
+	{
+		isCheckAnybody = false;
+		Net.close();
+		if (isOffline) {
+			return;
+		}
+		isOffline = true;
+		NPanelAlert.show(AlertSize.SmallAlert, Utl.getLocString("error_-9999"), reLoading, false);
+	}
+
+	/// <summary>
+	/// Leaves taste mode (or a lost session) for the login screen, which connects to the server.
+	/// </summary>
+	public void reLoading()
+	{
+		isOffline = false;
+		isCheckAnybody = false;
+		Net.close();
+		Cfg.self.isNetwork = true;
+		if (NPanelManager.topPanel != NPanelLoading.self()) {
+			NPanelManager.hideAllPanel();
+			NPanelManager.showTopPanel(NPanelLoading.self());
+		} else {
+			NPanelLoading.self().refreshPanel();
+		}
+	}
+}

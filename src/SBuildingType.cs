@@ -1,0 +1,7 @@
+/// <summary>
+/// Building types as DBBuilding.Type and DBIslandGridCell.type hold them (the SType codes).
+/// </summary>
+public enum SBuildingType
+{
+	obstruct = SType.TObstruct
+}

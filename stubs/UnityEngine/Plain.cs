@@ -1,0 +1,382 @@
+// Stands in for the plain parts of the Unity engine: rendering, audio, animation, physics, input,
+// screen and cameras, Android and social platform calls, attributes and platform values. They hold
+// their state and draw, play, hit and press nothing.
+using System;
+using System.Collections.Generic;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine
+{
+	/// <summary>The platforms a player runs on (Unity's values).</summary>
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+		LinuxPlayer = 13
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ExecuteInEditMode : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+
+	/// <summary>AddComponent adds the required component first when it is missing.</summary>
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+
+	public class Texture : Object
+	{
+	}
+
+	public sealed class Shader : Object
+	{
+		/// <summary>The shader of that name.</summary>
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	/// <summary>A material: a shader with a colour, a texture and named colours.</summary>
+	public class Material : Object
+	{
+		public Shader shader;
+		public Texture mainTexture;
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+
+		public Material(Shader shader) { this.shader = shader; }
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
+		public Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
+	}
+
+	/// <summary>Draws nothing; keeps its material (one of its own once read, as in Unity).</summary>
+	public class Renderer : Component
+	{
+		Material mMaterial;
+
+		public Material material
+		{
+			get { return mMaterial ?? (mMaterial = new Material(Shader.Find("Diffuse"))); }
+			set { mMaterial = value; }
+		}
+	}
+
+	public class SkinnedMeshRenderer : Renderer { }
+
+	/// <summary>A line through points; nothing is drawn, so its settings go nowhere.</summary>
+	public class LineRenderer : Renderer
+	{
+		public void SetColors(Color start, Color end) { }
+		public void SetWidth(float start, float end) { }
+		public void SetVertexCount(int count) { }
+		public void SetPosition(int index, Vector3 position) { }
+	}
+
+	public class Light : Behaviour
+	{
+		public int cullingMask = -1;
+	}
+
+	public class ParticleSystem : Component
+	{
+		public void Clear() { }
+	}
+
+	/// <summary>Sound data; only its size is known.</summary>
+	public sealed class AudioClip : Object
+	{
+		public int samples;
+		public int frequency = 44100;
+
+		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+	}
+
+	/// <summary>Plays nothing aloud, but keeps whether it is playing (a clip that does not loop ends after its length).</summary>
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop;
+		bool playing;
+		float startedAt;
+
+		public bool isPlaying
+		{
+			get { return playing && (clip == null || loop || Time.time - startedAt < clip.length); }
+		}
+		public void Play()
+		{
+			playing = true;
+			startedAt = Time.time;
+		}
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
+	}
+
+	/// <summary>A legacy animation component without clips: nothing to play.</summary>
+	public class Animation : Behaviour
+	{
+		/// <summary>There are no clips under the stand-in, so none starts.</summary>
+		public bool Play(string animation) { return false; }
+		public bool isPlaying { get { return false; } }
+	}
+
+	/// <summary>An animator without a controller: no layers, and its parameters drive nothing.</summary>
+	public class Animator : Behaviour
+	{
+		public float speed = 1f;
+
+		public int layerCount { get { return 0; } }
+		public void SetFloat(string name, float value) { }
+		public void SetInteger(string name, int value) { }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		public float normalizedTime { get { return 0f; } }
+		public bool loop { get { return false; } }
+		public bool IsTag(string tag) { return false; }
+	}
+
+	public struct Keyframe
+	{
+		public float time;
+		public float value;
+
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	/// <summary>A curve through keys, evaluated linearly between them (0 without keys).</summary>
+	[Serializable]
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+
+		public float Evaluate(float time)
+		{
+			if (keys == null || keys.Length == 0) return 0f;
+			Keyframe[] k = (Keyframe[])keys.Clone();
+			Array.Sort(k, (a, b) => a.time.CompareTo(b.time));
+			if (time <= k[0].time) return k[0].value;
+			for (int i = 1; i < k.Length; i++)
+				if (time <= k[i].time)
+				{
+					float span = k[i].time - k[i - 1].time;
+					return span <= 0 ? k[i].value : Mathf.Lerp(k[i - 1].value, k[i].value, (time - k[i - 1].time) / span);
+				}
+			return k[k.Length - 1].value;
+		}
+	}
+
+	/// <summary>A collider nothing collides with; it keeps its settings.</summary>
+	public class Collider : Component
+	{
+		public bool enabled = true;
+
+		/// <summary>The world box it covers.</summary>
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public Vector3 size = Vector3.one;
+
+		public override Bounds bounds
+		{
+			get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Collider collider { get; set; }
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+	}
+
+	/// <summary>There is no physics scene: a raycast hits nothing.</summary>
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+
+		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return false;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+	}
+
+	/// <summary>A finger on the screen.</summary>
+	public struct Touch
+	{
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+	}
+
+	/// <summary>No input device: nothing is pressed, there are no touches.</summary>
+	public static class Input
+	{
+		public static int touchCount { get { return 0; } }
+		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds: there are no touches."); }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static bool GetMouseButton(int button) { return false; }
+	}
+
+	/// <summary>A fixed screen of 960 x 640 pixels.</summary>
+	public static class Screen
+	{
+		public static int width { get { return 960; } }
+		public static int height { get { return 640; } }
+	}
+
+	/// <summary>A camera with a simple perspective or orthographic projection onto the fixed screen.</summary>
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
+		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000f;
+		public Rect rect = new Rect(0, 0, 1, 1);
+
+		/// <summary>The enabled camera tagged MainCamera, else the first enabled camera.</summary>
+		public static Camera main
+		{
+			get
+			{
+				Camera first = null;
+				foreach (GameObject go in StandIn.objects)
+				{
+					Camera c = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
+					if (c == null || !c.enabled) continue;
+					if (go.tag == "MainCamera") return c;
+					if (first == null) first = c;
+				}
+				return first;
+			}
+		}
+
+		public float pixelWidth { get { return Screen.width * rect.width; } }
+		public float pixelHeight { get { return Screen.height * rect.height; } }
+		public float aspect { get { return pixelHeight > 0 ? pixelWidth / pixelHeight : 1f; } }
+
+		// Half the view's height at distance z (the half width is that times the aspect).
+		float halfHeight(float z) { return orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
+
+		/// <summary>x and y from 0 to 1 across the view, z the distance in front of the camera.</summary>
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float h = halfHeight(p.z);
+			if (h == 0) return new Vector3(0.5f, 0.5f, p.z);
+			return new Vector3(0.5f + p.x / (h * aspect) * 0.5f, 0.5f + p.y / h * 0.5f, p.z);
+		}
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			float h = halfHeight(position.z);
+			Vector3 p = new Vector3((position.x - 0.5f) * 2f * h * aspect, (position.y - 0.5f) * 2f * h, position.z);
+			return transform.position + transform.rotation * p;
+		}
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 v = WorldToViewportPoint(position);
+			return new Vector3(rect.x * Screen.width + v.x * pixelWidth, rect.y * Screen.height + v.y * pixelHeight, v.z);
+		}
+		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(toViewport(position)); }
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			Vector3 v = toViewport(position);
+			Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
+			Vector3 far = ViewportToWorldPoint(new Vector3(v.x, v.y, farClipPlane));
+			return new Ray(near, far - near);
+		}
+		Vector3 toViewport(Vector3 screen)
+		{
+			return new Vector3((screen.x - rect.x * Screen.width) / pixelWidth, (screen.y - rect.y * Screen.height) / pixelHeight, screen.z);
+		}
+	}
+
+	/// <summary>A Java object on Android; there is no Java here, so calls do nothing and answer default.</summary>
+	public class AndroidJavaObject
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+
+		public void CallStatic(string methodName, params object[] args) { }
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+
+	/// <summary>The social platform; nobody is signed in and signing in fails.</summary>
+	public static class Social
+	{
+		static readonly ILocalUser user = new LocalUser();
+
+		public static ILocalUser localUser { get { return user; } }
+
+		class LocalUser : ILocalUser
+		{
+			public string id { get { return "0"; } }
+			public string userName { get { return ""; } }
+			public bool underage { get { return false; } }
+			public bool authenticated { get { return false; } }
+			public void Authenticate(Action<bool> callback) { callback(false); }
+		}
+	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface IUserProfile
+	{
+		string id { get; }
+		string userName { get; }
+	}
+
+	public interface ILocalUser : IUserProfile
+	{
+		bool underage { get; }
+		bool authenticated { get; }
+		void Authenticate(Action<bool> callback);
+	}
+}
