@@ -628,6 +628,7 @@ public class SBuildingArsenal : SBuildingDockyard
     {
         //按造船场的兵站顺序，从左到右依次发兵
         if (num <= 0) return;
+        DBPrefsTask.addShip(data.gid, num);
         // With a chunk size of 1, remain is always 0 and the second branch never runs.
         int a = 1;
         int n = (int)(num / a);
