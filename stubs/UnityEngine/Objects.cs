@@ -140,6 +140,21 @@ namespace UnityEngine
 		public Transform transform { get { return mTransform; } }
 		public GameObject gameObject { get { return this; } }
 
+		/// <summary>The first active object of that name; "a/b" names it with its parents' names, "/a/b" from a root.</summary>
+		public static GameObject Find(string name)
+		{
+			string[] parts = name.TrimStart('/').Split('/');
+			foreach (GameObject go in StandIn.objects.ToArray())
+			{
+				if (!go.activeInHierarchy) continue;
+				Transform t = go.mTransform;
+				int i = parts.Length - 1;
+				for (; i >= 0 && !(t is null) && t.name == parts[i]; i--) t = t.mParent;
+				if (i < 0 && (!name.StartsWith("/") || t is null)) return go;
+			}
+			return null;
+		}
+
 		public bool activeSelf { get { return mActive; } }
 		/// <summary>Active itself and through all its parents, ignoring whether it sits in the scene.</summary>
 		internal bool activeChain { get { return mActive && (mTransform.mParent is null || mTransform.mParent.mGameObject.activeChain); } }

@@ -129,23 +129,29 @@ namespace UnityEngine
 			go.asset = true;
 			foreach (Type t in components) go.AddComponent(t);
 			foreach (Component c in go.GetComponents<Component>()) fill(c, 0);
+			StandIn.placeholderBuilt?.Invoke(go);
 			go.asset = asset;
 			go.refresh();
 			return go;
 		}
 
 		/// <summary>Gives each null public or [SerializeField] field of a GameObject, Transform or component type a
-		/// blank child named after the field (lists and arrays get StandIn.fillCount entries).</summary>
+		/// blank child named after the field (a component of that type on the same object instead, when there is
+		/// one; lists and arrays get StandIn.fillCount entries), each null Material field a blank material
+		/// with a blank texture and each null AnimationCurve an empty curve, as the inspector leaves them.</summary>
 		static void fill(Component c, int depth)
 		{
 			if (depth >= StandIn.fillDepth) return;
 			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (!serialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
+					if (!serialized(f) || f.IsDefined(typeof(HideInInspector), true) || (StandIn.fillFilter != null && !StandIn.fillFilter(f))) continue;
 					Type ft = f.FieldType;
 					object v = f.GetValue(c);
-					if (v == null && fillable(ft)) f.SetValue(c, blank(c, f.Name, ft, depth));
+					if (v == null && fillable(ft)) f.SetValue(c, sibling(c, ft) ?? blank(c, f.Name, ft, depth));
+					else if (v == null && ft == typeof(Material))
+						f.SetValue(c, new Material(Shader.Find("Diffuse")) { name = f.Name, mainTexture = new Texture { name = f.Name } });
+					else if (v == null && ft == typeof(AnimationCurve)) f.SetValue(c, new AnimationCurve());
 					else if (ft.IsArray && fillable(ft.GetElementType()) && (v == null || ((Array)v).Length == 0))
 					{
 						Array arr = Array.CreateInstance(ft.GetElementType(), StandIn.fillCount);
@@ -160,6 +166,13 @@ namespace UnityEngine
 						f.SetValue(c, list);
 					}
 				}
+		}
+
+		/// <summary>Another component of that type on the owner's object (not a Transform), or null.</summary>
+		static Component sibling(Component owner, Type type)
+		{
+			if (type == typeof(GameObject) || type == typeof(Transform)) return null;
+			return owner.gameObject.components.Find(k => k != owner && type.IsInstanceOfType(k));
 		}
 
 		static bool fillable(Type t)

@@ -17,6 +17,11 @@ namespace UnityEngine
 		public static int fillCount = 4;
 		/// <summary>How deep blank children of placeholders are themselves filled.</summary>
 		public static int fillDepth = 3;
+		/// <summary>Called with each placeholder once it is filled, before Awake: the host adds what a real prefab
+		/// would carry (templates pass it on to their clones).</summary>
+		public static Action<GameObject> placeholderBuilt;
+		/// <summary>Asked for each field a placeholder would fill; false leaves it empty (a link the game makes at run time).</summary>
+		public static Func<FieldInfo, bool> fillFilter;
 
 		static string mDataPath;
 		static string mPersistentDataPath;
@@ -136,9 +141,12 @@ namespace UnityEngine
 			for (float left = seconds; left > 1e-6f; left -= step) frame(Math.Min(step, left));
 		}
 
-		/// <summary>Clears the scene, the clock, pending calls and the loaded assets.</summary>
+		/// <summary>Clears the scene, the clock, pending calls, the loaded assets and the host's prefab hooks.</summary>
 		public static void reset()
 		{
+			prefabResolver = null;
+			placeholderBuilt = null;
+			fillFilter = null;
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;

@@ -1,0 +1,82 @@
+using System;
+using System.Globalization;
+
+/// <summary>
+/// Starts the game: builds the main scene, runs it to the main panel (or the login panel) and then
+/// takes the player's input, one typed line a command:
+///   click &lt;object path&gt;   a tap on the object (e.g. click PanelMain/ButtonBuild)
+///   wait &lt;seconds&gt;        lets the game run
+///   show                 the top panel's name and its labels, then the other panels on screen
+///   quit                 ends (so does the end of the input)
+/// Offline (taste mode) by default; --online [--host H] [--port N] plays against the game server.
+/// </summary>
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		bool online = false;
+		string host = "127.0.0.1";
+		int port = 7301;
+		for (int i = 0; i < args.Length; i++)
+		{
+			switch (args[i])
+			{
+				case "--online":
+					online = true;
+					break;
+				case "--host" when i + 1 < args.Length:
+					host = args[++i];
+					break;
+				case "--port" when i + 1 < args.Length && int.TryParse(args[i + 1], out port):
+					i++;
+					break;
+				default:
+					Console.Error.WriteLine("usage: Host [--online] [--host H] [--port N]");
+					return 2;
+			}
+		}
+
+		Scene.build(online, host, port);
+		Scene.start();
+		Console.WriteLine(Scene.show());
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+			{
+				continue;
+			}
+			string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
+			switch (words[0])
+			{
+				case "click":
+					if (!Scene.click(arg))
+					{
+						Console.WriteLine("no active object at " + arg);
+					}
+					// The panels switch in the next frames.
+					Scene.run(0.2f);
+					break;
+				case "wait":
+					if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+					{
+						Console.WriteLine("wait <seconds>");
+						break;
+					}
+					Scene.run(seconds);
+					break;
+				case "show":
+					Console.WriteLine(Scene.show());
+					break;
+				case "quit":
+					return 0;
+				default:
+					Console.WriteLine("commands: click <object path>, wait <seconds>, show, quit");
+					break;
+			}
+		}
+		return 0;
+	}
+}

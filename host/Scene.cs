@@ -1,0 +1,538 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// Unity's part of the start: the main scene's objects that the scripts reach (the editor's scene
+/// file) and the component types of the Resources prefabs (the asset database). Art is missing, so
+/// every object is a placeholder: the named components, their unset object fields filled with
+/// blank children, a child button for each click handler (completePrefab).
+/// </summary>
+public static class Scene
+{
+	/// <summary>
+	/// NPanelManager.panelPath: the Resources folder of the panel prefabs.
+	/// </summary>
+	public const string panelPath = "prefab/ui/panel/";
+
+	// The prefabs under fixed paths and what they carry; "*" ends a pattern. An empty list is a
+	// plain object (art only). Panels (by pName), the other cells and units are found below.
+	static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>
+	{
+		{ "prefab/ui/other/SliderlifeBar", new[] { typeof(SBSliderBar) } },
+		{ "prefab/ui/other/BuildingState", new[] { typeof(SBuildingState) } },
+		{ "prefab/ui/other/Affirm", new[] { typeof(NAffirm), typeof(UIPanel) } },
+		{ "prefab/ui/other/resCollect1", new[] { typeof(SResCollect1), typeof(TweenPosition) } },
+		{ "prefab/ui/other/prefHUDText", new[] { typeof(SBHUDText) } },
+		{ "prefab/ui/cell/cellNpc", new[] { typeof(NCellNpc), typeof(TweenScale) } },
+		{ "prefab/scene/plane", new[] { typeof(UISprite) } },
+		{ "prefab/scene/other/Worker", new[] { typeof(SWorker) } },
+		{ "prefab/scene/other/Woman", new[] { typeof(SWoman) } },
+		{ "prefab/scene/other/Magic", new[] { typeof(SMagic) } },
+		{ "prefab/scene/other/*", new Type[0] },
+		{ "prefab/scene/buildings/WallGo/*", new Type[0] },
+		{ "prefab/scene/buildings/DecorationFlag", new[] { typeof(SDecorationFlag) } },
+		{ "prefab/scene/buildings/DecorationStatue", new[] { typeof(SDecoration) } },
+		{ "prefab/scene/BuildingStatus/RepairStatu", new[] { typeof(LookAtTarget) } },
+		{ "prefab/scene/collectRes/*", new[] { typeof(SCollectRes) } },
+		{ "prefab/scene/explore/CellGold", new[] { typeof(SCellGold) } },
+		{ "prefab/scene/explore/CellHill", new[] { typeof(SCellHill) } },
+		{ "prefab/scene/ship/ship_*", new Type[0] },
+		{ "prefab/Effect/Arrow3D", new Type[0] },
+		{ "prefab/Effect/Range", new[] { typeof(SRange), typeof(TweenScale) } },
+		{ "prefab/Effect/MonsterAttack", new[] { typeof(STrapMonsterAttack) } },
+		{ "prefab/Effect/AttackAirRaidMagic", new[] { typeof(SAttackAirRaid) } },
+		{ "prefab/Effect/AttackIceBullet", new[] { typeof(SAttackAirRaid) } },
+		// The bullets (DBCFBullet's Resouce names); the other effects are SEffect's names.
+		{ "prefab/Effect/Cannonball2", new[] { typeof(FBullet) } },
+		{ "prefab/Effect/CannonballFire", new[] { typeof(FBullet) } },
+		{ "prefab/Effect/AirBomb", new[] { typeof(FBullet) } },
+		{ "prefab/Effect/Missile", new[] { typeof(FBullet) } },
+		{ "prefab/Effect/Laser", new[] { typeof(FBullet) } },
+		{ "prefab/Effect/Laster2", new[] { typeof(FBullet) } },
+		{ "prefab/Effect/Repair", new[] { typeof(FBullet) } },
+		{ "prefab/Effect/*", new[] { typeof(SEffect), typeof(AnimationProc) } },
+	};
+
+	/// <summary>
+	/// The unit prefabs prefab/scene/buildings/&lt;gid&gt; and prefab/scene/ship/&lt;gid&gt; (DBGIDS).
+	/// </summary>
+	static readonly Dictionary<int, Type> units = new Dictionary<int, Type>
+	{
+		{ 1, typeof(SBuildingHeadquarters) }, { 2, typeof(SBuildingTechCenter) }, { 3, typeof(SBuildingArsenal) },
+		{ 4, typeof(SBuildingRes) }, { 5, typeof(SBuildingRes) }, { 6, typeof(SBuildingAlliance) }, { 8, typeof(SWall) },
+		{ 10, typeof(SBuildingDockyard) }, { 11, typeof(SBuildingResStore) }, { 12, typeof(SBuildingResStore) },
+		{ 17, typeof(SBuildingHeroDoor) },
+		{ 9, typeof(SObstructTree) }, { 13, typeof(SObstructTree) }, { 14, typeof(SObstructTree) },
+		{ 15, typeof(SObstruct) }, { 16, typeof(SObstruct) },
+		{ 1001, typeof(SDefense) }, { 1002, typeof(SDefense) }, { 1003, typeof(SDefense) }, { 1004, typeof(SDefense) },
+		{ 1005, typeof(SDefense) }, { 1006, typeof(SDefenseThunderbolt) }, { 1007, typeof(SDefense) },
+		{ 2000, typeof(STrapLandMine) }, { 2001, typeof(STrapBallon) }, { 2002, typeof(STrapWaterMine) },
+		{ 2003, typeof(STrapIce) }, { 2004, typeof(STrapIceStorm) }, { 2005, typeof(STrapMonster) }, { 2006, typeof(STrapSwirl) },
+		{ 1008, typeof(SSailor) }, { 1017, typeof(SSailor) }, { 1018, typeof(SSailor) },
+		{ 1009, typeof(SShipArmy) }, { 1011, typeof(SShipArmy) }, { 1010, typeof(SShipBallon) }, { 1013, typeof(SShipBallon) },
+		{ 1012, typeof(SShipWallBreaker) }, { 1014, typeof(SShipKingFlag) }, { 1016, typeof(SShipLand) },
+		{ 1020, typeof(SHeroDragon) }, { 1021, typeof(SHeroNaga) }, { 1022, typeof(SHeroMachinery) },
+		{ 1023, typeof(SHeroSpirit) }, { 1024, typeof(SHero) }, { 1025, typeof(SHeroJelly) },
+	};
+
+	/// <summary>
+	/// The parts that scripts find by a number in their name: in prefabs with the owner script,
+	/// under the part at parent ({0}: the number), the children first..last, a button calling
+	/// handler when given (a tab, a building's action).
+	/// </summary>
+	static readonly (Type owner, string parent, int first, int last, string handler)[] numberedParts =
+	{
+		(typeof(NCellUnit), "starRoot", 1, 5, null),
+		(typeof(SBuildingArsenal), "portRoot", 0, 3, null),
+		(typeof(SShip), "cannon/left", 0, 1, null),
+		(typeof(SShip), "cannon/right", 0, 1, null),
+		(typeof(NPanelMain), "buildingProc/twps{0}", 0, 3, "OnClickBuildingProc"),
+		(typeof(NPanelShop), "tabRoot", 1, 4, "OnClickTab"),
+		(typeof(NPanelShop2), "tabRoot", 1, 2, "OnClickTab"),
+		(typeof(NPanelMail), "tabRoot", 1, 3, "OnClickTab"),
+		(typeof(NPanelChat), "tabRoot", 1, 3, "OnClickTab"),
+		(typeof(NPanelAchievement), "tabRoot", 1, 2, "OnClickTab"),
+		(typeof(NPanelRanking), "tabRoot", 1, 4, "OnClickTab"),
+		(typeof(NPanelAlliance), "tabRoot", 1, 4, "OnClickTab"),
+	};
+
+	/// <summary>
+	/// Components that parts carry in prefabs with the owner script (path: the part's group, then
+	/// the part): a defense's cannon turns with its body, an NPC's stars are sprites.
+	/// </summary>
+	static readonly (Type owner, string path, Type component)[] partComponents =
+	{
+		(typeof(SDefense), "cannon", typeof(TweenRotation)),
+		(typeof(NCellNpc), "start1/start1", typeof(UISprite)),
+		(typeof(NCellNpc), "start2/start2", typeof(UISprite)),
+		(typeof(NCellNpc), "start3/start3", typeof(UISprite)),
+	};
+
+	/// <summary>
+	/// What moves a unit, on the unit itself: ships and figures go by paths and straight moves, some
+	/// traps fly or swim to their target.
+	/// </summary>
+	static readonly (Type unit, Type[] movers)[] movers =
+	{
+		(typeof(SShip), new[] { typeof(SAIPath), typeof(MyReposition) }),
+		(typeof(STrapBallon), new[] { typeof(MyReposition) }),
+		(typeof(STrapMonster), new[] { typeof(MyReposition) }),
+	};
+
+	static Dictionary<string, Type> panels;
+
+	/// <summary>
+	/// Online (from the start, or once taste mode is left), frames keep to the clock of the wall, as
+	/// on a device, so that the server's replies come in the game's time they take; offline the game
+	/// runs as fast as it can.
+	/// </summary>
+	static bool realTime;
+
+	/// <summary>
+	/// The component types the prefab at a Resources path carries, or null: no such asset.
+	/// </summary>
+	public static Type[] resolve(string path)
+	{
+		Type[] types = find(path);
+		foreach (var row in movers)
+		{
+			if (types != null && types.Length > 0 && row.unit.IsAssignableFrom(types[0]))
+			{
+				types = types.Concat(row.movers).ToArray();
+			}
+		}
+		return types;
+	}
+
+	static Type[] find(string path)
+	{
+		string name = path.Substring(path.LastIndexOf('/') + 1);
+		if (prefabs.TryGetValue(path, out Type[] types))
+		{
+			return types;
+		}
+		if (path == panelPath + name)
+		{
+			return panels.TryGetValue(name, out Type panel) ? new[] { panel } : null;
+		}
+		if (path.StartsWith("prefab/ui/cell/"))
+		{
+			// A cell prefab carries the NCell class of its name: cellUnit -> NCellUnit.
+			Type cell = typeof(NAbsPanel).Assembly.GetType("N" + char.ToUpperInvariant(name[0]) + name.Substring(1));
+			return cell == null ? null : new[] { cell };
+		}
+		if ((path.StartsWith("prefab/scene/buildings/") || path.StartsWith("prefab/scene/ship/"))
+			&& int.TryParse(name, out int gid))
+		{
+			return units.TryGetValue(gid, out Type unit) ? new[] { unit } : null;
+		}
+		foreach (KeyValuePair<string, Type[]> p in prefabs)
+		{
+			if (p.Key.EndsWith("*") && path.StartsWith(p.Key.Substring(0, p.Key.Length - 1)))
+			{
+				return p.Value;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The panels by their pName: each NAbsPanel subclass that declares one.
+	/// </summary>
+	static Dictionary<string, Type> findPanels()
+	{
+		Dictionary<string, Type> found = new Dictionary<string, Type>();
+		foreach (Type t in typeof(NAbsPanel).Assembly.GetTypes())
+		{
+			FieldInfo f = t.GetField("pName", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+			if (t.IsSubclassOf(typeof(NAbsPanel)) && f != null && f.FieldType == typeof(string))
+			{
+				found[(string)f.GetValue(null)] = t;
+			}
+		}
+		return found;
+	}
+
+	/// <summary>
+	/// What a real prefab has and a placeholder lacks: the parts found by a number, a unit's
+	/// collider, art for its blank parts (a Renderer, which draws nothing here), sprites under its
+	/// fading tweens, a group around each part (as widgets sit in buttons and groups), the parts'
+	/// components, a button for each click handler of its scripts (a UIButtonMessage calling
+	/// OnClickXxx on the script's object, on a child named Xxx), and its panels saved inactive
+	/// until NPanelManager shows them.
+	/// </summary>
+	static void completePrefab(GameObject go)
+	{
+		Transform[] parts = go.GetComponentsInChildren<Transform>();
+		foreach (var row in numberedParts)
+		{
+			for (int i = row.first; go.GetComponent(row.owner) != null && i <= row.last; i++)
+			{
+				Transform parent = go.transform.Find(string.Format(row.parent, i));
+				GameObject part = new GameObject(i.ToString());
+				part.transform.parent = parent;
+				if (row.handler != null)
+				{
+					UIButtonMessage message = part.AddComponent<UIButtonMessage>();
+					while (!Array.Exists(parent.GetComponents<MonoBehaviour>(), mb => handlers(mb.GetType()).Exists(m => m.Name == row.handler)))
+					{
+						parent = parent.parent;
+					}
+					message.target = parent.gameObject;
+					message.functionName = row.handler;
+				}
+			}
+		}
+		if (go.GetComponent<SUnit>() != null)
+		{
+			go.AddComponent<BoxCollider>();
+		}
+		foreach (Transform part in parts)
+		{
+			if (part != go.transform && part.GetComponents<Component>().Length == 1)
+			{
+				part.gameObject.AddComponent<Renderer>();
+			}
+			// What a colour or alpha tween fades.
+			if ((part.GetComponent<TweenColor>() != null || part.GetComponent<TweenAlpha>() != null) && part.GetComponent<UIWidget>() == null)
+			{
+				part.gameObject.AddComponent<UISprite>();
+			}
+			if (part != go.transform)
+			{
+				Transform group = new GameObject(part.name).transform;
+				group.parent = part.parent;
+				part.parent = group;
+			}
+		}
+		foreach (var row in partComponents)
+		{
+			if (go.GetComponent(row.owner) != null)
+			{
+				go.transform.Find(row.path).gameObject.AddComponent(row.component);
+			}
+		}
+		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
+		{
+			foreach (MethodInfo m in handlers(mb.GetType()))
+			{
+				// A plain onClick takes taps on the object itself.
+				string button = m.Name.Substring(7);
+				Transform child = button.Length == 0 ? mb.transform : mb.transform.Find(button);
+				if (child == null)
+				{
+					child = new GameObject(button).transform;
+					child.parent = mb.transform;
+				}
+				if (child.GetComponent<UIButtonMessage>() == null)
+				{
+					UIButtonMessage message = child.gameObject.AddComponent<UIButtonMessage>();
+					message.target = mb.gameObject;
+					message.functionName = m.Name;
+				}
+			}
+		}
+		foreach (NAbsPanel panel in go.GetComponentsInChildren<NAbsPanel>())
+		{
+			panel.gameObject.SetActive(false);
+		}
+	}
+
+	/// <summary>
+	/// A prefab's field links one of its parts, not a unit of the island (which the game links as
+	/// it plays: a target, the island's alliance port).
+	/// </summary>
+	static bool isPart(FieldInfo f)
+	{
+		Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.IsGenericType ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
+		return !typeof(SUnit).IsAssignableFrom(t);
+	}
+
+	/// <summary>
+	/// A script's click handlers: OnClickXxx() or OnClickXxx(GameObject button), any case of "on".
+	/// </summary>
+	static List<MethodInfo> handlers(Type type)
+	{
+		List<MethodInfo> found = new List<MethodInfo>();
+		for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
+		{
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				ParameterInfo[] ps = m.GetParameters();
+				if (m.Name != "OnClick" && m.Name.StartsWith("onclick", StringComparison.OrdinalIgnoreCase)
+					&& (ps.Length == 0 || (ps.Length == 1 && ps[0].ParameterType == typeof(GameObject))))
+				{
+					found.Add(m);
+				}
+			}
+		}
+		return found;
+	}
+
+	/// <summary>
+	/// A placeholder object in the scene under parent.
+	/// </summary>
+	static GameObject add(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = StandIn.placeholder(name, components);
+		if (parent != null)
+		{
+			go.transform.parent = parent;
+		}
+		return go;
+	}
+
+	/// <summary>
+	/// Clears the scene and the game's statics of a last run, and builds the main scene: offline
+	/// (taste mode) or against the game server at host:port.
+	/// </summary>
+	public static void build(bool online, string host = "127.0.0.1", int port = 7301)
+	{
+		StandIn.reset();
+		realTime = online;
+		panels = panels ?? findPanels();
+		StandIn.prefabResolver = resolve;
+		StandIn.placeholderBuilt = completePrefab;
+		StandIn.fillFilter = isPart;
+		NPanelManager.isFinishStart = false;
+		NPanelManager.panelBuff.Clear();
+		NPanelManager.showingPanels.Clear();
+		NPanelManager.panelRetainLayer.Clear();
+		NPanelManager.seaShowPanel.Clear();
+		NPanelManager.seaHidePanel.Clear();
+		NPanelManager.isShowPanel = NPanelManager.isHidePanel = NPanelManager.isShowTopPanel = false;
+		NPanelManager.topPanel = NPanelManager.oldPanel = NPanelManager.oldoldPanel = null;
+		NAbsPanel.networkQueue.Clear();
+		GlVar.clean();
+		GlVar.gameMode = GameMode.normal;
+		GlVar.platformUid = string.Empty;
+		GlVar.isTasteMode = GlVar.newGuidMode = false;
+		GlVar.userInfor = null;
+		GlVar.islandInfor = null;
+
+		GameObject main = new GameObject("Main");
+		Cfg cfg = main.AddComponent<Cfg>();
+		cfg.isNetwork = online;
+		cfg.gateHost = host;
+		cfg.gatePort = port;
+
+		// The UI: its camera, the panel root with the scene's own panels, the shared alerts, the
+		// HUD and the screen's touch area.
+		GameObject ui = new GameObject("UI Root");
+		cfg.u_uiCamera = add("Camera", ui.transform, typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
+		GameObject panelRoot = add("Panels", ui.transform);
+		NPanelManager manager = panelRoot.AddComponent<NPanelManager>();
+		manager.uiPanelRoot = panelRoot.transform;
+		manager.panelPath = panelPath;
+		add("PanelCompany", panelRoot.transform, typeof(NPanelCompany));
+		add("PanelBackplate", panelRoot.transform, typeof(NPanelBackplate));
+		// The guide's mask: a screen-wide collider, and a viewport on its camera.
+		NPanelGuidMask mask = add(NPanelGuidMask.pName, panelRoot.transform, typeof(NPanelGuidMask), typeof(BoxCollider)).GetComponent<NPanelGuidMask>();
+		mask.backBoxCoolider = mask.GetComponent<BoxCollider>();
+		mask.viewCamera.gameObject.AddComponent<UIViewport>();
+		add("PanelPublic", ui.transform, typeof(NPanelPublic));
+		add("HUDRoot", ui.transform, typeof(HUDRoot));
+		cfg.u_PanelScreenTouch = add("ScreenTouch", ui.transform, typeof(MyUIDragObject)).GetComponent<MyUIDragObject>();
+		cfg.u_uiAnchor = add("Anchor", ui.transform);
+		add("View4Scroll", ui.transform, typeof(NView4Scroll));
+
+		// The camera rig: the camera follows a pivot that the island tweens, spins and turns.
+		GameObject pivot = add("CameraLookAt", null, typeof(TweenPosition), typeof(TweenRotation), typeof(Spin));
+		foreach (UITweener tw in pivot.GetComponents<UITweener>())
+		{
+			tw.enabled = false;
+		}
+		cfg.s_CameraLookAtTarget = pivot;
+		GameObject camera = add("Main Camera", null, typeof(Camera), typeof(UICamera), typeof(AudioSource), typeof(SmoothFollow));
+		camera.GetComponent<SmoothFollow>().target = pivot.transform;
+		cfg.s_MainCamera = camera.GetComponent<UICamera>();
+
+		// The island: its grid (62 x 62 cells of one unit, as the terrain map "1"), terrain,
+		// battle, background and the scene's decor.
+		GameObject island = add("Island", null, typeof(SIsland));
+		SGrid grid = island.GetComponent<SIsland>().gridRoot;
+		grid.numRows = grid.numCols = 62;
+		grid.cellSize = 1;
+		Vector3 centre = new Vector3(31, 0, 31);
+		// The landing points: around the beach, 12.5 cells from the centre.
+		Transform landing = island.GetComponent<SIsland>().landingPointsRoot;
+		for (int i = 0; i < 16; i++)
+		{
+			add("LandingPoint" + i, landing).transform.position = centre + Quaternion.Euler(0, i * 22.5f, 0) * new Vector3(0, 0, 12.5f);
+		}
+		SGrid4Terrain terrain = add("Terrain", island.transform, typeof(SGrid4Terrain)).GetComponent<SGrid4Terrain>();
+		terrain.grid = grid;
+		terrain.TerranDataFiles = new List<TextAsset> { Resources.Load<TextAsset>("1") };
+		add("FBattle", null, typeof(FBattle));
+		add("BackGround", island.transform, typeof(SBackGround));
+		add("Trade", island.transform, typeof(STrade));
+		cfg.Birds = add("Birds", island.transform, typeof(SBirdes)).transform;
+		add("SelectedWalls", island.transform, typeof(SSelectedWalls));
+		add("FourWayArrow", island.transform, typeof(SFourWayArrow));
+		add("PlaceMark", island.transform, typeof(SPanelRoot));
+		add("Celebrate", island.transform, typeof(SCelebrateEffect));
+		add("Astar", null, typeof(AstarPath));
+		cfg.s_buildingRoot = add("Buildings", island.transform).transform;
+		cfg.s_wallRoot = add("Walls", island.transform);
+		cfg.s_treeRoot = add("Trees", island.transform, typeof(CombineChildren)).GetComponent<CombineChildren>();
+		cfg.s_terrainEffectRoot = add("TerrainEffects", island.transform);
+		cfg.s_portals = add("Portals", island.transform).transform;
+		cfg.s_port1 = add("Port1", island.transform, typeof(SIslandPort)).GetComponent<SIslandPort>();
+		cfg.s_port2 = add("Port2", island.transform, typeof(SIslandPort)).GetComponent<SIslandPort>();
+		cfg.s_IslandCenter = add("IslandCenter", island.transform).transform;
+		cfg.s_IslandCenter.localPosition = centre;
+		cfg.s_directionalLight = add("Light", null, typeof(Light));
+		cfg.Sprite_night = add("Night", ui.transform, typeof(UISprite));
+		GameObject shadows = add("FloorShadows", island.transform, typeof(UIPanel));
+		cfg.s_FloorShadowRoot = shadows.transform;
+		cfg.s_FloorShadowRootPanel = shadows.GetComponent<UIPanel>();
+		cfg.s_sea_audio = add("Sea", null, typeof(AudioSource)).GetComponent<AudioSource>();
+		cfg.s_attackRangeMax = add("RangeMax", island.transform, typeof(SAttackRange)).GetComponent<SAttackRange>();
+		cfg.s_attackRangeMin = add("RangeMin", island.transform, typeof(SAttackRange)).GetComponent<SAttackRange>();
+		cfg.s_BlackShadow = new Material(Shader.Find("Diffuse"));
+		cfg.s_RedShadow = new Material(Shader.Find("Diffuse"));
+
+		main.AddComponent<Main>();
+	}
+
+	/// <summary>
+	/// Lets the game run for that many seconds of its clock.
+	/// </summary>
+	public static void run(float seconds)
+	{
+		if (!realTime && !Cfg.self.isNetwork)
+		{
+			StandIn.wait(seconds);
+			return;
+		}
+		Stopwatch clock = Stopwatch.StartNew();
+		for (float t = 0; t < seconds; )
+		{
+			StandIn.frame(1f / 30f);
+			t += 1f / 30f;
+			int ahead = (int)(t * 1000 - clock.ElapsedMilliseconds);
+			if (ahead > 0)
+			{
+				Thread.Sleep(ahead);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Runs frames until the player has something to do: the main panel, or the login panel, is on
+	/// top (at most maxSeconds of the clock), and a little more for what opens over it (the guide).
+	/// True when the main panel is on screen.
+	/// </summary>
+	public static bool start(float maxSeconds = 120f)
+	{
+		for (float t = 0; t < maxSeconds; t += 0.5f)
+		{
+			NAbsPanel top = NPanelManager.topPanel;
+			if (top is NPanelMain || top is NPanelLogin4FA)
+			{
+				break;
+			}
+			run(0.5f);
+		}
+		run(0.5f);
+		return NPanelMain._self != null && NPanelMain._self.isActive;
+	}
+
+	/// <summary>
+	/// A tap on the object at that path, as NGUI sends it: OnClick to the object (GameObject.Find:
+	/// "PanelMain/ButtonBuild"). False when no active object is there.
+	/// </summary>
+	public static bool click(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+		{
+			return false;
+		}
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	/// <summary>
+	/// What the screen shows: the top panel's name and the text of the active labels under it, then
+	/// the other panels on screen (one kept under the top one, the guide's mask, an alert) the same way.
+	/// </summary>
+	public static string show()
+	{
+		NAbsPanel top = NPanelManager.topPanel;
+		StringBuilder sb = new StringBuilder(top == null ? "(no panel)" : describe(top));
+		List<string> others = new List<string>();
+		foreach (NAbsPanel panel in NPanelManager.showingPanels.Values)
+		{
+			if (panel != top && panel != null && panel.gameObject.activeInHierarchy)
+			{
+				others.Add(describe(panel));
+			}
+		}
+		others.Sort(StringComparer.Ordinal);
+		foreach (string other in others)
+		{
+			sb.Append('\n').Append(other);
+		}
+		return sb.ToString();
+	}
+
+	static string describe(NAbsPanel panel)
+	{
+		StringBuilder sb = new StringBuilder("[" + panel.name + "]");
+		foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())
+		{
+			if (!string.IsNullOrEmpty(label.text))
+			{
+				sb.Append("\n  ").Append(label.name).Append(": ").Append(label.text.Replace("\n", " "));
+			}
+		}
+		return sb.ToString();
+	}
+}
