@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 
@@ -35,7 +36,7 @@ public static class Scene
 		{ "prefab/scene/other/Woman", new[] { typeof(SWoman) } },
 		{ "prefab/scene/other/Magic", new[] { typeof(SMagic) } },
 		{ "prefab/scene/other/*", new Type[0] },
-		{ "prefab/scene/buildings/WallGo/*", new Type[0] },
+		{ "prefab/scene/buildings/WallGo/*", new[] { typeof(SWallGo) } },
 		{ "prefab/scene/buildings/DecorationFlag", new[] { typeof(SDecorationFlag) } },
 		{ "prefab/scene/buildings/DecorationStatue", new[] { typeof(SDecoration) } },
 		{ "prefab/scene/BuildingStatus/RepairStatu", new[] { typeof(LookAtTarget) } },
@@ -92,6 +93,8 @@ public static class Scene
 		(typeof(SBuildingArsenal), "portRoot", 0, 3, null),
 		(typeof(SShip), "cannon/left", 0, 1, null),
 		(typeof(SShip), "cannon/right", 0, 1, null),
+		// The points a ship attacks a building from (FPublic.getNearstPoint needs three).
+		(typeof(SUnitScene), "attackPoints", 0, 3, null),
 		(typeof(NPanelMain), "buildingProc/twps{0}", 0, 3, "OnClickBuildingProc"),
 		(typeof(NPanelShop), "tabRoot", 1, 4, "OnClickTab"),
 		(typeof(NPanelShop2), "tabRoot", 1, 2, "OnClickTab"),
@@ -104,7 +107,8 @@ public static class Scene
 
 	/// <summary>
 	/// Components that parts carry in prefabs with the owner script (path: the part's group, then
-	/// the part): a defense's cannon turns with its body, an NPC's stars are sprites.
+	/// the part): a defense's cannon turns with its body, an NPC's stars are sprites, the mail's
+	/// writing page is a panel.
 	/// </summary>
 	static readonly (Type owner, string path, Type component)[] partComponents =
 	{
@@ -112,6 +116,16 @@ public static class Scene
 		(typeof(NCellNpc), "start1/start1", typeof(UISprite)),
 		(typeof(NCellNpc), "start2/start2", typeof(UISprite)),
 		(typeof(NCellNpc), "start3/start3", typeof(UISprite)),
+		(typeof(NPanelMail), "PanelContent02/PanelContent02", typeof(UIPanel)),
+	};
+
+	/// <summary>
+	/// The pages of a UIGridPage (at path in prefabs with the owner script): the view each page
+	/// carries; the grid shows the page in view and the two beside it.
+	/// </summary>
+	static readonly (Type owner, string path, Type view)[] pages =
+	{
+		(typeof(NPanelArsenalTotal), "gridPage/gridPage", typeof(NPanelArsenalCell)),
 	};
 
 	/// <summary>
@@ -133,6 +147,12 @@ public static class Scene
 	/// runs as fast as it can.
 	/// </summary>
 	static bool realTime;
+
+	/// <summary>
+	/// Set, networked frames don't wait for the wall clock: each only gives the server's replies a
+	/// moment to come (the tests, where the server runs in-process).
+	/// </summary>
+	public static bool fastNetwork;
 
 	/// <summary>
 	/// The component types the prefab at a Resources path carries, or null: no such asset.
@@ -183,17 +203,23 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// The panels by their pName: each NAbsPanel subclass that declares one.
+	/// The panels by their pName: each NAbsPanel subclass that declares one (any case); the others,
+	/// whose self() asks for a name written out, by their class name: NPanelWaiting is
+	/// "PanelWaiting", UIPExploreMain "PanelExploreMain".
 	/// </summary>
 	static Dictionary<string, Type> findPanels()
 	{
 		Dictionary<string, Type> found = new Dictionary<string, Type>();
 		foreach (Type t in typeof(NAbsPanel).Assembly.GetTypes())
 		{
-			FieldInfo f = t.GetField("pName", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+			FieldInfo f = t.GetField("pName", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly | BindingFlags.IgnoreCase);
 			if (t.IsSubclassOf(typeof(NAbsPanel)) && f != null && f.FieldType == typeof(string))
 			{
 				found[(string)f.GetValue(null)] = t;
+			}
+			else if (t.IsSubclassOf(typeof(NAbsPanel)) && Regex.IsMatch(t.Name, "^(N|UI)P"))
+			{
+				found[Regex.Replace(t.Name, "^(N|UI)P(anel)?", "Panel")] = t;
 			}
 		}
 		return found;
@@ -201,37 +227,52 @@ public static class Scene
 
 	/// <summary>
 	/// What a real prefab has and a placeholder lacks: the parts found by a number, a unit's
-	/// collider, art for its blank parts (a Renderer, which draws nothing here), sprites under its
-	/// fading tweens, a group around each part (as widgets sit in buttons and groups), the parts'
+	/// collider, a bullet's speed curve, art for its blank parts (a Renderer, which draws nothing here), sprites under its
+	/// fading tweens, a collider on its input fields, a group around each part (as widgets sit in buttons and groups), the parts'
 	/// components, a button for each click handler of its scripts (a UIButtonMessage calling
-	/// OnClickXxx on the script's object, on a child named Xxx), and its panels saved inactive
-	/// until NPanelManager shows them.
+	/// OnClickXxx on the script's object, on a child named Xxx), the materials its arrays pick
+	/// from, its panels saved inactive until NPanelManager shows them, and the pages of its page
+	/// grid.
 	/// </summary>
 	static void completePrefab(GameObject go)
 	{
 		Transform[] parts = go.GetComponentsInChildren<Transform>();
 		foreach (var row in numberedParts)
 		{
-			for (int i = row.first; go.GetComponent(row.owner) != null && i <= row.last; i++)
+			// The owner script may also sit in a part (a hero patch's unit cell).
+			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
 			{
-				Transform parent = go.transform.Find(string.Format(row.parent, i));
-				GameObject part = new GameObject(i.ToString());
-				part.transform.parent = parent;
-				if (row.handler != null)
+				for (int i = row.first; i <= row.last; i++)
 				{
-					UIButtonMessage message = part.AddComponent<UIButtonMessage>();
-					while (!Array.Exists(parent.GetComponents<MonoBehaviour>(), mb => handlers(mb.GetType()).Exists(m => m.Name == row.handler)))
+					Transform parent = owner.transform.Find(string.Format(row.parent, i));
+					if (parent == null)
 					{
-						parent = parent.parent;
+						break;
 					}
-					message.target = parent.gameObject;
-					message.functionName = row.handler;
+					GameObject part = new GameObject(i.ToString());
+					part.transform.parent = parent;
+					if (row.handler != null)
+					{
+						UIButtonMessage message = part.AddComponent<UIButtonMessage>();
+						while (!Array.Exists(parent.GetComponents<MonoBehaviour>(), mb => handlers(mb.GetType()).Exists(m => m.Name == row.handler)))
+						{
+							parent = parent.parent;
+						}
+						message.target = parent.gameObject;
+						message.functionName = row.handler;
+					}
 				}
 			}
 		}
 		if (go.GetComponent<SUnit>() != null)
 		{
 			go.AddComponent<BoxCollider>();
+		}
+		// A bullet's flight: the share of the way covered goes from 0 to 1 (a blank curve keeps it
+		// at the muzzle, where it never hits).
+		foreach (FBullet bullet in go.GetComponentsInChildren<FBullet>())
+		{
+			bullet.speedCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
 		}
 		foreach (Transform part in parts)
 		{
@@ -243,6 +284,11 @@ public static class Scene
 			if ((part.GetComponent<TweenColor>() != null || part.GetComponent<TweenAlpha>() != null) && part.GetComponent<UIWidget>() == null)
 			{
 				part.gameObject.AddComponent<UISprite>();
+			}
+			// An input field takes taps.
+			if (part.GetComponent<UIInput>() != null && part.GetComponent<Collider>() == null)
+			{
+				part.gameObject.AddComponent<BoxCollider>();
 			}
 			if (part != go.transform)
 			{
@@ -256,6 +302,17 @@ public static class Scene
 			if (go.GetComponent(row.owner) != null)
 			{
 				go.transform.Find(row.path).gameObject.AddComponent(row.component);
+			}
+		}
+		// The looks a script picks from a material array: a wall's five levels, the five flags.
+		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
+		{
+			foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.FieldType == typeof(Material[]) && f.GetValue(mb) == null)
+				{
+					f.SetValue(mb, Enumerable.Range(0, 5).Select(i => new Material(Shader.Find("Diffuse")) { mainTexture = new Texture() { name = f.Name + i } }).ToArray());
+				}
 			}
 		}
 		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
@@ -281,6 +338,25 @@ public static class Scene
 		foreach (NAbsPanel panel in go.GetComponentsInChildren<NAbsPanel>())
 		{
 			panel.gameObject.SetActive(false);
+		}
+		// Pages, whose panels show with the page.
+		foreach (var row in pages)
+		{
+			for (int i = 0; go.GetComponent(row.owner) != null && i < 3; i++)
+			{
+				GameObject page = StandIn.placeholder("page" + i, row.view);
+				foreach (Transform t in page.GetComponentsInChildren<Transform>())
+				{
+					for (int k = 0; k < t.childCount; k++)
+					{
+						if (t.GetChild(k).GetComponent<NAbsPanel>() != null)
+						{
+							t.GetChild(k).gameObject.SetActive(true);
+						}
+					}
+				}
+				page.transform.parent = go.transform.Find(row.path);
+			}
 		}
 	}
 
@@ -355,6 +431,7 @@ public static class Scene
 		GlVar.isTasteMode = GlVar.newGuidMode = false;
 		GlVar.userInfor = null;
 		GlVar.islandInfor = null;
+		Utl.adjustTime(DateTime.Now.Ticks / 10000);
 
 		GameObject main = new GameObject("Main");
 		Cfg cfg = main.AddComponent<Cfg>();
@@ -418,6 +495,9 @@ public static class Scene
 		add("PlaceMark", island.transform, typeof(SPanelRoot));
 		add("Celebrate", island.transform, typeof(SCelebrateEffect));
 		add("Astar", null, typeof(AstarPath));
+		// The platform's store and services (the shop's payments, the mail's feedback); its SDK
+		// answers nothing here.
+		add("PlfND91And", null, typeof(PlfND91And));
 		cfg.s_buildingRoot = add("Buildings", island.transform).transform;
 		cfg.s_wallRoot = add("Walls", island.transform);
 		cfg.s_treeRoot = add("Trees", island.transform, typeof(CombineChildren)).GetComponent<CombineChildren>();
@@ -448,7 +528,14 @@ public static class Scene
 	{
 		if (!realTime && !Cfg.self.isNetwork)
 		{
-			StandIn.wait(seconds);
+			// The frames run ahead of the wall clock, so the game's own clock (Utl.nowMS: building
+			// times, a defence's shots) is moved on with them, as the two go together on a device.
+			for (float left = seconds; left > 1e-6f; left -= 1f / 30f)
+			{
+				float dt = Math.Min(1f / 30f, left);
+				Utl.adjustTime(Utl.nowMS() + (long)Math.Round(dt * 1000));
+				StandIn.frame(dt);
+			}
 			return;
 		}
 		Stopwatch clock = Stopwatch.StartNew();
@@ -456,6 +543,11 @@ public static class Scene
 		{
 			StandIn.frame(1f / 30f);
 			t += 1f / 30f;
+			if (fastNetwork)
+			{
+				Thread.Sleep(2);
+				continue;
+			}
 			int ahead = (int)(t * 1000 - clock.ElapsedMilliseconds);
 			if (ahead > 0)
 			{

@@ -173,14 +173,17 @@ public class DBUser {
 	}
 
 	/// <summary>
-	/// An entry for gid must already exist. A missing one casts to null, and adding to its num then
-	/// throws.
+	/// A missing entry (taste mode's starter profile has none) is made for gid, counting from zero.
 	/// </summary>
 	public void addHeroPatchs (int gid, int num)
 	{
 		if (this.heroPatchs == null)
 			return;
 		DBHeroPatch patch = (DBHeroPatch)this.heroPatchs [gid];
+		if (patch == null) {
+			patch = new DBHeroPatch ();
+			patch.gid = gid;
+		}
 		patch.num += num;
 		this.heroPatchs [gid] = patch;
 	}

@@ -376,25 +376,33 @@ public static class DBUtl
 
 	/// <summary>
 	/// Builders not at work: the player's builders less the buildings upgrading (BState.Upgrading)
-	/// whose level takes build time, as SIsland sends workers to them.
+	/// whose level takes build time, as SIsland sends workers to them. The selected building counts
+	/// too: its cells are out of the layout while it may be moved (SUnitScene.doOnFocus).
 	/// </summary>
 	public static int getFreeBuilders()
 	{
 		int busy = 0;
-		foreach (DictionaryEntry de in homeIsland().layoutOfDock)
+		Hashtable dock = homeIsland().layoutOfDock;
+		foreach (DictionaryEntry de in dock)
 		{
 			DBIslandGridCell cell = de.Value as DBIslandGridCell;
-			if (cell == null || cell.gid <= 0 || cell.gIndex != (int)de.Key || cell.state != BState.Upgrading)
-			{
-				continue;
-			}
-			DBBuilding b = DBCFBuilding.getbyGIDAndLev(cell.gid, Math.Max(1, cell.lev));
-			if (b != null && b.BuildTimeM > 0)
+			if (cell != null && cell.gid > 0 && cell.gIndex == (int)de.Key && atWork(cell))
 			{
 				busy++;
 			}
 		}
+		SUnitScene held = GlVar.selectedBuilding;
+		if (held != null && isHome() && !dock.ContainsValue(held.data) && atWork(held.data))
+		{
+			busy++;
+		}
 		return Math.Max(0, GlVar.userInfor.maxOrderNum - busy);
+	}
+
+	static bool atWork(DBIslandGridCell cell)
+	{
+		DBBuilding b = DBCFBuilding.getbyGIDAndLev(cell.gid, Math.Max(1, cell.lev));
+		return cell.state == BState.Upgrading && b != null && b.BuildTimeM > 0;
 	}
 
 	/// <summary>

@@ -22,14 +22,15 @@ public class Main : MonoBehaviour
 	public bool isCheckAnybody {
 		get { return _isCheckAnybody; }
 		set {
-			// A new session first fetches what only changes on the server's side.
-			if (value && !_isCheckAnybody) {
+			bool starting = value && !_isCheckAnybody;
+			_isCheckAnybody = value;
+			// A new session first fetches what only changes on the server's side, and polls at once.
+			if (starting) {
 				Net.service.getAchievements();
 				Net.service.refreshHeros();
 				Net.service.getOwnClan();
 				checkAnybody();
 			}
-			_isCheckAnybody = value;
 		}
 	}
 

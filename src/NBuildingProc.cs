@@ -723,6 +723,7 @@ public class NBuildingProc : MonoBehaviour
 
         // BuildTimeM is in minutes and is converted to milliseconds here, e.g. 2 becomes 120000.
         Net.rmObs(obs.data.bid, obs.attr.BuildRscType, targetVal, gem, obs.attr.BuildTimeM * 1000 * 60, obs.attr.BuildRscType, 0);
+        SIsland.self.headquarters.storageRes(obs.attr.BuildRscType, -targetVal);
 
         if (obs.isObstruct)
         {

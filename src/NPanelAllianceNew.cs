@@ -125,6 +125,7 @@ public class NPanelAllianceNew : NAbsPanel
 			goldNum = (int)GlVar.islandInfor.gold;
 		}
 
+		GlVar.userInfor.crystal -= gem;
 		SIsland.self.headquarters.storageRes ("g", -goldNum);
 		NPanelMain._self.refreshRes ();
 		Net.createClan(clanIcon, InputName.text.Trim(), InputDesc.text.Trim(), "g", goldNum,gem);

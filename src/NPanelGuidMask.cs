@@ -444,9 +444,9 @@ public class NPanelGuidMask : NAbsPanel
 		SBuilding b = null;
 		for(int i=0; i<c; i++) {
 			b = sb[i] as SBuilding;
-			// The step counts as done once a building with this gid has left both normal and
-			// broken, that is, once the instant-finish request has put it into some other state.
-			if(b.gid==gid && b.data.state!=BState.Idle && b.data.state!=BState.Destroied){
+			// The step counts as done once a building with this gid is neither being built nor
+			// broken, that is, once the instant finish (or its time) has built it.
+			if(b.gid==gid && b.data.state!=BState.Upgrading && b.data.state!=BState.Destroied){
 				return true;
 			}
 		}

@@ -3,7 +3,8 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
-/// Points the engine stand-in at the repository's Assets folder, wherever the tests are built.
+/// Points the engine stand-in at the repository's Assets folder, wherever the tests are built, and
+/// lets networked frames run without waiting for the wall clock.
 /// </summary>
 static class Setup
 {
@@ -11,6 +12,7 @@ static class Setup
 	internal static void init()
 	{
 		StandIn.dataPath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source()), "..", "Assets"));
+		Scene.fastNetwork = true;
 	}
 
 	static string source([CallerFilePath] string file = "")

@@ -62,12 +62,13 @@ namespace Server
 		}
 
 		/// <summary>
-		/// A building or obstacle of the island by its client id.
+		/// A building of the island by its client id; obstacle: a wall, decoration or obstacle,
+		/// whose ids the client counts apart (maxObstId) from the other buildings' (maxBuidId).
 		/// </summary>
-		public NBuild build(int bid)
+		public NBuild build(int bid, bool obstacle = false)
 		{
 			foreach (NBuild b in builds) {
-				if (b.client_id == bid)
+				if (b.client_id == bid && (b.type == SType.TWall || b.type == SType.TDecoration || b.type == SType.TObstruct) == obstacle)
 					return b;
 			}
 			throw new Refusal(-1, "no building " + bid);

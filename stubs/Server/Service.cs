@@ -216,15 +216,15 @@ namespace Server
 		}
 
 		/// <summary>
-		/// The chats the player hasn't had yet that it may read: public ones, its private ones and
-		/// its alliance's.
+		/// The chats the player hasn't had yet that it may read: public ones, those to it and its
+		/// alliance's; not its own, which the client files itself once they are sent.
 		/// </summary>
 		public object[] getNChats(Player p)
 		{
 			NChats m = new NChats() { lists = new ArrayList() };
 			foreach (NChat c in chats) {
-				if (c.ncid > p.lastChat && (c.type == 1
-						|| (c.type == 2 && (c.toPName == p.info.pname || c.uuid == p.info.pid))
+				if (c.ncid > p.lastChat && c.uuid != p.info.pid && (c.type == 1
+						|| (c.type == 2 && c.toPName == p.info.pname)
 						|| (c.type == 3 && (string)chatClans[c.ncid] == p.info.clancid)))
 					m.lists.Add(c);
 			}
@@ -355,7 +355,7 @@ namespace Server
 		{
 			List<NBuild> walls = new List<NBuild>();
 			foreach (NInt n in wallBids.intes)
-				walls.Add(p.build(n.val));
+				walls.Add(p.build(n.val, true));
 			p.pay(rscType, cost, crystal);
 			foreach (NBuild w in walls)
 				w.lvl++;
@@ -379,18 +379,17 @@ namespace Server
 
 		public object[] removeBuild(Player p, int bid, string rscType, int cost, int crystal, int timeMs, string refundRscType, int refund)
 		{
-			return remove(p, bid, rscType, cost, crystal, timeMs, refundRscType, refund);
+			return remove(p, p.build(bid), rscType, cost, crystal, timeMs, refundRscType, refund);
 		}
 
 		public object[] removeObst(Player p, int bid, string rscType, int cost, int crystal, int timeMs, string refundRscType, int refund)
 		{
-			return remove(p, bid, rscType, cost, crystal, timeMs, refundRscType, refund);
+			return remove(p, p.build(bid, true), rscType, cost, crystal, timeMs, refundRscType, refund);
 		}
 
 		// Paid for and refunded now; gone now, or once its time is up (finishRemove...).
-		object[] remove(Player p, int bid, string rscType, int cost, int crystal, int timeMs, string refundRscType, int refund)
+		object[] remove(Player p, NBuild b, string rscType, int cost, int crystal, int timeMs, string refundRscType, int refund)
 		{
-			NBuild b = p.build(bid);
 			if (b.gid == DBGIDS.Headquarters)
 				throw new Refusal(-1, "the headquarters stays");
 			needBuilder(p, b, timeMs);
@@ -405,19 +404,18 @@ namespace Server
 
 		public object[] finishRemoveBuild(Player p, int bid, int crystal)
 		{
-			return finishRemove(p, bid, crystal);
+			return finishRemove(p, p.build(bid), crystal);
 		}
 
 		public object[] finishRemoveObst(Player p, int bid, int crystal)
 		{
-			return finishRemove(p, bid, crystal);
+			return finishRemove(p, p.build(bid, true), crystal);
 		}
 
-		object[] finishRemove(Player p, int bid, int crystal)
+		object[] finishRemove(Player p, NBuild b, int crystal)
 		{
-			NBuild b = p.build(bid);
 			if (b.cooldown == 0)
-				throw new Refusal(-1, "no removal under way at " + bid);
+				throw new Refusal(-1, "no removal under way at " + b.client_id);
 			p.pay(string.Empty, 0, crystal);
 			p.builds.Remove(b);
 			if (b.type == SType.TObstruct)
@@ -433,7 +431,7 @@ namespace Server
 
 		public object[] moveObst(Player p, int bid, int gIndex)
 		{
-			p.build(bid).pos_index = gIndex;
+			p.build(bid, true).pos_index = gIndex;
 			return none;
 		}
 
@@ -754,8 +752,9 @@ namespace Server
 				d.count("DefenseWinNum", 1);
 			p.count("DBuildingNum", blastBuildings.bcids.Count);
 			foreach (object bcid in blastBuildings.bcids) {
-				NBuild b = d.builds.Find(x => x.client_id == Convert.ToInt32(bcid));
-				if (b != null && b.type == SType.TTrap)
+				// A trap's id is a building id, which an obstacle's id may share.
+				NBuild b = d.builds.Find(x => x.client_id == Convert.ToInt32(bcid) && x.type == SType.TTrap);
+				if (b != null)
 					b.state = BState.Destroied;
 			}
 			int mid = ++d.mailSeq;

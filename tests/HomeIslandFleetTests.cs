@@ -1,0 +1,244 @@
+using System;
+using System.Collections;
+using Server;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs B.2 21-26 of the home island: ships trained in an arsenal, ship research, spells, heroes
+/// and their strengthening, the storage overview.
+/// </summary>
+[Collection("Game")]
+public class HomeIslandFleetTests
+{
+	/// <summary>
+	/// The ship cell of that kind on the arsenal's page, as the Produce action opened it.
+	/// </summary>
+	static NCellArsenal shipCell(int gid)
+	{
+		Home.tap(Home.unit(DBGIDS.Arsenal));
+		Home.action("Produce");
+		Scene.run(0.2f);
+		return Array.Find(NPanelArsenalTotal.currPage.gridShip.GetComponentsInChildren<NCellArsenal>(), c => c.data.gid == gid);
+	}
+
+	static int ships(int gid)
+	{
+		int num = 0;
+		foreach (DBIslandUnit u in GlVar.islandInfor.ships)
+		{
+			num += u.gid == gid ? u.num : 0;
+		}
+		return num;
+	}
+
+	[Fact]
+	public void shipsOrderedInTheArsenalArePaidForAndJoinTheFleetWhenTrained()
+	{
+		Home.offline(island => island.layoutOfDock[1773] = Home.cell(1, DBGIDS.Arsenal, 1, 1773));
+		SBuildingArsenal arsenal = (SBuildingArsenal)Home.unit(DBGIDS.Arsenal);
+
+		// A kind the arsenal's level does not make yet is refused.
+		NCellArsenal locked = shipCell(1009);
+		locked.gameObject.SendMessage("OnClick");
+		Assert.Empty(arsenal.featureData.creatingShips);
+
+		NCellArsenal marine = Array.Find(NPanelArsenalTotal.currPage.gridShip.GetComponentsInChildren<NCellArsenal>(), c => c.data.gid == 1008);
+		marine.gameObject.SendMessage("OnClick");
+		marine.gameObject.SendMessage("OnClick");
+		Scene.run(0.2f);
+		Assert.Equal(1000 - 2 * 25, GlVar.islandInfor.oil);
+		Assert.Equal(0, ships(1008));
+
+		// 20 seconds each.
+		Scene.run(2 * 20 + 2);
+		Assert.Equal(2, ships(1008));
+		Assert.Equal("2/20", NPanelArsenalTotal.currPage.LabelCurSpace.text);
+	}
+
+	[Fact]
+	public void aGuestsShipsAreFinishedWithGemsAndTheServerAgrees()
+	{
+		GameServer server = GameServer.start(0);
+		try
+		{
+			Home.online(server);
+			long crystal = GlVar.userInfor.crystal;
+			int before = ships(1008);
+			shipCell(1008).gameObject.SendMessage("OnClick");
+			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_ProduceArmy));
+			Scene.run(0.2f);
+			Assert.True(Scene.click("panelArsenal/ButtonProc"));
+			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_FastFinishProduceArmy));
+			Scene.run(0.2f);
+
+			Assert.Equal(before + 1, ships(1008));
+			Assert.True(GlVar.userInfor.crystal < crystal);
+		}
+		finally
+		{
+			Home.stop(server);
+		}
+	}
+
+	/// <summary>
+	/// A headquarters at level 4 (spells, research), a tech centre and an oil storage with 6000 oil.
+	/// </summary>
+	static void researchIsland(DBIsland island)
+	{
+		((DBIslandGridCell)island.layoutOfDock[1953]).lev = 4;
+		island.layoutOfDock[1773] = Home.cell(1, DBGIDS.TechnologicalCenter, 1, 1773);
+		island.layoutOfDock[2322] = Home.cell(2, DBGIDS.OilStorage, 3, 2322);
+		island.oil = 6000;
+	}
+
+	static void research(int gid)
+	{
+		NPanelTechCenter centre = NPanelTechCenter.self();
+		Array.Find(centre.grid.GetComponentsInChildren<NCellUnit>(), c => ((SubUnitSimple)c.data).gid == gid).gameObject.SendMessage("OnClick");
+		Scene.run(0.2f);
+		Assert.True(Scene.click("PanelUnitInfor/ButtonProc"));
+		Scene.run(0.2f);
+	}
+
+	[Fact]
+	public void aShipIsResearchedOneAtATimeAndFinishedWithGems()
+	{
+		Home.offline(researchIsland);
+		Home.tap(Home.unit(DBGIDS.TechnologicalCenter));
+		Home.action("Study");
+		Scene.run(0.2f);
+
+		// Marines to level 2: 5000 oil and 6 hours.
+		research(1008);
+		DBBuildingFeatureTech tech = GlVar.islandInfor.TechCenterFeature;
+		Assert.Equal(1000, GlVar.islandInfor.oil);
+		Assert.Equal(1008, tech.currUpTechGid);
+
+		// The centre is busy: another ship waits.
+		research(1016);
+		Assert.Equal(1008, tech.currUpTechGid);
+		Assert.True(Scene.click("panelAlert/Ok"));
+		Scene.run(0.2f);
+
+		Assert.True(Scene.click("PanelTechCenter/ButtonProc"));
+		Scene.run(0.2f);
+		Assert.Equal(2, (int)tech.techMapShip[1008]);
+		Assert.Equal(0, tech.currUpTechGid);
+		Assert.Equal(2000 - DBUtl.timeToGems(6 * 3600), GlVar.userInfor.crystal);
+	}
+
+	[Fact]
+	public void aSpellIsBoughtUpToWhatTheHeadquartersAllows()
+	{
+		Home.offline(researchIsland);
+		Assert.True(Scene.click("PanelMain/Skill"));
+		Scene.run(0.2f);
+		NCellSkill airRaid = Array.Find(NPanelSkill.self().grid.GetComponentsInChildren<NCellSkill>(), c => c.data.GID == 3000);
+		NCellSkill cure = Array.Find(NPanelSkill.self().grid.GetComponentsInChildren<NCellSkill>(), c => c.data.GID == 3001);
+
+		// 7500 oil: the island has 6000, gems make up the rest; taste mode adds the spell at once.
+		airRaid.gameObject.SendMessage("OnClick");
+		Scene.run(0.2f);
+		Assert.True(Scene.click("PanelCrystalExchange/OK"));
+		Assert.Equal(1, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3000)));
+		Assert.Equal(2000 - DBUtl.resToGems(1500), GlVar.userInfor.crystal);
+
+		// The headquarters at level 4 allows one air raid and no cure.
+		airRaid.gameObject.SendMessage("OnClick");
+		cure.gameObject.SendMessage("OnClick");
+		Scene.run(0.2f);
+		Assert.IsType<NPanelSkill>(NPanelManager.topPanel);
+		Assert.Equal(1, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3000)));
+		Assert.Equal(0, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3001)));
+	}
+
+	/// <summary>
+	/// The hero door's pets, and a tap on the hero's cell confirmed.
+	/// </summary>
+	static void summon(int gid)
+	{
+		Home.tap(Home.unit(DBGIDS.CallHeroDoor));
+		Home.action("Pet");
+		Scene.run(0.2f);
+		Array.Find(NPanelHero.self().grid.GetComponentsInChildren<NCellHero>(), c => c.data.gid == gid).gameObject.SendMessage("OnClick");
+		Scene.run(0.2f);
+		Assert.True(Scene.click("panelAlert/Ok"));
+	}
+
+	[Fact]
+	public void aGuestSummonsAHeroForGemsAndItComesOutOnTheIsland()
+	{
+		GameServer server = GameServer.start(0);
+		try
+		{
+			Home.online(server);
+			long crystal = GlVar.userInfor.crystal;
+			summon(1020);
+			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_BuyHero));
+			Scene.run(0.2f);
+
+			Assert.Equal(1, ((DBHero)GlVar.islandInfor.heros[1020]).state);
+			Assert.Equal(crystal - 380, GlVar.userInfor.crystal);
+			Assert.IsType<SHeroDragon>(SIsland.self.ships[SIsland.self.ships.Count - 1]);
+		}
+		finally
+		{
+			Home.stop(server);
+		}
+	}
+
+	[Fact]
+	public void nineLifePatchesStrengthenAGuestsHeroPayingTheGoldShortWithGems()
+	{
+		GameServer server = GameServer.start(0);
+		try
+		{
+			Home.online(server);
+			summon(1020);
+			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_BuyHero));
+			Home.close();
+			// A box of 90 patches from the gem shop (a third or so of each kind), which the
+			// player's record shows from the next login.
+			Net.buyTreasureBox(100, 90);
+			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_OpenTreasureBox));
+			Scene.run(0.2f);
+			Net.loginUPlayer(Utl.uuid());
+			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_LoginUPlayer));
+			Scene.run(0.2f);
+			DBHeroPatch life = (DBHeroPatch)GlVar.userInfor.heroPatchs[1];
+			int patches = life.num;
+			DBHero dragon = (DBHero)GlVar.islandInfor.heros[1020];
+			int hitpoints = dragon.Hitpoints;
+
+			Home.tap(Home.unit(DBGIDS.CallHeroDoor));
+			Home.action("Strengthen");
+			Scene.run(0.2f);
+			// 10000 gold and oil for the first; the island has less, the rest is in gems.
+			Assert.True(Scene.click("heroPatch1/ButtonStrengthen"));
+			Scene.run(0.2f);
+			Assert.True(Scene.click("panelAlert/Ok"));
+			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_AddHeroEnergy));
+			Scene.run(0.2f);
+
+			Assert.Equal(patches - 9, life.num);
+			Assert.Equal(hitpoints + 100, dragon.Hitpoints);
+		}
+		finally
+		{
+			Home.stop(server);
+		}
+	}
+
+	[Fact]
+	public void theStorageOverviewListsTheShipsInStock()
+	{
+		// Not wired: NBuildingProc.showStorehouse, which no action calls, shows it so.
+		Home.offline(island => island.ships.Add(new DBIslandUnit() { type = 1000, gid = 1008, lev = 1, num = 7, bid = 1 }));
+		NPanelManager.showTopPanel(NPanelStorage.self(), true);
+		Scene.run(0.2f);
+		NCellUnit cell = NPanelStorage.self().gridShips.GetComponentsInChildren<NCellUnit>()[0];
+		Assert.Equal(1008, ((SubUnitSimple)cell.data).gid);
+		Assert.Equal("7", ((SubUnitSimple)cell.data).text1);
+	}
+}
