@@ -121,11 +121,15 @@ public static class Scene
 
 	/// <summary>
 	/// The pages of a UIGridPage (at path in prefabs with the owner script): the view each page
-	/// carries; the grid shows the page in view and the two beside it.
+	/// carries, and the cells it holds under its part at cells, cell prefabs named by their number,
+	/// count a page up to last (page 0 holds 1..count, page 1 the next count); the grid shows the
+	/// page in view and the two beside it.
 	/// </summary>
-	static readonly (Type owner, string path, Type view)[] pages =
+	static readonly (Type owner, string path, Type view, string cells, string cell, int count, int last)[] pages =
 	{
-		(typeof(NPanelArsenalTotal), "gridPage/gridPage", typeof(NPanelArsenalCell)),
+		(typeof(NPanelArsenalTotal), "gridPage/gridPage", typeof(NPanelArsenalCell), null, null, 0, 0),
+		// The campaign's 55 NPC islands, twenty a page.
+		(typeof(NPanelNpcPirate), "gridPage/gridPage", typeof(NCellNpcGroup), "cellRoot/cellRoot", "prefab/ui/cell/cellNpc", 20, 55),
 	};
 
 	/// <summary>
@@ -227,12 +231,12 @@ public static class Scene
 
 	/// <summary>
 	/// What a real prefab has and a placeholder lacks: the parts found by a number, a unit's
-	/// collider, a bullet's speed curve, art for its blank parts (a Renderer, which draws nothing here), sprites under its
+	/// collider, a bullet's and an air raid's progress curve, art for its blank parts (a Renderer, which draws nothing here), sprites under its
 	/// fading tweens, a collider on its input fields, a group around each part (as widgets sit in buttons and groups), the parts'
 	/// components, a button for each click handler of its scripts (a UIButtonMessage calling
 	/// OnClickXxx on the script's object, on a child named Xxx), the materials its arrays pick
 	/// from, its panels saved inactive until NPanelManager shows them, and the pages of its page
-	/// grid.
+	/// grid with their cells.
 	/// </summary>
 	static void completePrefab(GameObject go)
 	{
@@ -268,11 +272,15 @@ public static class Scene
 		{
 			go.AddComponent<BoxCollider>();
 		}
-		// A bullet's flight: the share of the way covered goes from 0 to 1 (a blank curve keeps it
-		// at the muzzle, where it never hits).
+		// A bullet's flight and an air raid's drop: the share of the way covered goes from 0 to 1 (a
+		// blank curve keeps it where it starts, and it never lands).
 		foreach (FBullet bullet in go.GetComponentsInChildren<FBullet>())
 		{
 			bullet.speedCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+		}
+		foreach (SAttackAirRaid raid in go.GetComponentsInChildren<SAttackAirRaid>())
+		{
+			raid.disCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
 		}
 		foreach (Transform part in parts)
 		{
@@ -354,6 +362,10 @@ public static class Scene
 							t.GetChild(k).gameObject.SetActive(true);
 						}
 					}
+				}
+				for (int k = 1; k <= row.count && i * row.count + k <= row.last; k++)
+				{
+					add((i * row.count + k).ToString(), page.transform.Find(row.cells), resolve(row.cell));
 				}
 				page.transform.parent = go.transform.Find(row.path);
 			}
@@ -453,6 +465,10 @@ public static class Scene
 		NPanelGuidMask mask = add(NPanelGuidMask.pName, panelRoot.transform, typeof(NPanelGuidMask), typeof(BoxCollider)).GetComponent<NPanelGuidMask>();
 		mask.backBoxCoolider = mask.GetComponent<BoxCollider>();
 		mask.viewCamera.gameObject.AddComponent<UIViewport>();
+		// The campaign's panel, whose first NPC cell and attack button the guide points at.
+		NPanelNpcPirate pirate = add(NPanelNpcPirate.pName, panelRoot.transform, typeof(NPanelNpcPirate)).GetComponent<NPanelNpcPirate>();
+		mask._NPCCell = pirate.transform.Find("gridPage/gridPage/page0/cellRoot/cellRoot/1");
+		mask._NpcAttack = pirate.ButtonAttack.transform;
 		add("PanelPublic", ui.transform, typeof(NPanelPublic));
 		add("HUDRoot", ui.transform, typeof(HUDRoot));
 		cfg.u_PanelScreenTouch = add("ScreenTouch", ui.transform, typeof(MyUIDragObject)).GetComponent<MyUIDragObject>();

@@ -1096,7 +1096,7 @@ private Transform getCanCollectResBuilding(){
 	SBuilding b = null;
 	for(int i=0; i<c; i++) {
 		b = SIsland.self.buildings[i] as SBuilding;
-		// The first resource building whose state is hasbuff is the one that can be collected.
+		// The first resource building whose state is Collect is the one that can be collected.
 		// Returns null if none, which leaves the step without a hole.
 		if((b as SBuildingRes)!=null && b.data.state == BState.Collect) {
 			return b.transform;

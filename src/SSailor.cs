@@ -88,7 +88,7 @@ public class SSailor : SShip
 
 	public IEnumerator _doAttack()
 	{
-        // In defense mode sailors never attack from this loop.
+        // In normal mode (the home island) sailors never attack from this loop.
         if (this.isDead || GlVar.gameMode == GameMode.normal)
             yield return null;
 		else if (target == null || target.isDead || state != State.attack
@@ -188,7 +188,7 @@ public class SSailor : SShip
         if (!attr.IsFlying)
         {
             this.mbody.localPosition = Vector3.zero;
-            // Only in defense and visit modes is the body raised by 1 when the sailor stands on a
+            // Only in normal and visit modes is the body raised by 1 when the sailor stands on a
             // wall cell.
             if (GlVar.gameMode == GameMode.normal || 
 				GlVar.gameMode == GameMode.visit)

@@ -43,8 +43,8 @@ public class STrap : SBuilding {
 			}
 		}
 
-		// State 6 marks a spent trap; the repair marker is shown only in City and visit, never in
-		// battle.
+		// State 6 marks a spent trap; the repair marker is shown only in normal and visit modes,
+		// never in battle.
 		if(data.state == 6)
 		{
 			if(GlVar.gameMode == GameMode.normal || GlVar.gameMode == GameMode.visit)

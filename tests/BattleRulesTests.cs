@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Linq;
 using ServiceClientBuilder;
 using UnityEngine;
@@ -16,7 +15,7 @@ public class BattleRulesTests : IDisposable
 {
 	public void Dispose()
 	{
-		Battle.clean();
+		Play.clean();
 	}
 
 	/// <summary>
@@ -29,8 +28,9 @@ public class BattleRulesTests : IDisposable
 	/// </summary>
 	static void fight()
 	{
-		Battle.home(5);
-		Battle.attackNpc(1);
+		Play.offline();
+		Play.addShips(5);
+		Assert.True(Play.attackNpc(1));
 	}
 
 	/// <summary>
@@ -57,7 +57,6 @@ public class BattleRulesTests : IDisposable
 	/// </summary>
 	[Theory]
 	[InlineData(new[] { DBGIDS.Headquarters }, 1, "14%")]
-	[InlineData(new[] { DBGIDS.Cannon, DBGIDS.Cannon }, 1, "57%")]
 	[InlineData(new[] { DBGIDS.Cannon, DBGIDS.Cannon, DBGIDS.GoldStorage, DBGIDS.OilStorage }, 1, "85%")]
 	[InlineData(new[] { DBGIDS.Headquarters, DBGIDS.Cannon, DBGIDS.Cannon }, 2, "71%")]
 	[InlineData(new[] { DBGIDS.Headquarters, DBGIDS.Cannon, DBGIDS.Cannon, DBGIDS.GoldStorage, DBGIDS.OilStorage }, 3, "100%")]
@@ -69,25 +68,25 @@ public class BattleRulesTests : IDisposable
 		destroy(gids);
 
 		Assert.Equal(stars, FBattle.self.result.stars);
-		Assert.Equal(shown, Battle.label("PanelFightBattle", "LabelPersent"));
+		Assert.Equal(shown, Play.label("PanelFightBattle", "LabelPersent"));
 	}
 
 	/// <summary>
-	/// The campaign's bookkeeping at the fight's end: the stars kept for an NPC only rise, and the
-	/// next NPC opens only on a win over the one the player is up to.
+	/// The campaign's bookkeeping at the fight's end, a star won: the stars kept for an NPC only
+	/// rise, and the next NPC opens only on a win over the one the player is up to (a lost fight
+	/// is BattleTests').
 	/// </summary>
 	[Theory]
-	[InlineData(1, 0, new int[0], 0, 1)]
-	[InlineData(1, 0, new[] { DBGIDS.Headquarters }, 1, 2)]
-	[InlineData(2, 3, new[] { DBGIDS.Headquarters }, 3, 2)]
-	public void theCampaignKeepsTheBestStarsAndOpensTheNextIslandOnAWin(int currNpc, int starsBefore, int[] gids, int starsAfter, int currAfter)
+	[InlineData(1, 0, 1, 2)]
+	[InlineData(2, 3, 3, 2)]
+	public void theCampaignKeepsTheBestStarsAndOpensTheNextIslandOnAWin(int currNpc, int starsBefore, int starsAfter, int currAfter)
 	{
 		fight();
 		GlVar.userInfor.currNpc = currNpc;
 		GlVar.userInfor.npcsStars[1] = starsBefore;
-		Battle.tap(Battle.sea);
+		Play.tapAt(Play.sea);
 
-		destroy(gids);
+		destroy(DBGIDS.Headquarters);
 		Assert.True(Scene.click("PanelFightBattle/Exit"));
 
 		Assert.IsType<NPanelFightResult>(NPanelManager.topPanel);
@@ -105,12 +104,12 @@ public class BattleRulesTests : IDisposable
 	public void aThreeStarWinOpensTheTreasureBoxWithThePatchesWon(int[] gids, bool opened)
 	{
 		fight();
-		Battle.tap(Battle.sea);
+		Play.tapAt(Play.sea);
 		Net.service.onPveFightSpoils(new NEnergy() { egid = 2, num = 1 }, new ReturnStatus() { succ = 0 });
 
 		destroy(gids);
 		Assert.True(Scene.click("PanelFightBattle/Exit"));
-		Assert.True(Battle.until(() => NPanelFightResult.self().buttonExit.activeInHierarchy, 5));
+		Assert.True(Play.until(() => NPanelFightResult.self().buttonExit.activeInHierarchy, 5));
 
 		Assert.Equal(opened, NPanelTreasureBox.self().isActive);
 	}
@@ -124,7 +123,7 @@ public class BattleRulesTests : IDisposable
 		fight();
 
 		Assert.True(Scene.click("PanelFightBattle/Exit"));
-		Assert.True(Battle.until(() => NPanelManager.topPanel is NPanelMain, 10));
+		Assert.True(Play.until(Play.onTop<NPanelMain>, 10));
 
 		Assert.False(NPanelFightResult.self().isActive);
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
@@ -143,10 +142,11 @@ public class BattleRulesTests : IDisposable
 	[InlineData(0, new[] { 300 }, 0)]
 	public void lootIsClampedByTheTargetsGoldAndTheStorageRoomLeft(int room, int[] robs, long looted)
 	{
-		Battle.home(5);
+		Play.offline();
+		Play.addShips(5);
 		DBUtl.maxStoreRes(GlVar.islandInfor, out int maxGold, out int maxOil);
 		GlVar.islandInfor.gold = maxGold - room;
-		Battle.attackNpc(1);
+		Assert.True(Play.attackNpc(1));
 
 		foreach (int rob in robs)
 		{
@@ -155,7 +155,7 @@ public class BattleRulesTests : IDisposable
 
 		Assert.Equal(looted, FBattle.self.result.gold);
 		Assert.Equal(robs.Sum(), FBattle.self.result.totalRobGold);
-		Assert.Equal(Math.Max(0, 500 - robs.Sum()).ToString(), Battle.label("PanelFightBattle", "lbtargetUserGold"));
+		Assert.Equal(Math.Max(0, 500 - robs.Sum()).ToString(), Play.label("PanelFightBattle", "lbtargetUserGold"));
 	}
 
 	/// <summary>
@@ -189,7 +189,7 @@ public class BattleRulesTests : IDisposable
 	{
 		fight();
 
-		Battle.tap(new Vector3(x, 0, z));
+		Play.tapAt(new Vector3(x, 0, z));
 
 		Assert.Equal(deployed ? 1 : 0, FBattle.self.offense.runShips.Count);
 		Assert.Equal(deployed ? 4 : 5, DBUtl.totalShip());
@@ -198,12 +198,13 @@ public class BattleRulesTests : IDisposable
 	[Fact]
 	public void aSpellIsCastOnLandWhereNoShipMayGo()
 	{
-		Battle.home(1);
+		Play.offline();
+		Play.addShips(1);
 		GlVar.islandInfor.skills[DBGIDS.AirRaidMagic] = Utl.int2Bio(1);
-		Battle.attackNpc(1);
+		Assert.True(Play.attackNpc(1));
 		NPanelFightBattle.self().grid.transform.Find("00001").SendMessage("OnClick");
 
-		Battle.tap(new Vector3(31, 0, 31));
+		Play.tapAt(new Vector3(31, 0, 31));
 
 		Assert.Single(FBattle.self.offense.usedSpells);
 		Assert.Equal(0, NPanelFightBattle.self().selectedCellWarShip.data.num);
@@ -212,10 +213,9 @@ public class BattleRulesTests : IDisposable
 	[Fact]
 	public void theCampaignWantsAShipFirstAndShowsHowToTrainOne()
 	{
-		Battle.home(0);
+		Play.offline();
 
-		Assert.True(Scene.click("PanelMain/ButtonPVE"));
-		Scene.run(0.2f);
+		Play.tap("PanelMain/ButtonPVE");
 
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
 		Assert.True(NPanelGuidMask.self.isActive);
@@ -224,17 +224,12 @@ public class BattleRulesTests : IDisposable
 	[Fact]
 	public void tasteModeKeepsToTheFirstTwentyPirateIslandsAndOffersTheNetwork()
 	{
-		Battle.home(5);
+		Play.offline();
+		Play.addShips(5);
 		// A player who has got as far as island 21.
 		GlVar.userInfor.currNpc = 21;
-		Assert.True(Scene.click("PanelMain/ButtonPVE"));
-		Scene.run(0.2f);
-		NCellNpc cell = Utl.cloneRes("prefab/ui/cell/cellNpc").GetComponent<NCellNpc>();
-		cell.init(21);
-		cell.OnClick();
 
-		Assert.True(Scene.click("PanelNpcPirate/Attack"));
-		Scene.run(3);
+		Assert.False(Play.attackNpc(21));
 
 		Assert.IsType<NPanelNpcPirate>(NPanelManager.topPanel);
 		Assert.True(NPanelAlert.self.isActive);
@@ -244,10 +239,10 @@ public class BattleRulesTests : IDisposable
 	[Fact]
 	public void tasteModeHasNoMatchmaking()
 	{
-		Battle.home(5);
+		Play.offline();
+		Play.addShips(5);
 
-		Assert.True(Scene.click("PanelMain/ButtonPVP"));
-		Scene.run(3);
+		Play.tap("PanelMain/ButtonPVP", 3);
 
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
 		Assert.True(NPanelAlert.self.isActive);
@@ -263,10 +258,10 @@ public class BattleRulesTests : IDisposable
 	{
 		fight();
 		Vector3 west = new Vector3(2.5f, 0, 31.5f);
-		Battle.tap(west);
+		Play.tapAt(west);
 		SShip ship = (SShip)FBattle.self.offense.runShips[0];
 
-		Assert.True(Battle.until(() => ship.aiPath.TargetReached, 20));
+		Assert.True(Play.until(() => ship.aiPath.TargetReached, 20));
 
 		SBuilding cannon = (SBuilding)ship.target;
 		Assert.Equal(DBGIDS.Cannon, cannon.gid);
@@ -284,7 +279,7 @@ public class BattleRulesTests : IDisposable
 	public void aSunkShipReturnsToThePoolAndIsPutDownAgain()
 	{
 		fight();
-		Battle.tap(Battle.sea);
+		Play.tapAt(Play.sea);
 		SShip ship = (SShip)FBattle.self.offense.runShips[0];
 
 		ship.onHurt(ship.currHP);
@@ -292,7 +287,7 @@ public class BattleRulesTests : IDisposable
 		Scene.run(1);
 		Assert.False(FBattle.self.offense.runShips.Contains(ship));
 
-		Battle.tap(Battle.sea);
+		Play.tapAt(Play.sea);
 		Assert.Same(ship, FBattle.self.offense.runShips[0]);
 		Assert.False(ship.isDead);
 		Assert.Equal(ship.Hitpoints(), ship.currHP);

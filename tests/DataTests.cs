@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
 using ServiceClientBuilder;
 using UnityEngine;
@@ -15,13 +14,12 @@ public class DataTests : IDisposable
 {
 	public DataTests()
 	{
-		StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "data-" + Guid.NewGuid().ToString("N"));
-		Scene.build(false);
+		Play.fresh(false);
 	}
 
 	public void Dispose()
 	{
-		Directory.Delete(StandIn.persistentDataPath, true);
+		Play.clean();
 	}
 
 	// The login's player record as the client keeps it: a step short of the guide's end starts the
@@ -128,10 +126,9 @@ public class DataTests : IDisposable
 	[InlineData(DBGIDS.GoldMine, 31.5f, 31.5f, "")]
 	public void whereABuildingMayStand(int gid, float x, float z, string refusal)
 	{
-		Tutor.returning();
+		Play.offline();
 		bool free = SIsland.self.isSizeInFreeCell(new Vector3(x, 0, z), DBCFBuilding.getbyGIDAndLev(gid, 1), true);
 		Assert.Equal(refusal == null, free);
-		string shown = string.Join("\n", NAlertTxt.self.GetComponentsInChildren<UILabel>().Where(l => l.gameObject.activeInHierarchy).Select(l => l.text));
-		Assert.Equal(string.IsNullOrEmpty(refusal) ? string.Empty : Tutor.loc(refusal), shown);
+		Assert.Equal(string.IsNullOrEmpty(refusal) ? string.Empty : Play.loc(refusal) + "\n", Play.toasts());
 	}
 }

@@ -1,143 +1,8 @@
 using System;
 using System.Collections;
-using System.IO;
-using System.Text;
-using Server;
 using ServiceClientBuilder;
 using UnityEngine;
 using Xunit;
-
-/// <summary>
-/// The start as the host runs it for the economy and social tests: offline, a taste-mode player past
-/// the guide on the main panel; online, a server started here on a free port and an account logged
-/// in through the login screen (a relogin takes NPanelLoading's own way back), on the main panel.
-/// </summary>
-static class Captain
-{
-	static GameServer server;
-
-	public static void offline()
-	{
-		StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "t4-" + Guid.NewGuid().ToString("N"));
-		Scene.build(false);
-		DBUser returning = DBUser.instance(1, 1);
-		returning.guid_step = 100;
-		DBUtl.saveUser(returning);
-		Assert.True(Scene.start());
-	}
-
-	public static void online(string account)
-	{
-		StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "t4-" + Guid.NewGuid().ToString("N"));
-		server = GameServer.start(0);
-		Scene.build(true, "127.0.0.1", server.port);
-		Scene.start();
-		login(account);
-	}
-
-	/// <summary>
-	/// The account's login: the guest button of the login screen the first time (the device id is
-	/// the account), later the relogin from the main panel.
-	/// </summary>
-	public static void login(string account)
-	{
-		if (NPanelManager.topPanel is NPanelLogin4FA)
-		{
-			DBPrefs.setStr("uuid", account);
-			Assert.True(Scene.click("PanelLogin4FA/ButtonLogin"));
-		}
-		else
-		{
-			GlVar.platformUid = account;
-			Main.self.reLoading();
-		}
-		Scene.run(0.5f);
-		Assert.True(until(() => NPanelManager.topPanel is NPanelMain && NPanelMain._self.isActive, 20));
-		Assert.Equal(account, GlVar.platformUid);
-	}
-
-	public static void stop()
-	{
-		Net.close();
-		if (server != null)
-		{
-			server.stop();
-			server = null;
-		}
-		if (Directory.Exists(StandIn.persistentDataPath))
-		{
-			Directory.Delete(StandIn.persistentDataPath, true);
-		}
-	}
-
-	/// <summary>
-	/// Runs frames until done (the server's reply is in, the panel is up), at most that long.
-	/// </summary>
-	public static bool until(Func<bool> done, float seconds = 5f)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.1f)
-		{
-			Scene.run(0.1f);
-		}
-		return done();
-	}
-
-	/// <summary>
-	/// Taps the alert's OK (or Cancel) as the player does.
-	/// </summary>
-	public static void answer(bool ok)
-	{
-		Assert.True(Scene.click(ok ? "panelAlert/Ok" : "panelAlert/Cancel"));
-		Scene.run(0.2f);
-	}
-
-	/// <summary>
-	/// The alert's message while it is up, else null.
-	/// </summary>
-	public static string alert()
-	{
-		return NPanelAlert.self.gameObject.activeInHierarchy ? NPanelAlert.self.LabelMsg.text : null;
-	}
-
-	/// <summary>
-	/// The floating messages on screen.
-	/// </summary>
-	public static string toasts()
-	{
-		StringBuilder sb = new StringBuilder();
-		foreach (UILabel label in NAlertTxt.self.GetComponentsInChildren<UILabel>())
-		{
-			if (label.gameObject.activeInHierarchy)
-			{
-				sb.Append(label.text).Append('\n');
-			}
-		}
-		return sb.ToString();
-	}
-
-	/// <summary>
-	/// A tap on the object at that path (Scene.click), and the frames the screen takes to follow.
-	/// </summary>
-	public static void click(string path)
-	{
-		Assert.True(Scene.click(path));
-		Scene.run(0.2f);
-	}
-
-	/// <summary>
-	/// A tap on a button of a cell or panel (its child named after the handler), as NGUI sends it.
-	/// </summary>
-	public static void tap(Component owner, string button)
-	{
-		owner.transform.Find(button).gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
-	}
-
-	public static string loc(string key)
-	{
-		return Utl.getLocString(key);
-	}
-}
 
 /// <summary>
 /// The shop, payments, the crystal exchange, the treasure box, the daily login reward, achievements
@@ -154,7 +19,7 @@ public class EconomyTests : IDisposable
 	public void Dispose()
 	{
 		DBCFShopResData.datas.Remove(added);
-		Captain.stop();
+		Play.clean();
 	}
 
 	/// <summary>
@@ -190,8 +55,7 @@ public class EconomyTests : IDisposable
 	// The shop's cell of the good bought, as NGUI delivers the tap.
 	static void tapGood(string grid, int index)
 	{
-		Assert.True(Scene.click(grid + "/" + index.ToString("00000")));
-		Scene.run(0.2f);
+		Play.tap(grid + "/" + index.ToString("00000"));
 	}
 
 	/// <summary>
@@ -201,63 +65,44 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void aShieldIsBoughtWithCrystalAndKeptByTheServer()
 	{
-		Captain.online("guard");
+		Play.online();
 		long crystal = GlVar.userInfor.crystal;
 		DBShield day = (DBShield)DBCFShield.getAll()[0];
 
-		Assert.True(Scene.click("PanelMain/BuyShield"));
-		Scene.run(0.5f);
+		Play.tap("PanelMain/BuyShield", 0.5f);
 		Assert.IsType<NPanelShop2>(NPanelManager.topPanel);
 		tapGood("grid2", 0);
-		Assert.Equal(Captain.loc("BuyShieldAlert"), Captain.alert());
-		Captain.answer(true);
+		Assert.Equal(Play.loc("BuyShieldAlert"), Play.alert());
+		Play.answer(true);
 
-		Assert.True(Captain.until(() => GlVar.userInfor.crystal == crystal - day.CostResValue));
+		Assert.True(Play.until(() => GlVar.userInfor.crystal == crystal - day.CostResValue));
 		long shield = GlVar.userInfor.protectTime - Utl.nowMS();
 		Assert.InRange(shield, day.WorkTime * 3600000L - 60000, day.WorkTime * 3600000L);
-		Captain.login("guard");
+		Play.login();
 		Assert.Equal(crystal - day.CostResValue, GlVar.userInfor.crystal);
 		Assert.InRange(GlVar.userInfor.protectTime - Utl.nowMS(), shield - 60000, shield);
 	}
 
 	/// <summary>
-	/// A gem pack costs money. In taste mode the pack shows the alert that leads to the network
-	/// mode; online the order is made and handed to the platform's billing, which takes no payment
-	/// here, so no crystal comes, in the client or on the server.
+	/// A gem pack costs money: online the order is made and handed to the platform's billing,
+	/// which takes no payment here, so no crystal comes, in the client or on the server (taste
+	/// mode's alert is tasteModeKeepsShieldsBoxesAndPacksBehindItsAlert).
 	/// </summary>
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void aGemPackIsNeverFree(bool online)
+	[Fact]
+	public void aGemPackIsNeverFree()
 	{
-		if (online)
-		{
-			Captain.online("payer");
-		}
-		else
-		{
-			Captain.offline();
-		}
+		Play.online();
 		long crystal = GlVar.userInfor.crystal;
-		Assert.True(Scene.click("PanelMain/ButtonShop"));
-		Scene.run(0.5f);
+		Play.tap("PanelMain/ButtonShop", 0.5f);
 
 		// The second good: the Pile of Gems, 500 crystal for money.
 		tapGood("gridRes", 1);
-		if (online)
-		{
-			Assert.Equal(Captain.loc("91PayDesc"), Captain.alert());
-			Captain.answer(true);
-			// The order came back and went to the billing, which gives the screen back.
-			Assert.True(Captain.until(() => !NHotWheel.self.gameObject.activeInHierarchy));
-			Scene.run(1);
-			Captain.login("payer");
-		}
-		else
-		{
-			Assert.Equal(Captain.loc("NotWorkForTasteMode"), Captain.alert());
-			Captain.answer(false);
-		}
+		Assert.Equal(Play.loc("91PayDesc"), Play.alert());
+		Play.answer(true);
+		// The order came back and went to the billing, which gives the screen back.
+		Assert.True(Play.until(() => !NHotWheel.self.gameObject.activeInHierarchy));
+		Scene.run(1);
+		Play.login();
 
 		Assert.Equal(crystal, GlVar.userInfor.crystal);
 	}
@@ -271,25 +116,24 @@ public class EconomyTests : IDisposable
 	[InlineData("b", 1, 250)]
 	public void crystalBuysResourcesAndBuildersOnTheServer(string type, int amount, int gems)
 	{
-		Captain.online("trader");
+		Play.online();
 		int cell = sell(type, amount, gems);
 		long crystal = GlVar.userInfor.crystal;
 		long gold = GlVar.islandInfor.gold;
 		int builders = GlVar.userInfor.maxOrderNum;
 
-		Assert.True(Scene.click("PanelMain/ButtonShop"));
-		Scene.run(0.5f);
+		Play.tap("PanelMain/ButtonShop", 0.5f);
 		tapGood("gridRes", cell);
-		Assert.Equal(Captain.loc("BuyResConfirm"), Captain.alert());
-		Captain.answer(true);
-		Assert.True(Captain.until(() => Captain.alert() == Captain.loc("BuySuccess")));
+		Assert.Equal(Play.loc("BuyResConfirm"), Play.alert());
+		Play.answer(true);
+		Assert.True(Play.until(() => Play.alert() == Play.loc("BuySuccess")));
 
 		long goldNow = type == "g" ? gold + amount : gold;
 		int buildersNow = type == "b" ? builders + amount : builders;
 		Assert.Equal(crystal - gems, GlVar.userInfor.crystal);
 		Assert.Equal(goldNow, SIsland.self.data.gold);
 		Assert.Equal(buildersNow, GlVar.userInfor.maxOrderNum);
-		Captain.login("trader");
+		Play.login();
 		Assert.Equal(crystal - gems, GlVar.userInfor.crystal);
 		Assert.Equal(goldNow, GlVar.islandInfor.gold);
 		Assert.Equal(buildersNow, GlVar.userInfor.maxOrderNum);
@@ -302,25 +146,22 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void aTreasureBoxGivesTheHeroPatchesTheServerDrew()
 	{
-		Captain.online("looter");
+		Play.online();
 		int cell = sell("x", 3, 100);
 		long crystal = GlVar.userInfor.crystal;
 		int had = pieces();
 
-		Assert.True(Scene.click("PanelMain/ButtonShop"));
-		Scene.run(0.5f);
+		Play.tap("PanelMain/ButtonShop", 0.5f);
 		tapGood("gridRes", cell);
-		Captain.answer(true);
-		Assert.True(Captain.until(() => NPanelTreasureBox.self().isActive));
+		Play.answer(true);
+		Assert.True(Play.until(() => NPanelTreasureBox.self().isActive));
 		Assert.Equal(crystal - 100, GlVar.userInfor.crystal);
-		Assert.True(Scene.click("PanelTreasureBox/Box"));
-		Scene.run(1.5f);
+		Play.tap("PanelTreasureBox/Box", 1.5f);
 
 		Assert.Equal(had + 3, pieces());
-		Assert.True(Scene.click("PanelTreasureBox/Close"));
-		Scene.run(0.5f);
+		Play.tap("PanelTreasureBox/Close", 0.5f);
 		Assert.IsNotType<NPanelTreasureBox>(NPanelManager.topPanel);
-		Captain.login("looter");
+		Play.login();
 		Assert.Equal(had + 3, pieces());
 		Assert.Equal(crystal - 100, GlVar.userInfor.crystal);
 	}
@@ -333,7 +174,7 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void aCardTheProviderDoesNotConfirmGivesNoCrystal()
 	{
-		Captain.offline();
+		Play.offline();
 		long crystal = GlVar.userInfor.crystal;
 		GameObject go = StandIn.placeholder("PanelFAPayment", typeof(NPanelFAPayment));
 		go.transform.parent = NPanelManager.self.uiPanelRoot;
@@ -345,8 +186,7 @@ public class EconomyTests : IDisposable
 
 		NPanelFAPayment.self.InputCardNumber.text = "1234567890";
 		NPanelFAPayment.self.InputCardPassword.text = "9876";
-		Assert.True(Scene.click("PanelFAPayment/Pay"));
-		Scene.run(0.5f);
+		Play.tap("PanelFAPayment/Pay", 0.5f);
 
 		Assert.NotEqual(status, NPanelFAPayment.self.LabelAlter.text);
 		Assert.False(NHotWheel.self.gameObject.activeInHierarchy);
@@ -364,13 +204,11 @@ public class EconomyTests : IDisposable
 	[InlineData(false)]
 	public void crystalMakesUpAShortfall(bool enoughCrystal)
 	{
-		Captain.offline();
+		Play.offline();
 		GlVar.islandInfor.gold = GlVar.islandInfor.oil = 0;
 		SIsland.self.data.gold = SIsland.self.data.oil = 0;
-		Assert.True(Scene.click("PanelMain/ButtonDefense"));
-		Scene.run(0.2f);
-		Assert.True(Scene.click("gridBuy/00001"));
-		Scene.run(0.2f);
+		Play.tap("PanelMain/ButtonDefense");
+		Play.tap("gridBuy/00001");
 		SBuilding cannon = (SBuilding)GlVar.selectedBuilding;
 		int cannons = MapEx.getInt(SIsland.self.buildingsCount, cannon.gid);
 		int gems = DBUtl.resToGems(cannon.attr.BuildCost);
@@ -380,12 +218,10 @@ public class EconomyTests : IDisposable
 		}
 		long crystal = GlVar.userInfor.crystal;
 
-		Assert.True(Scene.click("Affirm(Clone)/OK"));
-		Scene.run(0.2f);
+		Play.tap("Affirm(Clone)/OK");
 		Assert.IsType<NPanelCrystalExchange>(NPanelManager.topPanel);
 		Assert.Equal(gems.ToString(), NPanelCrystalExchange.self().lbCrystal.text);
-		Assert.True(Scene.click("PanelCrystalExchange/OK"));
-		Scene.run(0.2f);
+		Play.tap("PanelCrystalExchange/OK");
 
 		int bought = enoughCrystal ? 1 : 0;
 		Assert.Equal(cannons + bought, MapEx.getInt(SIsland.self.buildingsCount, cannon.gid));
@@ -393,7 +229,7 @@ public class EconomyTests : IDisposable
 		if (!enoughCrystal)
 		{
 			Assert.IsType<NPanelShop2>(NPanelManager.topPanel);
-			Assert.Contains(Captain.loc("CrystalNotEnough"), Captain.toasts());
+			Assert.Contains(Play.loc("CrystalNotEnough"), Play.toasts());
 		}
 	}
 
@@ -405,19 +241,20 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void theDaysLoginRewardIsTakenOnce()
 	{
-		Captain.online("daily");
-		Assert.True(Captain.until(() => NPanelLoginAward.self().isActive));
+		Play.fresh(true, Play.serve());
+		Assert.False(Scene.start());
+		Play.tap("PanelLogin4FA/ButtonLogin");
+		Assert.True(Play.until(() => NPanelLoginAward.self().isActive));
 		DBActivity day = DBCFActivity.getByLoginDay(GlVar.userInfor.continuousLoginDays);
 		long crystal = GlVar.userInfor.crystal;
 		long gold = GlVar.islandInfor.gold;
 
-		Assert.True(Scene.click("PanelLoginAward/ButtonProc"));
-		Scene.run(0.5f);
+		Play.tap("PanelLoginAward/ButtonProc", 0.5f);
 
 		Assert.False(NPanelLoginAward.self().isActive);
 		Assert.Equal(crystal + day.GemAward, GlVar.userInfor.crystal);
 		Assert.Equal(gold + day.GoldAward, GlVar.islandInfor.gold);
-		Captain.login("daily");
+		Play.login();
 		Scene.run(1.5f);
 		Assert.False(NPanelLoginAward.self().isActive);
 		Assert.Equal(crystal + day.GemAward, GlVar.userInfor.crystal);
@@ -433,13 +270,13 @@ public class EconomyTests : IDisposable
 	[InlineData(8, 1)]
 	public void theLoginRewardFollowsASevenDayCycle(int daysInARow, int day)
 	{
-		Captain.offline();
+		Play.offline();
 		long gold = GlVar.islandInfor.gold = SIsland.self.data.gold = 0;
 		NPanelLoginAward.self().init(daysInARow);
 		NPanelLoginAward.self().showPanel();
 		Scene.run(0.2f);
 
-		Assert.Equal(Captain.loc("TheDay").Replace("@Num@", day.ToString()), NPanelLoginAward.self().lbTheDay.text);
+		Assert.Equal(Play.loc("TheDay").Replace("@Num@", day.ToString()), NPanelLoginAward.self().lbTheDay.text);
 		Assert.True(Scene.click("PanelLoginAward/ButtonProc"));
 		Assert.Equal(gold + DBCFActivity.getByLoginDay(day).GoldAward, GlVar.islandInfor.gold);
 	}
@@ -452,13 +289,12 @@ public class EconomyTests : IDisposable
 		for (int i = 0; i < 40; i++)
 		{
 			PlayerPrefs.SetString("LastRobTime", "0");
-			Assert.True(Scene.click("Trade/TradeShip"));
-			Scene.run(0.1f);
+			Play.tap("Trade/TradeShip", 0.1f);
 			if (DBPrefsTask.getRobShipTimes() > robbed)
 			{
 				return true;
 			}
-			if (Captain.toasts().Contains(Captain.loc("WarehouseIsFull")))
+			if (Play.toasts().Contains(Play.loc("WarehouseIsFull")))
 			{
 				return false;
 			}
@@ -476,7 +312,7 @@ public class EconomyTests : IDisposable
 	[InlineData(1000, 0)]
 	public void aMerchantRaidBringsGoldUpToTheStoragesCap(long gold, long got)
 	{
-		Captain.offline();
+		Play.offline();
 		int cap, oilCap;
 		DBUtl.maxStoreRes(SIsland.self.data, out cap, out oilCap);
 		Assert.Equal(1000, cap);
@@ -496,13 +332,13 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void aMerchantShipRaidedJustNowGivesNothing()
 	{
-		Captain.offline();
+		Play.offline();
 		GlVar.islandInfor.gold = SIsland.self.data.gold = 0;
 		PlayerPrefs.SetString("LastRobTime", Utl.nowMS().ToString());
 
 		Assert.True(Scene.click("Trade/TradeShip"));
 
-		Assert.Contains(Captain.loc("RobEmpty"), Captain.toasts());
+		Assert.Contains(Play.loc("RobEmpty"), Play.toasts());
 		Assert.Equal(0, GlVar.islandInfor.gold);
 	}
 
@@ -513,7 +349,7 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void aDailyTaskDoneIsRewardedOnce()
 	{
-		Captain.online("raider");
+		Play.online();
 		for (int i = 0; i < 5; i++)
 		{
 			Assert.True(raid());
@@ -521,19 +357,18 @@ public class EconomyTests : IDisposable
 		long crystal = GlVar.userInfor.crystal;
 		DBAchevement task = DBCFAchevement.getbyID(41);
 
-		Assert.True(Scene.click("PanelMain/ButtonAchievement"));
-		Scene.run(0.5f);
+		Play.tap("PanelMain/ButtonAchievement", 0.5f);
 		NCellAchievement cell = Array.Find(NPanelAchievement.self().grid.GetComponentsInChildren<NCellAchievement>(), c => c.attr.id == task.id);
 		Assert.True(cell.data.canAcceptPrize);
-		Captain.tap(cell, "Accept");
-		Assert.True(Captain.until(() => MapEx.getBool(GlVar.userInfor.taskDaily, "41")));
+		Play.tap(cell, "Accept");
+		Assert.True(Play.until(() => MapEx.getBool(GlVar.userInfor.taskDaily, "41")));
 		Net.service.getPInfo();
-		Assert.True(Captain.until(() => GlVar.userInfor.crystal == crystal + task.Diamond));
+		Assert.True(Play.until(() => GlVar.userInfor.crystal == crystal + task.Diamond));
 
 		cell = Array.Find(NPanelAchievement.self().grid.GetComponentsInChildren<NCellAchievement>(), c => c.attr.id == task.id);
 		Assert.False(cell.data.canAcceptPrize);
-		Assert.Equal(Captain.loc("Finished"), cell.LabelAlert.text);
-		Captain.login("raider");
+		Assert.Equal(Play.loc("Finished"), cell.LabelAlert.text);
+		Play.login();
 		Assert.True(MapEx.getBool(GlVar.userInfor.taskDaily, "41"));
 	}
 
@@ -544,7 +379,7 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void anAchievementReachedIsRewardedAndGoesOnToItsNextStage()
 	{
-		Captain.online("builder");
+		Play.online();
 		foreach (DictionaryEntry e in GlVar.islandInfor.layoutOfDock)
 		{
 			DBIslandGridCell c = (DBIslandGridCell)e.Value;
@@ -554,23 +389,21 @@ public class EconomyTests : IDisposable
 			}
 		}
 		Scene.run(0.5f);
-		Captain.login("builder");
+		Play.login();
 		long crystal = GlVar.userInfor.crystal;
 		int exp = GlVar.userInfor.lev;
 		DBAchevement first = DBCFAchevement.getbyID(1);
 
-		Assert.True(Scene.click("PanelMain/ButtonAchievement"));
-		Scene.run(0.5f);
-		Assert.True(Scene.click("PanelAchievement/tabRoot/tabRoot/2"));
-		Scene.run(0.2f);
+		Play.tap("PanelMain/ButtonAchievement", 0.5f);
+		Play.tap("PanelAchievement/tabRoot/tabRoot/2");
 		NCellAchievement cell = Array.Find(NPanelAchievement.self().grid.GetComponentsInChildren<NCellAchievement>(), c => c.attr.id == first.id);
 		Assert.True(cell.data.canAcceptPrize);
-		Captain.tap(cell, "Accept");
-		Assert.True(Captain.until(() => GlVar.userInfor.crystal == crystal + first.Diamond));
+		Play.tap(cell, "Accept");
+		Assert.True(Play.until(() => GlVar.userInfor.crystal == crystal + first.Diamond));
 
 		Assert.Equal(exp + first.Exp, GlVar.userInfor.lev);
 		Assert.Contains(NPanelAchievement.self().grid.GetComponentsInChildren<NCellAchievement>(), c => c.attr.id == 2 && !c.data.canAcceptPrize);
-		Captain.login("builder");
+		Play.login();
 		Assert.Equal(crystal + first.Diamond, GlVar.userInfor.crystal);
 		Assert.Contains(GlVar.achievements.ToArray(), a => ((NAchievement)a).localId == 2);
 	}
@@ -582,15 +415,13 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void theFirstRechargeActivityLeadsToTheGemPacks()
 	{
-		Captain.offline();
-		Assert.True(Scene.click("PanelMain/ButtonActivity"));
-		Scene.run(0.5f);
+		Play.offline();
+		Play.tap("PanelMain/ButtonActivity", 0.5f);
 
 		Assert.IsType<NPanelActivity>(NPanelManager.topPanel);
-		Assert.Equal(Captain.loc("FirstRechargeAward"), NPanelActivity.self().lbTitle.text);
-		Assert.Equal(Captain.loc("Recharge"), NPanelActivity.self().lbButton.text);
-		Assert.True(Scene.click("PanelActivity/ButtonProc"));
-		Scene.run(0.5f);
+		Assert.Equal(Play.loc("FirstRechargeAward"), NPanelActivity.self().lbTitle.text);
+		Assert.Equal(Play.loc("Recharge"), NPanelActivity.self().lbButton.text);
+		Play.tap("PanelActivity/ButtonProc", 0.5f);
 		Assert.IsType<NPanelShop2>(NPanelManager.topPanel);
 		Assert.NotEmpty(NPanelShop2.self().gridRes.GetComponentsInChildren<NCellResGoods>());
 	}
@@ -605,29 +436,27 @@ public class EconomyTests : IDisposable
 	{
 		if (online)
 		{
-			Captain.online("ranked");
+			Play.online();
 		}
 		else
 		{
-			Captain.offline();
+			Play.offline();
 		}
-		Assert.True(Scene.click("PanelMain/ButtonActivity"));
-		Scene.run(0.5f);
+		Play.tap("PanelMain/ButtonActivity", 0.5f);
 		// The ranking match's award, activity 3.
 		Array.Find(NPanelActivity.self().grid.GetComponentsInChildren<NCellActivity>(), c => c.data.GID == 3).SendMessage("OnClick");
-		Assert.Equal(Captain.loc("RankingMatchAward"), NPanelActivity.self().lbTitle.text);
-		Assert.True(Scene.click("PanelActivity/ButtonProc"));
-		Scene.run(0.5f);
+		Assert.Equal(Play.loc("RankingMatchAward"), NPanelActivity.self().lbTitle.text);
+		Play.tap("PanelActivity/ButtonProc", 0.5f);
 
 		if (online)
 		{
 			Assert.IsType<NPanelRanking>(NPanelManager.topPanel);
-			Assert.True(Captain.until(() => GlVar.ranks.Count > 0));
+			Assert.True(Play.until(() => GlVar.ranks.Count > 0));
 		}
 		else
 		{
 			Assert.IsType<NPanelActivity>(NPanelManager.topPanel);
-			Assert.Equal(Captain.loc("NotWorkForTasteMode"), Captain.alert());
+			Assert.Equal(Play.loc("NotWorkForTasteMode"), Play.alert());
 		}
 	}
 
@@ -640,46 +469,53 @@ public class EconomyTests : IDisposable
 	[InlineData(0, 79, "CrystalNotEnough")]
 	public void aShieldPastTheCapOrTheCrystalIsNotBought(int hoursLeft, long crystal, string toast)
 	{
-		Captain.online("guard");
+		Play.online();
 		long shield = GlVar.userInfor.protectTime = Utl.nowMS() + hoursLeft * 3600000L;
 		GlVar.userInfor.crystal = crystal;
-		Captain.click("PanelMain/BuyShield");
+		Play.tap("PanelMain/BuyShield");
 		tapGood("grid2", 0);
-		Captain.answer(true);
+		Play.answer(true);
 		Scene.run(0.5f);
 
-		Assert.Contains(Captain.loc(toast), Captain.toasts());
+		Assert.Contains(Play.loc(toast), Play.toasts());
 		Assert.Equal(toast == "CrystalNotEnough", NPanelShop2.self().PanelContent1.activeSelf);
 		Assert.Equal(shield, GlVar.userInfor.protectTime);
 		Assert.Equal(crystal, GlVar.userInfor.crystal);
 	}
 
 	/// <summary>
-	/// Taste mode keeps shields and treasure boxes behind its alert: nothing is bought.
+	/// Taste mode keeps shields, treasure boxes and gem packs behind its alert: nothing is bought.
 	/// </summary>
 	[Theory]
 	[InlineData("shield")]
 	[InlineData("box")]
-	public void tasteModeKeepsShieldsAndBoxesBehindItsAlert(string good)
+	[InlineData("pack")]
+	public void tasteModeKeepsShieldsBoxesAndPacksBehindItsAlert(string good)
 	{
-		Captain.offline();
+		Play.offline();
 		long crystal = GlVar.userInfor.crystal;
 		long shield = GlVar.userInfor.protectTime;
 		if (good == "shield")
 		{
-			Captain.click("PanelMain/BuyShield");
+			Play.tap("PanelMain/BuyShield");
 			tapGood("grid2", 0);
+		}
+		else if (good == "box")
+		{
+			int cell = sell("x", 3, 100);
+			Play.tap("PanelMain/ButtonShop");
+			tapGood("gridRes", cell);
+			Play.answer(true);
 		}
 		else
 		{
-			int cell = sell("x", 3, 100);
-			Captain.click("PanelMain/ButtonShop");
-			tapGood("gridRes", cell);
-			Captain.answer(true);
+			// The second good: the Pile of Gems, 500 crystal for money.
+			Play.tap("PanelMain/ButtonShop");
+			tapGood("gridRes", 1);
 		}
 
-		Assert.Equal(Captain.loc("NotWorkForTasteMode"), Captain.alert());
-		Captain.answer(false);
+		Assert.Equal(Play.loc("NotWorkForTasteMode"), Play.alert());
+		Play.answer(false);
 		Assert.IsType<NPanelShop2>(NPanelManager.topPanel);
 		Assert.Equal(crystal, GlVar.userInfor.crystal);
 		Assert.Equal(shield, GlVar.userInfor.protectTime);
@@ -692,7 +528,7 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void aTreasureBoxLeftAloneOpensAChestAfterTwentySeconds()
 	{
-		Captain.offline();
+		Play.offline();
 		int had = pieces();
 		NPanelTreasureBox.self().init(DBGIDS.pieces[0], 2);
 		NPanelManager.showTopPanelImm(NPanelTreasureBox.self(), true, true);
@@ -714,15 +550,15 @@ public class EconomyTests : IDisposable
 	[InlineData(3, false)]
 	public void closingTheBoxTellsOfThePatchesThreeTimes(int closedBefore, bool tip)
 	{
-		Captain.offline();
+		Play.offline();
 		DBPrefs.setPlayerOpenBoxTimes(closedBefore);
 		NPanelTreasureBox.self().init(DBGIDS.pieces[0], 2);
 		NPanelManager.showTopPanelImm(NPanelTreasureBox.self(), true, true);
 		Scene.run(0.2f);
-		Captain.click("PanelTreasureBox/Box");
+		Play.tap("PanelTreasureBox/Box");
 		Scene.run(1.5f);
 
-		Captain.click("PanelTreasureBox/Close");
+		Play.tap("PanelTreasureBox/Close");
 
 		Assert.Equal(tip, NPanelTipsGuid.self().isActive);
 		Assert.Equal(tip ? closedBefore + 1 : closedBefore, DBPrefs.getPlayerOpenBoxTimes());

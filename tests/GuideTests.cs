@@ -1,125 +1,9 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-
-/// <summary>
-/// The offline starts the guide and tips tests share: the host's scene, a new player in the guide or
-/// a returning one past it, and taps as NGUI delivers them.
-/// </summary>
-static class Tutor
-{
-	/// <summary>
-	/// A new taste-mode player: the start ends in the guide's first dialogue over the main panel.
-	/// </summary>
-	public static void newPlayer()
-	{
-		StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "tutor-" + Guid.NewGuid().ToString("N"));
-		Scene.build(false);
-		Assert.True(Scene.start());
-	}
-
-	/// <summary>
-	/// A returning taste-mode player past the guide, with exp experience points, on the starter
-	/// island as change leaves it.
-	/// </summary>
-	public static void returning(int exp = 0, Action<DBIsland> change = null)
-	{
-		StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "tutor-" + Guid.NewGuid().ToString("N"));
-		Scene.build(false);
-		DBUser user = DBUser.instance(1, 1);
-		user.guid_step = NPanelGuidMask.lastNewGuidSteps;
-		user.lev = exp;
-		user.maxBuidId = 100;
-		DBUtl.saveUser(user);
-		if (change != null)
-		{
-			DBIsland island = DBIsland.parse((Hashtable)BIO2.B2InputStream.readObject(new MemoryStream(File.ReadAllBytes(Application.streamingAssetsPath + "/npc/0.npc"))));
-			change(island);
-			GlVar.islandInfor = island;
-			DBUtl.saveIsland(island);
-		}
-		Assert.True(Scene.start());
-	}
-
-	/// <summary>
-	/// A level-1 building at gIndex on the island, idle.
-	/// </summary>
-	public static DBIslandGridCell build(DBIsland island, int bid, int gid, int gIndex)
-	{
-		DBIslandGridCell c = DBIslandGridCell.instance(gid, gIndex, DBCFBuilding.getbyGIDAndLev(gid, 1).Type);
-		c.bid = bid;
-		island.layoutOfDock[gIndex] = c;
-		return c;
-	}
-
-	/// <summary>
-	/// A tap on the object at path, then the time its panels take to slide in.
-	/// </summary>
-	public static void tap(string path, float seconds = 2f)
-	{
-		Assert.True(Scene.click(path), "nothing to tap at " + path);
-		Scene.run(seconds);
-	}
-
-	/// <summary>
-	/// Moves a dialogue on once its line is in, as a tap before that is ignored.
-	/// </summary>
-	public static void talk()
-	{
-		NPanelRoleTalking talking = NPanelRoleTalking.self();
-		Assert.True(until(() => talking.contentLeft.activeInHierarchy || talking.contentRight.activeInHierarchy));
-		tap("PanelRoleTalking");
-	}
-
-	/// <summary>
-	/// Runs frames until done, at most that long.
-	/// </summary>
-	public static bool until(Func<bool> done, float seconds = 10f)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.1f)
-		{
-			Scene.run(0.1f);
-		}
-		return done();
-	}
-
-	/// <summary>
-	/// A defence bought from the main panel's shop and placed where the shop puts it.
-	/// </summary>
-	public static SBuilding buyCannon()
-	{
-		tap("PanelMain/ButtonDefense", 0.5f);
-		tap("gridBuy/00001", 0.5f);
-		tap("Affirm(Clone)/OK", 0.5f);
-		return (SBuilding)SIsland.self.defenses[SIsland.self.defenses.Count - 1];
-	}
-
-	/// <summary>
-	/// A tap on the building, then on its action whose label has that text (a language key).
-	/// </summary>
-	public static void action(SBuilding building, string key)
-	{
-		building.gameObject.SendMessage("OnClick");
-		NBuildingProc proc = NPanelMain._self.buildingProc;
-		int i = proc.twps.FindIndex(tw => tw.gameObject.activeInHierarchy && proc.lbName[proc.twps.IndexOf(tw)].text.Contains(loc(key)));
-		Assert.True(i >= 0, "no action " + key + " in " + string.Join("|", proc.lbName.Where(l => l.gameObject.activeInHierarchy).Select(l => l.text)));
-		tap("twps" + i + "/" + i, 0.5f);
-	}
-
-	public static string loc(string key)
-	{
-		return Utl.getLocString(key);
-	}
-
-	public static void clean()
-	{
-		Directory.Delete(StandIn.persistentDataPath, true);
-	}
-}
 
 /// <summary>
 /// The new-player guide and its mini-guides, the advisor's and the workers' tips, the level-up
@@ -133,13 +17,22 @@ public class GuideTests : IDisposable
 
 	public void Dispose()
 	{
-		GlVar.isEditNPC = false;
 		if (StandIn.dataPath != assets)
 		{
 			Directory.Delete(StandIn.dataPath, true);
 			StandIn.dataPath = assets;
 		}
-		Tutor.clean();
+		Play.clean();
+	}
+
+	/// <summary>
+	/// Moves a dialogue on once its line is in, as a tap before that is ignored.
+	/// </summary>
+	static void talk()
+	{
+		NPanelRoleTalking talking = NPanelRoleTalking.self();
+		Assert.True(Play.until(() => talking.contentLeft.activeInHierarchy || talking.contentRight.activeInHierarchy));
+		Play.tap("PanelRoleTalking", 2f);
 	}
 
 	// The guide's first lesson: the dialogue, the shop, a cannon at the guide's spot, finished at
@@ -148,26 +41,27 @@ public class GuideTests : IDisposable
 	[Fact]
 	public void theGuideBuildsACannonThatBeatsThePirates()
 	{
-		Tutor.newPlayer();
-		Tutor.talk();
-		Tutor.talk();
+		Play.fresh(false);
+		Assert.True(Scene.start());
+		talk();
+		talk();
 		for (int i = 0; i < 5; i++)
 		{
 			// The shop, its defence tab, the cannon, OK, and "finish now".
-			Tutor.tap("PanelGuidMask/Leakage");
+			Play.tap("PanelGuidMask/Leakage", 2f);
 		}
 		SBuilding cannon = (SBuilding)Assert.Single(SIsland.self.defenses);
 		Assert.Equal((DBGIDS.Cannon, 1, BState.Idle), (cannon.gid, cannon.data.lev, cannon.data.state));
 		Assert.Equal(new Vector3(35.5f, 0, 35.5f), cannon.transform.position);
 		Assert.True(GlVar.userInfor.guid_step > NPanelGuidMask.lastNewGuidSteps);
 
-		Tutor.talk();
+		talk();
 		Scene.run(20);
 
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
 		Assert.Empty(FBattle.self.offense.runShips);
 		Assert.IsType<NPanelRoleTalking>(NPanelManager.topPanel);
-		Assert.Contains(Tutor.loc(DBCFTalking.getbyID(4).ContentKey), Scene.show());
+		Assert.Contains(Play.loc(DBCFTalking.getbyID(4).ContentKey), Scene.show());
 	}
 
 	// The advisor's "collect" mini-guide points at a mine with output to collect, and a tap through
@@ -175,12 +69,10 @@ public class GuideTests : IDisposable
 	[Fact]
 	public void theCollectGuideLeadsToAMineReadyToCollect()
 	{
-		Tutor.returning(0, island =>
+		Play.offline(island =>
 		{
 			island.gold = 100;
-			DBBuildingFeatureRes output = new DBBuildingFeatureRes();
-			output.beginTime = Utl.nowMS() - 3600 * 1000;
-			Tutor.build(island, 1, DBGIDS.GoldMine, 2389).buildingFeatures = output;
+			Play.mine(island, 2389);
 		});
 		SBuilding mine = SIsland.self.getBuildingByBID(1);
 		Assert.Equal(BState.Collect, mine.data.state);
@@ -189,7 +81,7 @@ public class GuideTests : IDisposable
 		NPanelManager.showPanel(NPanelGuidMask.self);
 		Scene.run(0.5f);
 		Assert.Same(mine.transform, NPanelGuidMask.self.leakRoot.target);
-		Tutor.tap("PanelGuidMask/Leakage");
+		Play.tap("PanelGuidMask/Leakage", 2f);
 
 		Assert.Equal(BState.Idle, mine.data.state);
 		Assert.Equal(100 + 200, GlVar.islandInfor.gold);
@@ -200,22 +92,22 @@ public class GuideTests : IDisposable
 	[Fact]
 	public void theAdvisorAndAWorkerGiveTips()
 	{
-		Tutor.returning();
-		Tutor.buyCannon();
+		Play.offline();
+		Play.buy("ButtonDefense", DBGIDS.Cannon);
 
 		((SWoman)SIsland.self.womans[0]).gameObject.SendMessage("OnClick");
 		Scene.run(2);
 		NPanelTipsGuid tips = Assert.IsType<NPanelTipsGuid>(NPanelManager.topPanel);
-		Assert.Contains(tips.LabelContentLeft.text, Enumerable.Range(1, 14).Select(i => Tutor.loc("WomanTalk" + i)));
+		Assert.Contains(tips.LabelContentLeft.text, Enumerable.Range(1, 14).Select(i => Play.loc("WomanTalk" + i)));
 		Assert.IsType<SWoman>(tips.sp_roleLeft);
-		Tutor.tap("PanelTipsGuid");
+		Play.tap("PanelTipsGuid", 2f);
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
 
 		((SWorker)SIsland.self.workers[0]).gameObject.SendMessage("OnClick");
 		Scene.run(2);
 		Assert.Same(tips, NPanelManager.topPanel);
-		IEnumerable<string> builders = Enumerable.Range(1, 12).Select(i => Tutor.loc("WorkerTalk" + i));
-		IEnumerable<string> hints = DBCFTipsData.datas.Cast<DBTips>().Select(t => Tutor.loc(t.GID));
+		IEnumerable<string> builders = Enumerable.Range(1, 12).Select(i => Play.loc("WorkerTalk" + i));
+		IEnumerable<string> hints = DBCFTipsData.datas.Cast<DBTips>().Select(t => Play.loc(t.GID));
 		Assert.Contains(tips.LabelContentLeft.text, builders.Concat(hints));
 		Assert.IsType<SWorker>(tips.sp_roleLeft);
 	}
@@ -225,9 +117,10 @@ public class GuideTests : IDisposable
 	[Fact]
 	public void aNewLevelIsCelebratedOnce()
 	{
-		Tutor.returning(45);
+		Play.offline();
+		GlVar.userInfor.lev = 45;
 		Assert.Equal(1, DBPrefs.getPlayerOldLev());
-		SBuilding cannon = Tutor.buyCannon();
+		SBuilding cannon = Play.buy("ButtonDefense", DBGIDS.Cannon);
 		Assert.Equal(0, cannon.data.lev);
 
 		Scene.run(61);
@@ -246,8 +139,8 @@ public class GuideTests : IDisposable
 	[Fact]
 	public void theSettingsSwitchSoundAndKeepIt()
 	{
-		Tutor.returning();
-		Tutor.tap("PanelMain/ButtonSetting", 0.5f);
+		Play.offline();
+		Play.tap("PanelMain/ButtonSetting", 0.5f);
 		NPanelSetting setting = Assert.IsType<NPanelSetting>(NPanelManager.topPanel);
 		Assert.True(setting.CheckboxMusic.isChecked);
 		Assert.True(setting.CheckboxSound.isChecked);
@@ -260,7 +153,7 @@ public class GuideTests : IDisposable
 		Assert.True(Cfg.self.Sprite_night.activeSelf);
 		NPanelManager.hideTopPanel();
 		Scene.run(0.5f);
-		Tutor.tap("PanelMain/ButtonSetting", 0.5f);
+		Play.tap("PanelMain/ButtonSetting", 0.5f);
 		Assert.False(setting.CheckboxMusic.isChecked);
 		Assert.False(setting.CheckboxSound.isChecked);
 	}
@@ -279,8 +172,8 @@ public class GuideTests : IDisposable
 			File.Copy(file, to);
 		}
 		StandIn.dataPath = copy;
-		Tutor.returning();
-		Tutor.tap("PanelMain/ButtonSetting", 0.5f);
+		Play.offline();
+		Play.tap("PanelMain/ButtonSetting", 0.5f);
 		NPanelSetting setting = NPanelSetting.self();
 		Assert.False(setting.npcSettings.activeSelf);
 
@@ -297,7 +190,7 @@ public class GuideTests : IDisposable
 		setting.gameObject.SendMessage("OnClickButtonSaveNpc");
 		Scene.run(0.2f);
 		Assert.False(File.Exists(copy + "/StreamingAssets/npc/99.npc"));
-		Tutor.tap("panelAlert/Ok", 0.2f);
+		Play.tap("panelAlert/Ok", 0.2f);
 		setting.gameObject.SendMessage("OnClickButtonLoadNpc");
 		Scene.run(3);
 		Assert.Equal(("Npc1", 12345L), (SIsland.self.data.name, SIsland.self.data.gold));
@@ -310,7 +203,7 @@ public class GuideTests : IDisposable
 	[Fact]
 	public void theTreasureHuntLaysItsCoinsAndEndsWithTheClock()
 	{
-		Tutor.returning();
+		Play.offline();
 		SExpCfg hunt = StandIn.placeholder("Explore", typeof(SExpCfg)).GetComponent<SExpCfg>();
 		SExplorePlayer ship = StandIn.placeholder("ExplorePlayer", typeof(SExplorePlayer), typeof(ShipController)).GetComponent<SExplorePlayer>();
 		StandIn.placeholder("Portal", typeof(SPortal)).SendMessage("OnClick");
@@ -319,7 +212,7 @@ public class GuideTests : IDisposable
 		Assert.False(SIsland.self.gameObject.activeSelf);
 		Assert.IsType<UIPExploreStart>(NPanelManager.topPanel);
 
-		Tutor.tap("PanelExploreStart/ButtonPlay", 0.5f);
+		Play.tap("PanelExploreStart/ButtonPlay", 0.5f);
 		UIPExploreMain panel = Assert.IsType<UIPExploreMain>(NPanelManager.topPanel);
 		Transform[] coins = hunt.goldsRoot.transform.Cast<Transform>().ToArray();
 		Assert.Equal(GLExpvar.maxGoldTimes * GLExpvar.maxGoldNum, coins.Length);
@@ -331,7 +224,7 @@ public class GuideTests : IDisposable
 
 		Scene.run(250);
 		Assert.DoesNotContain(coins, c => c.gameObject.activeSelf);
-		Tutor.tap("PanelExploreMain/Exit", 3);
+		Play.tap("PanelExploreMain/Exit", 3);
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
 		Assert.True(SIsland.self.gameObject.activeSelf);
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
@@ -342,19 +235,21 @@ public class GuideTests : IDisposable
 	[Fact]
 	public void anUpgradeSchedulesItsDoneNoticeAndFinishingNowCancelsIt()
 	{
-		Tutor.returning();
+		Play.offline();
 		SBuilding hq = SIsland.self.headquarters;
 		StringWriter log = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(log);
 		try
 		{
-			Tutor.action(hq, "Upgrade");
-			Tutor.tap("PanelBuildingInfor/ButtonUpgrade", 0.5f);
-			Assert.Contains("PushMsgLocal: " + Tutor.loc(hq.nameKey) + " " + hq.data.bid + " done in ", log.ToString());
+			Play.tap(hq);
+			Play.action("Upgrade", 0.5f);
+			Play.tap("PanelBuildingInfor/ButtonUpgrade", 0.5f);
+			Assert.Contains("PushMsgLocal: " + Play.loc(hq.nameKey) + " " + hq.data.bid + " done in ", log.ToString());
 			Assert.DoesNotContain("PushMsgLocal: cancelled", log.ToString());
 
-			Tutor.action(hq, "Immediate");
+			Play.tap(hq);
+			Play.action("Immediate", 0.5f);
 			Assert.Equal(2, hq.data.lev);
 			Assert.Contains("PushMsgLocal: cancelled " + hq.data.bid, log.ToString());
 		}
@@ -368,9 +263,9 @@ public class GuideTests : IDisposable
 	[Fact]
 	public void theShopSellsTheChannelsGemPacks()
 	{
-		Tutor.returning();
+		Play.offline();
 		Cfg.self.chlType = ChlType.ND91AND;
-		Tutor.tap("PanelMain/BuyCrystal", 0.5f);
+		Play.tap("PanelMain/BuyCrystal", 0.5f);
 		NPanelShop2 shop = Assert.IsType<NPanelShop2>(NPanelManager.topPanel);
 		DBShopRes[] sold = shop.gridRes.GetComponentsInChildren<NCellResGoods>().Select(c => c.data).ToArray();
 		Assert.Equal(DBCFShopResData.datas.Cast<DBShopRes>().Where(g => g.Market == ChlType.ND91AND && !g.Closed), sold);

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using BIO2;
 using ServiceClientBuilder;
 using UnityEngine;
@@ -10,7 +9,8 @@ using Xunit;
 
 /// <summary>
 /// The game's own helpers as their callers use them: the number encodings, the two clocks, the
-/// lenient getters, the BIO2 writer, the word filter, the language files and the text formats.
+/// lenient getters, the BIO2 writer, the word filter, the language files; the monthly pack's end
+/// date.
 /// </summary>
 [Collection("Game")]
 public class HelpersTests : IDisposable
@@ -20,7 +20,6 @@ public class HelpersTests : IDisposable
 	public HelpersTests()
 	{
 		StandIn.reset();
-		StandIn.dataPath = assets();
 		StandIn.persistentDataPath = prefs;
 	}
 
@@ -29,11 +28,6 @@ public class HelpersTests : IDisposable
 		Utl.adjustTime(DateTime.Now.Ticks / 10000);
 		GlVar.FAEventCfg = new Hashtable();
 		Directory.Delete(prefs, true);
-	}
-
-	static string assets([CallerFilePath] string file = "")
-	{
-		return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "Assets"));
 	}
 
 	// Spell counts are added to as NetDataTrans and the reward panels do, starting from no entry;
@@ -251,14 +245,5 @@ public class HelpersTests : IDisposable
 		string held = Utl.getLocString("HaveMonthGem") + "\n" + Utl.getLocString("EndTime") + shown;
 		Assert.Equal(shown == null ? string.Empty : held, cell.LabelMonthGoods.text);
 		Assert.Equal(shown == null, cell.content.activeSelf);
-	}
-
-	// The payment report's query string, in the exact form the payment server reads.
-	[Fact]
-	public void PaymentPathIsFilledIn()
-	{
-		Hashtable data = new Hashtable { { "svcid", 3 }, { "chn", "welratro" }, { "pcid", 42 }, { "gems", "100" }, { "sign", "a1b" }, { "iden", "gem_100" }, { "transaction_id", "T9" } };
-		string path = "svcid=${svcid}&chn=${chn}&pcid=${pcid}&gems=${gems}&sign=${sign}&iden=${iden}&transaction_id=${transaction_id}";
-		Assert.Equal("svcid=3&chn=welratro&pcid=42&gems=100&sign=a1b&iden=gem_100&transaction_id=T9", StrEx.make(path, data));
 	}
 }

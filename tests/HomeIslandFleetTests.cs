@@ -1,7 +1,4 @@
 using System;
-using System.Collections;
-using Server;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -9,16 +6,20 @@ using Xunit;
 /// and their strengthening, the storage overview.
 /// </summary>
 [Collection("Game")]
-public class HomeIslandFleetTests
+public class HomeIslandFleetTests : IDisposable
 {
+	public void Dispose()
+	{
+		Play.clean();
+	}
+
 	/// <summary>
 	/// The ship cell of that kind on the arsenal's page, as the Produce action opened it.
 	/// </summary>
 	static NCellArsenal shipCell(int gid)
 	{
-		Home.tap(Home.unit(DBGIDS.Arsenal));
-		Home.action("Produce");
-		Scene.run(0.2f);
+		Play.tap(Play.unit(DBGIDS.Arsenal));
+		Play.action("Produce");
 		return Array.Find(NPanelArsenalTotal.currPage.gridShip.GetComponentsInChildren<NCellArsenal>(), c => c.data.gid == gid);
 	}
 
@@ -35,8 +36,8 @@ public class HomeIslandFleetTests
 	[Fact]
 	public void shipsOrderedInTheArsenalArePaidForAndJoinTheFleetWhenTrained()
 	{
-		Home.offline(island => island.layoutOfDock[1773] = Home.cell(1, DBGIDS.Arsenal, 1, 1773));
-		SBuildingArsenal arsenal = (SBuildingArsenal)Home.unit(DBGIDS.Arsenal);
+		Play.offline(island => Play.cell(island, 1, DBGIDS.Arsenal, 1773));
+		SBuildingArsenal arsenal = (SBuildingArsenal)Play.unit(DBGIDS.Arsenal);
 
 		// A kind the arsenal's level does not make yet is refused.
 		NCellArsenal locked = shipCell(1009);
@@ -59,26 +60,18 @@ public class HomeIslandFleetTests
 	[Fact]
 	public void aGuestsShipsAreFinishedWithGemsAndTheServerAgrees()
 	{
-		GameServer server = GameServer.start(0);
-		try
-		{
-			Home.online(server);
-			long crystal = GlVar.userInfor.crystal;
-			int before = ships(1008);
-			shipCell(1008).gameObject.SendMessage("OnClick");
-			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_ProduceArmy));
-			Scene.run(0.2f);
-			Assert.True(Scene.click("panelArsenal/ButtonProc"));
-			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_FastFinishProduceArmy));
-			Scene.run(0.2f);
+		Play.online();
+		long crystal = GlVar.userInfor.crystal;
+		int before = ships(1008);
+		shipCell(1008).gameObject.SendMessage("OnClick");
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_ProduceArmy));
+		Scene.run(0.2f);
+		Assert.True(Scene.click("panelArsenal/ButtonProc"));
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_FastFinishProduceArmy));
+		Scene.run(0.2f);
 
-			Assert.Equal(before + 1, ships(1008));
-			Assert.True(GlVar.userInfor.crystal < crystal);
-		}
-		finally
-		{
-			Home.stop(server);
-		}
+		Assert.Equal(before + 1, ships(1008));
+		Assert.True(GlVar.userInfor.crystal < crystal);
 	}
 
 	/// <summary>
@@ -87,8 +80,8 @@ public class HomeIslandFleetTests
 	static void researchIsland(DBIsland island)
 	{
 		((DBIslandGridCell)island.layoutOfDock[1953]).lev = 4;
-		island.layoutOfDock[1773] = Home.cell(1, DBGIDS.TechnologicalCenter, 1, 1773);
-		island.layoutOfDock[2322] = Home.cell(2, DBGIDS.OilStorage, 3, 2322);
+		Play.cell(island, 1, DBGIDS.TechnologicalCenter, 1773);
+		Play.cell(island, 2, DBGIDS.OilStorage, 2322, 3);
 		island.oil = 6000;
 	}
 
@@ -97,17 +90,15 @@ public class HomeIslandFleetTests
 		NPanelTechCenter centre = NPanelTechCenter.self();
 		Array.Find(centre.grid.GetComponentsInChildren<NCellUnit>(), c => ((SubUnitSimple)c.data).gid == gid).gameObject.SendMessage("OnClick");
 		Scene.run(0.2f);
-		Assert.True(Scene.click("PanelUnitInfor/ButtonProc"));
-		Scene.run(0.2f);
+		Play.tap("PanelUnitInfor/ButtonProc");
 	}
 
 	[Fact]
 	public void aShipIsResearchedOneAtATimeAndFinishedWithGems()
 	{
-		Home.offline(researchIsland);
-		Home.tap(Home.unit(DBGIDS.TechnologicalCenter));
-		Home.action("Study");
-		Scene.run(0.2f);
+		Play.offline(researchIsland);
+		Play.tap(Play.unit(DBGIDS.TechnologicalCenter));
+		Play.action("Study");
 
 		// Marines to level 2: 5000 oil and 6 hours.
 		research(1008);
@@ -118,11 +109,9 @@ public class HomeIslandFleetTests
 		// The centre is busy: another ship waits.
 		research(1016);
 		Assert.Equal(1008, tech.currUpTechGid);
-		Assert.True(Scene.click("panelAlert/Ok"));
-		Scene.run(0.2f);
+		Play.tap("panelAlert/Ok");
 
-		Assert.True(Scene.click("PanelTechCenter/ButtonProc"));
-		Scene.run(0.2f);
+		Play.tap("PanelTechCenter/ButtonProc");
 		Assert.Equal(2, (int)tech.techMapShip[1008]);
 		Assert.Equal(0, tech.currUpTechGid);
 		Assert.Equal(2000 - DBUtl.timeToGems(6 * 3600), GlVar.userInfor.crystal);
@@ -131,9 +120,8 @@ public class HomeIslandFleetTests
 	[Fact]
 	public void aSpellIsBoughtUpToWhatTheHeadquartersAllows()
 	{
-		Home.offline(researchIsland);
-		Assert.True(Scene.click("PanelMain/Skill"));
-		Scene.run(0.2f);
+		Play.offline(researchIsland);
+		Play.tap("PanelMain/Skill");
 		NCellSkill airRaid = Array.Find(NPanelSkill.self().grid.GetComponentsInChildren<NCellSkill>(), c => c.data.GID == 3000);
 		NCellSkill cure = Array.Find(NPanelSkill.self().grid.GetComponentsInChildren<NCellSkill>(), c => c.data.GID == 3001);
 
@@ -158,9 +146,8 @@ public class HomeIslandFleetTests
 	/// </summary>
 	static void summon(int gid)
 	{
-		Home.tap(Home.unit(DBGIDS.CallHeroDoor));
-		Home.action("Pet");
-		Scene.run(0.2f);
+		Play.tap(Play.unit(DBGIDS.CallHeroDoor));
+		Play.action("Pet");
 		Array.Find(NPanelHero.self().grid.GetComponentsInChildren<NCellHero>(), c => c.data.gid == gid).gameObject.SendMessage("OnClick");
 		Scene.run(0.2f);
 		Assert.True(Scene.click("panelAlert/Ok"));
@@ -169,72 +156,50 @@ public class HomeIslandFleetTests
 	[Fact]
 	public void aGuestSummonsAHeroForGemsAndItComesOutOnTheIsland()
 	{
-		GameServer server = GameServer.start(0);
-		try
-		{
-			Home.online(server);
-			long crystal = GlVar.userInfor.crystal;
-			summon(1020);
-			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_BuyHero));
-			Scene.run(0.2f);
+		Play.online();
+		long crystal = GlVar.userInfor.crystal;
+		summon(1020);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_BuyHero));
+		Scene.run(0.2f);
 
-			Assert.Equal(1, ((DBHero)GlVar.islandInfor.heros[1020]).state);
-			Assert.Equal(crystal - 380, GlVar.userInfor.crystal);
-			Assert.IsType<SHeroDragon>(SIsland.self.ships[SIsland.self.ships.Count - 1]);
-		}
-		finally
-		{
-			Home.stop(server);
-		}
+		Assert.Equal(1, ((DBHero)GlVar.islandInfor.heros[1020]).state);
+		Assert.Equal(crystal - 380, GlVar.userInfor.crystal);
+		Assert.IsType<SHeroDragon>(SIsland.self.ships[SIsland.self.ships.Count - 1]);
 	}
 
 	[Fact]
 	public void nineLifePatchesStrengthenAGuestsHeroPayingTheGoldShortWithGems()
 	{
-		GameServer server = GameServer.start(0);
-		try
-		{
-			Home.online(server);
-			summon(1020);
-			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_BuyHero));
-			Home.close();
-			// A box of 90 patches from the gem shop (a third or so of each kind), which the
-			// player's record shows from the next login.
-			Net.buyTreasureBox(100, 90);
-			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_OpenTreasureBox));
-			Scene.run(0.2f);
-			Net.loginUPlayer(Utl.uuid());
-			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_LoginUPlayer));
-			Scene.run(0.2f);
-			DBHeroPatch life = (DBHeroPatch)GlVar.userInfor.heroPatchs[1];
-			int patches = life.num;
-			DBHero dragon = (DBHero)GlVar.islandInfor.heros[1020];
-			int hitpoints = dragon.Hitpoints;
+		Play.online();
+		summon(1020);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_BuyHero));
+		// A box of 90 patches from the gem shop (a third or so of each kind), which the player's
+		// record shows from the next login.
+		Net.buyTreasureBox(100, 90);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_OpenTreasureBox));
+		Play.login();
+		DBHeroPatch life = (DBHeroPatch)GlVar.userInfor.heroPatchs[1];
+		int patches = life.num;
+		DBHero dragon = (DBHero)GlVar.islandInfor.heros[1020];
+		int hitpoints = dragon.Hitpoints;
 
-			Home.tap(Home.unit(DBGIDS.CallHeroDoor));
-			Home.action("Strengthen");
-			Scene.run(0.2f);
-			// 10000 gold and oil for the first; the island has less, the rest is in gems.
-			Assert.True(Scene.click("heroPatch1/ButtonStrengthen"));
-			Scene.run(0.2f);
-			Assert.True(Scene.click("panelAlert/Ok"));
-			Assert.Equal(0, Home.reply(CallSeaWarServiceI.const_AddHeroEnergy));
-			Scene.run(0.2f);
+		Play.tap(Play.unit(DBGIDS.CallHeroDoor));
+		Play.action("Strengthen");
+		// 10000 gold and oil for the first; the island has less, the rest is in gems.
+		Play.tap("heroPatch1/ButtonStrengthen");
+		Assert.True(Scene.click("panelAlert/Ok"));
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_AddHeroEnergy));
+		Scene.run(0.2f);
 
-			Assert.Equal(patches - 9, life.num);
-			Assert.Equal(hitpoints + 100, dragon.Hitpoints);
-		}
-		finally
-		{
-			Home.stop(server);
-		}
+		Assert.Equal(patches - 9, life.num);
+		Assert.Equal(hitpoints + 100, dragon.Hitpoints);
 	}
 
 	[Fact]
 	public void theStorageOverviewListsTheShipsInStock()
 	{
 		// Not wired: NBuildingProc.showStorehouse, which no action calls, shows it so.
-		Home.offline(island => island.ships.Add(new DBIslandUnit() { type = 1000, gid = 1008, lev = 1, num = 7, bid = 1 }));
+		Play.offline(island => island.ships.Add(new DBIslandUnit() { type = 1000, gid = 1008, lev = 1, num = 7, bid = 1 }));
 		NPanelManager.showTopPanel(NPanelStorage.self(), true);
 		Scene.run(0.2f);
 		NCellUnit cell = NPanelStorage.self().gridShips.GetComponentsInChildren<NCellUnit>()[0];

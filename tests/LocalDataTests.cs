@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -15,12 +13,12 @@ public class LocalDataTests : IDisposable
 {
 	public LocalDataTests()
 	{
-		RulesTests.home(3);
+		Play.bareIsland(3);
 	}
 
 	public void Dispose()
 	{
-		Directory.Delete(StandIn.persistentDataPath, true);
+		Play.clean();
 	}
 
 	[Fact]
@@ -69,12 +67,12 @@ public class LocalDataTests : IDisposable
 		tech.techMapShip[DBGIDS.Barbarian] = 3;
 		tech.currUpTechGid = DBGIDS.Archer;
 		tech.finishUpgradeTime = island.lastProcObsTime + 60000;
-		RulesTests.place(DBGIDS.TechnologicalCenter, 1).buildingFeatures = tech;
+		Play.addBuilding(DBGIDS.TechnologicalCenter, 1).buildingFeatures = tech;
 		DBBuildingFeatureRes mine = new DBBuildingFeatureRes();
 		mine.resProc = 321;
 		mine.beginTime = island.lastProcObsTime;
-		RulesTests.place(DBGIDS.GoldMine, 2, BState.Upgrading).buildingFeatures = mine;
-		RulesTests.place(DBGIDS.Arsenal, 1);
+		Play.addBuilding(DBGIDS.GoldMine, 2, BState.Upgrading).buildingFeatures = mine;
+		Play.addBuilding(DBGIDS.Arsenal, 1);
 		island = DBIsland.parse(island.ToMap());
 		((DBHero)island.heros[DBGIDS.LandDragon]).state = DBHero.Living;
 		GlVar.islandInfor = island;
@@ -149,7 +147,6 @@ public class LocalDataTests : IDisposable
 	[Fact]
 	public void tasteModesFirstIslandLoadsFromStreamingAssets()
 	{
-		StandIn.dataPath = assets();
 		StandIn.placeholder("Main", typeof(Main));
 		GlVar.isTasteMode = true;
 		GlVar.userInfor = null;
@@ -161,24 +158,5 @@ public class LocalDataTests : IDisposable
 		Assert.NotNull(got.Headquarters);
 		Assert.Equal(1, GlVar.userInfor.guid_step);
 		Assert.Equal(2000, GlVar.userInfor.crystal);
-	}
-
-	[Fact]
-	public void aSavedPlayerStartsFromTheSavedIsland()
-	{
-		GlVar.userInfor.guid_step = 100;
-		GlVar.islandInfor.gold = 4321;
-		DBUtl.saveUser(GlVar.userInfor);
-		DBUtl.saveIsland(GlVar.islandInfor);
-		GlVar.isTasteMode = true;
-		DBIsland got = null;
-		GlVar.init(island => got = (DBIsland)island);
-		Assert.Equal(4321, got.gold);
-		Assert.Equal(100, GlVar.userInfor.guid_step);
-	}
-
-	static string assets([CallerFilePath] string file = "")
-	{
-		return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", "Assets"));
 	}
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
-using Server;
 using ServiceClientBuilder;
 using UnityEngine;
 using Xunit;
@@ -16,45 +14,9 @@ using Xunit;
 [Collection("Game")]
 public class MendsTests : IDisposable
 {
-	GameServer server;
-
 	public void Dispose()
 	{
-		if (server != null)
-		{
-			Net.close();
-			server.stop();
-		}
-		Tutor.clean();
-	}
-
-	/// <summary>
-	/// A guest's login against the server stand-in (started for the first), as the host starts the
-	/// game, the day's award taken.
-	/// </summary>
-	void online()
-	{
-		if (server == null)
-		{
-			server = GameServer.start(0);
-			StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "mends-" + Guid.NewGuid().ToString("N"));
-		}
-		Scene.build(true, "127.0.0.1", server.port);
-		Scene.start();
-		Tutor.tap("PanelLogin4FA/ButtonLogin", 0.1f);
-		Assert.True(Tutor.until(() => NPanelManager.topPanel is NPanelMain || Scene.click("PanelLoginAward/ButtonProc")));
-		Assert.True(Tutor.until(() => NPanelManager.topPanel is NPanelMain));
-		Scene.run(0.5f);
-	}
-
-	/// <summary>
-	/// The guest's account logged in again: the player and island as the server keeps them.
-	/// </summary>
-	static void relogin()
-	{
-		DBIsland before = GlVar.islandInfor;
-		Net.loginUPlayer(Utl.uuid());
-		Assert.True(Tutor.until(() => GlVar.islandInfor != before));
+		Play.clean();
 	}
 
 	/// <summary>
@@ -62,7 +24,7 @@ public class MendsTests : IDisposable
 	/// </summary>
 	static void arsenal(DBIsland island, int ships, DBIslandUnit training = null)
 	{
-		DBIslandGridCell cell = Tutor.build(island, 1, DBGIDS.Arsenal, 2389);
+		DBIslandGridCell cell = Play.cell(island, 1, DBGIDS.Arsenal, 2389);
 		DBBuildingFeatureArsenal queue = new DBBuildingFeatureArsenal();
 		queue.creatingShips = new ArrayList();
 		if (training != null)
@@ -83,7 +45,7 @@ public class MendsTests : IDisposable
 	[Fact]
 	public void atHomeBuildingsAreSelectedShowTheirShipsAndTheirUpgradeArrow()
 	{
-		Tutor.returning(0, island => arsenal(island, 3));
+		Play.offline(island => arsenal(island, 3));
 		SBuildingArsenal yard = (SBuildingArsenal)SIsland.self.getBuildingByBID(1);
 		SShip docked = Assert.Single(yard.portRoot.GetComponentsInChildren<SShip>());
 		Assert.Equal((DBGIDS.Barbarian, 3), (docked.gid, docked.data.num));
@@ -95,36 +57,14 @@ public class MendsTests : IDisposable
 		Assert.Same(hq, GlVar.selectedBuilding);
 	}
 
-	// Building states joined to BState: a mine with output to collect can still be upgraded, and
-	// an upgrade ends when its time is up, a level higher and idle again.
-	[Fact]
-	public void aMineWithOutputCanBeUpgradedAndItsUpgradeEndsOnTime()
-	{
-		Tutor.returning(0, island =>
-		{
-			island.gold = 100;
-			DBBuildingFeatureRes output = new DBBuildingFeatureRes();
-			output.beginTime = Utl.nowMS() - 3600 * 1000;
-			Tutor.build(island, 1, DBGIDS.GoldMine, 2389).buildingFeatures = output;
-		});
-		SBuilding mine = SIsland.self.getBuildingByBID(1);
-		Assert.Equal(BState.Collect, mine.data.state);
-		Assert.True(mine.checkCanUpgrade());
-
-		Tutor.action(mine, "Upgrade");
-		Tutor.tap("PanelBuildingInfor/ButtonUpgrade", 0.5f);
-		Assert.Equal((1, BState.Upgrading), (mine.data.lev, mine.data.state));
-		Scene.run(DBCFBuilding.getbyGIDAndLev(DBGIDS.GoldMine, 2).BuildTimeM * 60 + 2);
-		Assert.Equal((2, BState.Idle), (mine.data.lev, mine.data.state));
-	}
-
 	// A restored default (showTopPanel's isShowCurr, false): a building's details open over the
 	// main panel, which is kept hidden beneath and comes back when they close.
 	[Fact]
 	public void aBuildingsDetailsHideTheMainPanelUntilTheyClose()
 	{
-		Tutor.returning();
-		Tutor.action(SIsland.self.headquarters, "Detail");
+		Play.offline();
+		Play.tap(SIsland.self.headquarters);
+		Play.action("Detail", 0.5f);
 		Assert.IsType<NPanelBuildingInfor>(NPanelManager.topPanel);
 		Assert.False(NPanelMain._self.gameObject.activeSelf);
 
@@ -139,13 +79,13 @@ public class MendsTests : IDisposable
 	[Fact]
 	public void openingTheFightReportsClearsTheirFlagOnly()
 	{
-		online();
+		Play.online();
 		GlVar.isGetNewFightMail = true;
 		GlVar.isGetNewMail = true;
 		NPanelMain._self.refreshFightMailStat();
 		Assert.True(NPanelMain._self.fightMailState.activeSelf);
 
-		Tutor.tap("PanelMain/ButtonFightMail", 0.5f);
+		Play.tap("PanelMain/ButtonFightMail", 0.5f);
 
 		Assert.IsType<NPanelFightMail>(NPanelManager.topPanel);
 		Assert.False(GlVar.isGetNewFightMail);
@@ -157,7 +97,7 @@ public class MendsTests : IDisposable
 	[Fact]
 	public void aStrengtheningReplyKeepsANewKindOfPatch()
 	{
-		Tutor.returning();
+		Play.offline();
 		GlVar.userInfor.heroPatchs = new Hashtable();
 		DBHero dragon = new DBHero();
 		dragon.gid = DBGIDS.LandDragon;
@@ -170,22 +110,33 @@ public class MendsTests : IDisposable
 		Assert.Equal(110, dragon.Damage);
 	}
 
-	// A building carried to another cell before its upgrade ends is stored at its new cell, and
-	// its old cell is cleared.
+	// Building states joined to BState, and the cell a building leaves: a mine with output to
+	// collect can still be upgraded; carried to another cell before its upgrade ends, it is stored
+	// at its new cell when its time is up, a level higher and idle again, and its old cell is
+	// cleared.
 	[Fact]
-	public void anUpgradeEndingElsewhereClearsTheOldCell()
+	public void aMineWithOutputIsUpgradedAndTheUpgradeEndsWhereItWasCarried()
 	{
-		Tutor.returning(0, island => Tutor.build(island, 1, DBGIDS.GoldMine, 2389));
+		Play.offline(island =>
+		{
+			island.gold = 100;
+			Play.mine(island, 2389);
+		});
 		SBuilding mine = SIsland.self.getBuildingByBID(1);
-		Tutor.action(mine, "Upgrade");
-		Tutor.tap("PanelBuildingInfor/ButtonUpgrade", 0.5f);
-		Tutor.tap("BackGround", 0.5f);
+		Assert.Equal(BState.Collect, mine.data.state);
+		Assert.True(mine.checkCanUpgrade());
+
+		Play.tap(mine);
+		Play.action("Upgrade", 0.5f);
+		Play.tap("PanelBuildingInfor/ButtonUpgrade", 0.5f);
+		Assert.Equal((1, BState.Upgrading), (mine.data.lev, mine.data.state));
+		Play.tap("BackGround", 0.5f);
 		Assert.Same(mine.data, SIsland.self.data.layoutOfDock[2389]);
 		mine.transform.position += new Vector3(-6, 0, 0);
 
 		Scene.run(DBCFBuilding.getbyGIDAndLev(DBGIDS.GoldMine, 2).BuildTimeM * 60 + 2);
 
-		Assert.Equal((2, 2389 - 6), (mine.data.lev, mine.data.gIndex));
+		Assert.Equal((2, BState.Idle, 2389 - 6), (mine.data.lev, mine.data.state, mine.data.gIndex));
 		Assert.Same(mine.data, SIsland.self.data.layoutOfDock[2389 - 6]);
 		Assert.NotSame(mine.data, SIsland.self.data.layoutOfDock[2389]);
 	}
@@ -194,10 +145,11 @@ public class MendsTests : IDisposable
 	[Fact]
 	public void clearingAnObstacleShortOfGoldOffersTheExchange()
 	{
-		Tutor.returning(0, island => island.gold = 0);
+		Play.offline(island => island.gold = 0);
 		SBuilding tree = (SBuilding)SIsland.self.obstructs.Cast<SBuilding>().First(o => o.attr.BuildCost > 0);
 
-		Tutor.action(tree, "Remove");
+		Play.tap(tree);
+		Play.action("Remove", 0.5f);
 
 		Assert.IsType<NPanelCrystalExchange>(NPanelManager.topPanel);
 		Assert.Equal(1, tree.data.lev);
@@ -210,7 +162,7 @@ public class MendsTests : IDisposable
 		DBAchevement task = DBCFAchevement.getAllTasks().Cast<DBAchevement>().First(r => r.GID == 13);
 		DBIslandUnit training = DBIslandUnit.instance(task.ShipGid);
 		training.bid = 1;
-		Tutor.returning(0, island => arsenal(island, 0, training));
+		Play.offline(island => arsenal(island, 0, training));
 
 		Scene.run(3);
 
@@ -223,18 +175,19 @@ public class MendsTests : IDisposable
 	[Fact]
 	public void aResearchEndsAfterItsTimeOnTheServer()
 	{
-		online();
+		Play.online();
 		Net.createBuilding(++GlVar.userInfor.maxBuidId, DBGIDS.TechnologicalCenter, 2573, ResType.Oil, 0, 0, 0);
 		Scene.run(0.5f);
-		online();
-		Tutor.action(SIsland.self.techCenter, "Study");
+		Play.login();
+		Play.tap(SIsland.self.techCenter);
+		Play.action("Study", 0.5f);
 		NCellUnit barbarian = NPanelTechCenter.self().GetComponentsInChildren<NCellUnit>().First(c => ((SubUnitSimple)c.data).gid == DBGIDS.Barbarian);
 		barbarian.gameObject.SendMessage("OnClick");
 		Scene.run(0.5f);
-		Tutor.tap("PanelUnitInfor/ButtonProc", 0.5f);
-		Tutor.tap("PanelCrystalExchange/OK", 1);
+		Play.tap("PanelUnitInfor/ButtonProc", 0.5f);
+		Play.tap("PanelCrystalExchange/OK", 1);
 
-		relogin();
+		Play.login();
 
 		DBBuildingFeatureTech research = GlVar.islandInfor.TechCenterFeature;
 		Assert.Equal(DBGIDS.Barbarian, research.currUpTechGid);

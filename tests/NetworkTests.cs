@@ -1,5 +1,4 @@
 using System;
-using Server;
 using UnityEngine;
 using Xunit;
 
@@ -11,28 +10,18 @@ using Xunit;
 [Collection("Game")]
 public class NetworkTests : IDisposable
 {
-	GameServer server = GameServer.start(0);
-
-	public NetworkTests()
-	{
-		Play.fresh(true, server.port);
-	}
-
 	public void Dispose()
 	{
-		Net.close();
-		server.stop();
+		Play.clean();
 	}
 
 	[Fact]
 	public void aRequestThroughNetBringsItsReplyToThePanelThatAsked()
 	{
-		Play.login();
-		Assert.True(Scene.click("PanelMain/ButtonSetting"));
-		Assert.True(Play.until(Play.onTop<NPanelSetting>, 1f));
-		Assert.True(Scene.click("PanelSetting/Rename"));
-		Scene.run(0.2f);
-		Assert.True(Scene.click("panelAlert/Ok"));
+		Play.online();
+		Play.tap("PanelMain/ButtonSetting");
+		Play.tap("PanelSetting/Rename");
+		Play.answer(true);
 		Assert.True(Play.until(Play.onTop<NPanelSetName>, 1f));
 		Assert.Equal(GlVar.islandInfor.name, NPanelSetName.self()._InputName.text);
 
@@ -45,7 +34,7 @@ public class NetworkTests : IDisposable
 	[Fact]
 	public void aRequestWithoutAConnectionIsDropped()
 	{
-		Play.login("captain");
+		Play.online();
 		int bid = GlVar.userInfor.maxBuidId + 1;
 		Net.close();
 
@@ -55,15 +44,14 @@ public class NetworkTests : IDisposable
 		Assert.Empty(NAbsPanel.networkQueue);
 		Assert.True(Play.onTop<NPanelMain>());
 		Assert.False(NPanelAlert.self.isActive);
-		Main.self.reLoading();
-		Play.login("captain");
+		Play.login();
 		Assert.Equal(bid - 1, GlVar.userInfor.maxBuidId);
 	}
 
 	[Fact]
 	public void aSessionTheServerNoLongerKnowsIsKickedBackToTheLogin()
 	{
-		Play.login("captain");
+		Play.online();
 		int pid = GlVar.userInfor.uid;
 		CallSeaWarServiceI.__uid = 0;
 
@@ -82,15 +70,14 @@ public class NetworkTests : IDisposable
 	[Fact]
 	public void aLostConnectionGoesOfflineAndLogsInAgainOnceTheServerIsBack()
 	{
-		Play.login("captain");
+		Play.online();
 
-		server.stop();
+		Play.server.stop();
 		Assert.True(Play.until(() => NPanelAlert.self.isActive, 2f));
 
 		Assert.Equal(Utl.getLocString("error_-9999"), NPanelAlert.self.LabelMsg.text);
 		Assert.False(Main.self.isCheckAnybody);
-		server = GameServer.start(0);
-		Cfg.self.gatePort = server.port;
+		Cfg.self.gatePort = Play.serve();
 		Assert.True(Scene.click("panelAlert/Ok"));
 		Assert.True(Play.until(Play.onTop<NPanelMain>));
 		Assert.True(Main.self.isCheckAnybody);

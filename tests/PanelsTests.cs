@@ -1,5 +1,4 @@
-using System.Net.Sockets;
-using Server;
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -9,12 +8,17 @@ using Xunit;
 /// the island loader that takes the player to another island and home again.
 /// </summary>
 [Collection("Game")]
-public class PanelsTests
+public class PanelsTests : IDisposable
 {
+	public void Dispose()
+	{
+		Play.clean();
+	}
+
 	[Fact]
 	public void aPanelOverTheMainPanelListsItsCellsAndClosesBackToIt()
 	{
-		Play.pastTheGuide();
+		Play.offline();
 
 		Assert.True(Scene.click("PanelMain/ButtonDefense"));
 		Assert.True(Play.until(Play.onTop<NPanelShop>, 1f));
@@ -59,15 +63,13 @@ public class PanelsTests
 	[InlineData(false)]
 	public void theAlertsButtonsReachTheirCallbacks(bool ok)
 	{
-		Play.pastTheGuide();
-		Assert.True(Scene.click("PanelMain/ButtonMail"));
-		Scene.run(0.2f);
-		Assert.True(NPanelAlert.self.isActive);
-		Assert.Equal(Utl.getLocString("NotWorkForTasteMode"), NPanelAlert.self.LabelMsg.text);
-		Assert.Equal(Utl.getLocString("NetworkMode"), NPanelAlert.self.LabelOk.text);
+		Play.offline();
+		Play.tap("PanelMain/ButtonMail");
+		Assert.Equal(Play.loc("NotWorkForTasteMode"), Play.alert());
+		Assert.Equal(Play.loc("NetworkMode"), NPanelAlert.self.LabelOk.text);
 
-		Assert.True(Scene.click(ok ? "panelAlert/Ok" : "panelAlert/Cancel"));
-		Scene.run(0.5f);
+		Play.answer(ok);
+		Scene.run(0.3f);
 
 		Assert.False(NPanelAlert.self.isActive);
 		// Network mode leaves taste mode for the login; cancel leaves the player where it was.
@@ -79,39 +81,28 @@ public class PanelsTests
 	[Fact]
 	public void theBusyWheelGivesUpAfterHalfAMinute()
 	{
-		TcpListener server = Play.quiet();
-		try
-		{
-			Play.fresh(true, Play.port(server));
-			GlVar.platformUid = "returning";
-			Assert.True(Play.until(Play.onTop<NPanelLoading>, 5f));
-			Assert.True(NHotWheel.self.isActive);
+		Play.unanswered();
+		Assert.True(NHotWheel.self.isActive);
 
-			StandIn.wait(29.5f);
-			Assert.True(NHotWheel.self.isActive);
-			StandIn.wait(1f);
-			Assert.False(NHotWheel.self.isActive);
-		}
-		finally
-		{
-			Net.close();
-			server.Stop();
-		}
+		StandIn.wait(29.5f);
+		Assert.True(NHotWheel.self.isActive);
+		StandIn.wait(1f);
+		Assert.False(NHotWheel.self.isActive);
 	}
 
 	/// <summary>
 	/// A rival with an alliance, "Corsairs", and the captain, who has an alliance harbour and none,
 	/// logged in; the captain finds the rival's alliance and visits it: its detail screen.
 	/// </summary>
-	static void toTheRivalsAlliance(GameServer server)
+	static void toTheRivalsAlliance()
 	{
-		Play.fresh(true, server.port);
+		Play.fresh(true, Play.serve());
 		Play.other("rival", () =>
 		{
-			harbour();
+			Play.harbour();
 			Net.createClan(1, "Corsairs", "Fair winds", "g", 0, 0);
 		});
-		Play.other("captain", harbour);
+		Play.other("captain", Play.harbour);
 		Play.login("captain");
 		Assert.NotNull(SIsland.self.alliance);
 
@@ -128,65 +119,40 @@ public class PanelsTests
 		Assert.True(Play.until(Play.onTop<NPanelAllianceDetail>, 2f));
 	}
 
-	// An alliance harbour, built at once, on the island of the player logged in.
-	static void harbour()
-	{
-		int bid = ++GlVar.userInfor.maxBuidId;
-		Net.createBuilding(bid, DBGIDS.Alliance, GlVar.islandInfor.Headquarters.gIndex + 10, "g", 0, 0, 0);
-	}
-
 	[Fact]
 	public void theAllianceDetailScreenShowsTheAllianceAndSendsTheRequestToJoin()
 	{
-		GameServer server = GameServer.start(0);
-		try
-		{
-			toTheRivalsAlliance(server);
+		toTheRivalsAlliance();
 
-			NPanelAllianceDetail detail = NPanelAllianceDetail.self();
-			Assert.Equal("Corsairs", detail.LabelName.text);
-			Assert.Equal("Fair winds", detail.LabelAllianceDesc.text);
-			Assert.StartsWith("1/", detail.LabelMembers.text);
-			Assert.True(detail.ButtonJoin.activeSelf);
+		NPanelAllianceDetail detail = NPanelAllianceDetail.self();
+		Assert.Equal("Corsairs", detail.LabelName.text);
+		Assert.Equal("Fair winds", detail.LabelAllianceDesc.text);
+		Assert.StartsWith("1/", detail.LabelMembers.text);
+		Assert.True(detail.ButtonJoin.activeSelf);
 
-			Assert.True(Scene.click("PanelAllianceDetail/Join"));
+		Assert.True(Scene.click("PanelAllianceDetail/Join"));
 
-			Assert.True(Play.until(() => !detail.ButtonJoin.activeSelf, 2f));
-		}
-		finally
-		{
-			Net.close();
-			server.stop();
-		}
+		Assert.True(Play.until(() => !detail.ButtonJoin.activeSelf, 2f));
 	}
 
 	[Fact]
 	public void visitingAMemberLoadsTheirIslandAndGoingHomeBringsTheMainPanelBack()
 	{
-		GameServer server = GameServer.start(0);
-		try
-		{
-			toTheRivalsAlliance(server);
-			string home = SIsland.self.data.name;
+		toTheRivalsAlliance();
+		string home = SIsland.self.data.name;
 
-			Assert.True(Scene.click("PanelAllianceDetail/table/table/00000"));
-			Assert.True(Play.until(Play.onTop<NPanelAllianceProc>, 1f));
-			Assert.True(Scene.click("PanelAllianceProc/Visit"));
-			Assert.True(Play.until(Play.onTop<NPanelMainVisit>, 5f));
-			Assert.Equal(GameMode.visit, GlVar.gameMode);
-			Assert.Equal(GlVar.targetIslandInfor.name, SIsland.self.data.name);
-			Assert.NotEqual(home, SIsland.self.data.name);
+		Assert.True(Scene.click("PanelAllianceDetail/table/table/00000"));
+		Assert.True(Play.until(Play.onTop<NPanelAllianceProc>, 1f));
+		Assert.True(Scene.click("PanelAllianceProc/Visit"));
+		Assert.True(Play.until(Play.onTop<NPanelMainVisit>, 5f));
+		Assert.Equal(GameMode.visit, GlVar.gameMode);
+		Assert.Equal(GlVar.targetIslandInfor.name, SIsland.self.data.name);
+		Assert.NotEqual(home, SIsland.self.data.name);
 
-			Assert.True(Scene.click("PanelMainVisit/Gohome"));
+		Assert.True(Scene.click("PanelMainVisit/Gohome"));
 
-			Assert.True(Play.until(Play.onTop<NPanelMain>, 5f));
-			Assert.Equal(GameMode.normal, GlVar.gameMode);
-			Assert.Equal(home, SIsland.self.data.name);
-		}
-		finally
-		{
-			Net.close();
-			server.stop();
-		}
+		Assert.True(Play.until(Play.onTop<NPanelMain>, 5f));
+		Assert.Equal(GameMode.normal, GlVar.gameMode);
+		Assert.Equal(home, SIsland.self.data.name);
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using ServiceClientBuilder;
 using UnityEngine;
 using Xunit;
@@ -14,74 +13,12 @@ public class RulesTests : IDisposable
 {
 	public RulesTests()
 	{
-		home(1);
+		Play.bareIsland(1);
 	}
 
 	public void Dispose()
 	{
-		Directory.Delete(StandIn.persistentDataPath, true);
-	}
-
-	/// <summary>
-	/// A clean scene showing the player's home island: an empty persistentDataPath (this run's own),
-	/// the island scene (SIsland with its 40 x 40 grid), a new player and an island with only its
-	/// headquarters.
-	/// </summary>
-	internal static void home(int hqLev)
-	{
-		StandIn.reset();
-		string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
-		if (Directory.Exists(data))
-		{
-			Directory.Delete(data, true);
-		}
-		StandIn.persistentDataPath = data;
-		GlVar.gameMode = GameMode.normal;
-		GlVar.isEditNPC = false;
-		GlVar.isTasteMode = false;
-		GlVar.newGuidMode = false;
-		GlVar.clean();
-		SIsland island = StandIn.placeholder("Island", typeof(SIsland)).GetComponent<SIsland>();
-		island.gridRoot.numCols = 40;
-		island.gridRoot.numRows = 40;
-		// Its Start (pools, screen touch) needs the whole scene, which these tests don't build.
-		island.enabled = false;
-		GlVar.userInfor = DBUser.instance(1, 1);
-		GlVar.islandInfor = new DBIsland();
-		GlVar.islandInfor.uid = 1;
-		GlVar.islandInfor.layoutOfDock = new Hashtable();
-		for (int i = 0; i < 40 * 40; i++)
-		{
-			GlVar.islandInfor.layoutOfDock[i] = new DBIslandGridCell();
-		}
-		GlVar.islandInfor.skills = new Hashtable();
-		place(DBGIDS.Headquarters, hqLev);
-	}
-
-	/// <summary>
-	/// Places a building on the player's island and shows the island as SIsland.init does (a copy),
-	/// counting the scene's buildings by gid.
-	/// </summary>
-	internal static DBIslandGridCell place(int gid, int lev, int state = BState.Idle)
-	{
-		int gIndex = 100 + 50 * countPlaced();
-		DBIslandGridCell cell = DBIslandGridCell.instance(gid, gIndex, 1);
-		cell.lev = lev;
-		cell.state = state;
-		GlVar.islandInfor.layoutOfDock[gIndex] = cell;
-		SIsland.self.data = DBIsland.parse(GlVar.islandInfor.ToMap());
-		SIsland.self.buildingsCount[gid] = MapEx.getInt(SIsland.self.buildingsCount, gid) + 1;
-		return cell;
-	}
-
-	static int countPlaced()
-	{
-		int n = 0;
-		foreach (DBIslandGridCell c in GlVar.islandInfor.layoutOfDock.Values)
-		{
-			n += c.gid > 0 ? 1 : 0;
-		}
-		return n;
+		Play.clean();
 	}
 
 	/// <summary>
@@ -145,7 +82,7 @@ public class RulesTests : IDisposable
 	[InlineData(4000, 1000, true, true)]
 	public void storesAreFullAtTheHeadquartersAndStoragesCaps(long gold, long oil, bool goldFull, bool oilFull)
 	{
-		place(DBGIDS.GoldStorage, 2);
+		Play.addBuilding(DBGIDS.GoldStorage, 2);
 		GlVar.islandInfor.gold = gold;
 		GlVar.islandInfor.oil = oil;
 		int maxGold, maxOil;
@@ -166,11 +103,11 @@ public class RulesTests : IDisposable
 		GlVar.userInfor.maxOrderNum = builders;
 		for (int i = 0; i < upgrading; i++)
 		{
-			place(DBGIDS.GoldMine, 2, BState.Upgrading);
+			Play.addBuilding(DBGIDS.GoldMine, 2, BState.Upgrading);
 		}
 		for (int i = 0; i < wallsUpgrading; i++)
 		{
-			place(DBGIDS.Wall, 2, BState.Upgrading);
+			Play.addBuilding(DBGIDS.Wall, 2, BState.Upgrading);
 		}
 		Assert.Equal(free, DBUtl.getFreeBuilders());
 	}
@@ -186,7 +123,7 @@ public class RulesTests : IDisposable
 		GlVar.userInfor.maxOrderNum = builders;
 		for (int i = 0; i < arsenals; i++)
 		{
-			place(DBGIDS.Arsenal, 1);
+			Play.addBuilding(DBGIDS.Arsenal, 1);
 		}
 		Assert.Equal(canCreate, DBUtl.isCanCreateBuilding((int)shopType));
 		Assert.Equal(0, DBUtl.getHeadLevOpenWalls());
@@ -206,7 +143,7 @@ public class RulesTests : IDisposable
 	[InlineData(4, 1, false)]
 	public void aSpellCanBeBoughtBelowTheHeadquartersCap(int hqLev, int held, bool canBuy)
 	{
-		home(hqLev);
+		Play.bareIsland(hqLev);
 		GlVar.islandInfor.skills[DBGIDS.AirRaidMagic] = Utl.int2Bio(held);
 		Assert.Equal(canBuy, DBUtl.isCanBuySkill());
 	}
@@ -218,7 +155,7 @@ public class RulesTests : IDisposable
 	[InlineData(3, 5, false, 5)]
 	public void shipTechLevIsTheResearchedLevelWithinTheUnitsLevels(int ownLev, int enemyLev, bool isOffense, int lev)
 	{
-		research(place(DBGIDS.TechnologicalCenter, 1), ownLev);
+		research(Play.addBuilding(DBGIDS.TechnologicalCenter, 1), ownLev);
 		research((DBIslandGridCell)showEnemy().TechCenter, enemyLev);
 		Assert.Equal(6, DBCFWarUnit.getMaxLev(DBGIDS.Barbarian));
 		Assert.Equal(lev, DBUtl.shipTechLev(DBGIDS.Barbarian, isOffense));
@@ -281,7 +218,7 @@ public class RulesTests : IDisposable
 	[InlineData(5, true, true, false)]
 	public void aDailyTaskIsClaimableOnceItsCountIsReached(int robbed, bool claimed, bool finished, bool claimable)
 	{
-		home(3);
+		Play.bareIsland(3);
 		DBPrefsTask.addRobShipTimes(robbed);
 		if (claimed)
 		{
@@ -297,7 +234,7 @@ public class RulesTests : IDisposable
 	[Fact]
 	public void theLastDailyTaskIsClaimableWhenAllOthersAreClaimed()
 	{
-		home(3);
+		Play.bareIsland(3);
 		ArrayList tasks = DBUtl.getTasks();
 		Assert.False(task(17).canAcceptPrize);
 		foreach (DBAcheveData d in tasks)
@@ -333,7 +270,7 @@ public class RulesTests : IDisposable
 	[InlineData(4, 1, 10, false, true)]
 	public void anAchievementStageIsClaimableOnceItsGoalIsMet(int localId, int storageLev, int val, bool isDraw, bool claimable)
 	{
-		place(DBGIDS.GoldStorage, storageLev);
+		Play.addBuilding(DBGIDS.GoldStorage, storageLev);
 		NAchievement a = new NAchievement();
 		a.gid = DBCFAchevement.getbyID(localId).GID;
 		a.localId = localId;

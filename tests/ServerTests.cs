@@ -1,11 +1,5 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
-using System.IO;
-using System.Threading;
-using Server;
-using ServiceClientBuilder;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -16,47 +10,22 @@ using Xunit;
 [Collection("Game")]
 public class ServerTests : IDisposable
 {
-	readonly GameServer server;
-
 	public ServerTests()
 	{
-		StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid().ToString("N"));
-		server = GameServer.start(0);
-		Scene.build(true, "127.0.0.1", server.port);
+		Play.fresh(true, Play.serve());
 		NPanelManager.showTopPanel(NPanelLoading.self());
 	}
 
 	public void Dispose()
 	{
-		Net.close();
-		server.stop();
-	}
-
-	// Pumps the replies as Main does each frame until the one named has reached the top panel.
-	static NAbsPanel.OnNetWorkData reply(string name)
-	{
-		Stopwatch waited = Stopwatch.StartNew();
-		while (waited.ElapsedMilliseconds < 10000)
-		{
-			Net.update();
-			while (NAbsPanel.networkQueue.Count > 0)
-			{
-				NAbsPanel.OnNetWorkData data = NAbsPanel.networkQueue.Dequeue();
-				if (data.interfaceName == name)
-				{
-					return data;
-				}
-			}
-			Thread.Sleep(5);
-		}
-		throw new TimeoutException("no " + name);
+		Play.clean();
 	}
 
 	static void login(string account)
 	{
 		Assert.True(Net.connect());
 		Net.loginUPlayer(account);
-		Assert.Equal(0, reply(CallSeaWarServiceI.const_LoginUPlayer).succ);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_LoginUPlayer));
 	}
 
 	static DBIslandGridCell building(int gid)
@@ -90,13 +59,13 @@ public class ServerTests : IDisposable
 
 		GlVar.userInfor.maxBuidId++;
 		Net.createBuilding(GlVar.userInfor.maxBuidId, DBGIDS.Cannon, headquarters.gIndex + 10, "g", 250, 0, 60000);
-		Assert.Equal(0, reply(CallSeaWarServiceI.const_CreateBuilding).succ);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_CreateBuilding));
 
 		Net.collectRes(mine.bid, "g", 100);
-		Assert.Equal(0, reply(CallSeaWarServiceI.const_HarvestRes).succ);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_HarvestRes));
 
 		Net.findBeAttactPlayer("g", DBCFHeadquartersLevs.getbyGIDAndLev(1, 1).AttackCost, 0);
-		Assert.Equal(0, reply(CallSeaWarServiceI.const_FindBeAttactPlayer).succ);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_FindBeAttactPlayer));
 		Assert.Equal(rival, GlVar.targetUser.uid);
 		Assert.NotNull(GlVar.targetIslandInfor.Headquarters);
 		Assert.Equal(rivalGold, GlVar.targetIslandInfor.gold);
@@ -112,9 +81,9 @@ public class ServerTests : IDisposable
 		DBIslandGridCell mine = building(DBGIDS.GoldMine);
 		int bid = ++GlVar.userInfor.maxBuidId;
 		Net.createBuilding(bid, DBGIDS.Cannon, headquarters.gIndex + 10, "g", 250, 0, 60000);
-		Assert.Equal(0, reply(CallSeaWarServiceI.const_CreateBuilding).succ);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_CreateBuilding));
 		Net.collectRes(mine.bid, "g", 100);
-		Assert.Equal(0, reply(CallSeaWarServiceI.const_HarvestRes).succ);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_HarvestRes));
 
 		login("captain");
 
@@ -136,7 +105,7 @@ public class ServerTests : IDisposable
 
 		Net.findBeAttactPlayer("g", 10, 0);
 
-		Assert.Equal(0, reply(CallSeaWarServiceI.const_FindBeAttactPlayer).succ);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_FindBeAttactPlayer));
 		Assert.Equal(GlVar.userInfor.uid, GlVar.targetUser.uid);
 		Assert.NotNull(GlVar.targetIslandInfor.Headquarters);
 	}
@@ -148,13 +117,13 @@ public class ServerTests : IDisposable
 
 		// More gold than the island has, and an id the island already uses.
 		Net.createBuilding(GlVar.userInfor.maxBuidId + 1, DBGIDS.Cannon, 0, "g", (int)GlVar.islandInfor.gold + 1, 0, 60000);
-		Assert.Equal(-1, reply(CallSeaWarServiceI.const_CreateBuilding).succ);
+		Assert.Equal(-1, Play.reply(CallSeaWarServiceI.const_CreateBuilding));
 		Net.createBuilding(GlVar.userInfor.maxBuidId, DBGIDS.Cannon, 0, "g", 1, 0, 60000);
-		Assert.Equal(-1, reply(CallSeaWarServiceI.const_CreateBuilding).succ);
+		Assert.Equal(-1, Play.reply(CallSeaWarServiceI.const_CreateBuilding));
 
 		// A session the server doesn't know: the client is to log in again.
 		CallSeaWarServiceI.__uid = 0;
 		Net.collectRes(building(DBGIDS.GoldMine).bid, "g", 1);
-		Assert.Equal(-8000, reply(CallSeaWarServiceI.const_HarvestRes).succ);
+		Assert.Equal(-8000, Play.reply(CallSeaWarServiceI.const_HarvestRes));
 	}
 }

@@ -7,29 +7,28 @@ using Xunit;
 /// <summary>
 /// Chat, mail, the rankings, visits, alliances and the player's name, online against the server
 /// stand-in (taste mode's gates and the name screen's own checks offline): one client, so the
-/// players take turns on it, each logging in (EconomyTests' Captain) as another account would on
-/// its own device.
+/// players take turns on it, each logging in (Play.login) as another account would on its own
+/// device.
 /// </summary>
 [Collection("Game")]
 public class SocialTests : IDisposable
 {
 	public void Dispose()
 	{
-		Captain.stop();
+		Play.clean();
 	}
 
 	// An account's island name: its player is made at its first login.
 	static string player(string account)
 	{
-		Captain.login(account);
+		Play.login(account);
 		return GlVar.islandInfor.name;
 	}
 
 	// The chat screen from the main panel, its lists shown.
 	static void openChat()
 	{
-		Assert.True(Scene.click("PanelMain/ChatMini"));
-		Scene.run(1);
+		Play.tap("PanelMain/ChatMini", 1);
 		Assert.IsType<NPanelChat>(NPanelManager.topPanel);
 	}
 
@@ -37,8 +36,7 @@ public class SocialTests : IDisposable
 	{
 		Assert.True(Scene.click("PanelChat/tabRoot/tabRoot/" + tab));
 		NPanelChat.self()._inputLabel.text = text;
-		Assert.True(Scene.click("PanelChat/Send"));
-		Scene.run(0.5f);
+		Play.tap("PanelChat/Send", 0.5f);
 	}
 
 	static int count(ArrayList chats, string text)
@@ -58,7 +56,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void aWorldChatReachesTheOtherPlayers()
 	{
-		Captain.online("listener");
+		Play.online("listener");
 		string speaker = player("speaker");
 		openChat();
 
@@ -69,8 +67,8 @@ public class SocialTests : IDisposable
 		Scene.run(0.5f);
 		Assert.Equal(1, count(GlVar.chatPublic, "fair winds"));
 
-		Captain.login("listener");
-		Assert.True(Captain.until(() => GlVar.chatPublic.Count > 0));
+		Play.login("listener");
+		Assert.True(Play.until(() => GlVar.chatPublic.Count > 0));
 		DBChatMsg got = (DBChatMsg)GlVar.chatPublic[0];
 		Assert.Equal("fair winds", got.msg);
 		Assert.Equal(speaker, got.uname1);
@@ -84,17 +82,17 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void aPrivateChatReachesThePlayerNamed()
 	{
-		Captain.online("listener");
+		Play.online("listener");
 		string listener = GlVar.islandInfor.name;
-		Captain.login("speaker");
+		Play.login("speaker");
 		openChat();
 
 		say("2", listener + "@psst");
 		Assert.Equal(1, count(GlVar.chatPrivate, "psst"));
 		Assert.Equal(listener + "@", NPanelChat.self()._inputLabel.text);
 
-		Captain.login("listener");
-		Assert.True(Captain.until(() => GlVar.chatPrivate.Count > 0));
+		Play.login("listener");
+		Assert.True(Play.until(() => GlVar.chatPrivate.Count > 0));
 		Assert.Equal(1, count(GlVar.chatPrivate, "psst"));
 		Assert.Empty(GlVar.chatPublic);
 	}
@@ -109,7 +107,7 @@ public class SocialTests : IDisposable
 	[InlineData("1", "again", "SendTooFrequent")]
 	public void aChatTheScreenTurnsDownSendsNothing(string tab, string text, string toast)
 	{
-		Captain.online("speaker");
+		Play.online();
 		openChat();
 		if (toast == "SendTooFrequent")
 		{
@@ -117,7 +115,7 @@ public class SocialTests : IDisposable
 		}
 
 		say(tab, text);
-		Assert.Contains(Captain.loc(toast), Captain.toasts());
+		Assert.Contains(Play.loc(toast), Play.toasts());
 		Net.service.getNChats();
 		Scene.run(0.5f);
 
@@ -130,12 +128,12 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void theAllianceTabNeedsAnAlliance()
 	{
-		Captain.online("speaker");
+		Play.online();
 		openChat();
 
 		say("3", "all hands");
 
-		Assert.Contains(Captain.loc("NoneAlliance"), Captain.toasts());
+		Assert.Contains(Play.loc("NoneAlliance"), Play.toasts());
 		Assert.Equal(1, count(GlVar.chatPublic, "all hands"));
 		Assert.Empty(GlVar.chatUnion);
 	}
@@ -147,25 +145,23 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void aMailReachesItsReceiverWhoReadsAndAnswersIt()
 	{
-		Captain.online("reader");
+		Play.online("reader");
 		string reader = GlVar.islandInfor.name;
 		string writer = player("writer");
-		Assert.True(Scene.click("PanelMain/ButtonMail"));
-		Scene.run(0.5f);
+		Play.tap("PanelMain/ButtonMail", 0.5f);
 		Assert.True(Scene.click("PanelMail/tabRoot/tabRoot/2"));
 		NPanelMail mail = NPanelMail.self();
 		mail.InputReciver.text = reader;
 		mail.InputTitle.text = "Orders";
 		mail.InputContent01.text = "Meet at dawn";
 		Assert.True(Scene.click("PanelMail/SendMail"));
-		Assert.True(Captain.until(() => Captain.toasts().Contains(Captain.loc("SendSuccess"))));
+		Assert.True(Play.until(() => Play.toasts().Contains(Play.loc("SendSuccess"))));
 		Assert.Equal(string.Empty, mail.InputContent01.text);
 
-		Captain.login("reader");
-		Assert.True(Captain.until(() => GlVar.mails.Count == 1));
+		Play.login("reader");
+		Assert.True(Play.until(() => GlVar.mails.Count == 1));
 		Assert.True(DBUtl.haveUnreadMail());
-		Assert.True(Scene.click("PanelMain/ButtonMail"));
-		Scene.run(0.5f);
+		Play.tap("PanelMain/ButtonMail", 0.5f);
 		Assert.True(Scene.click("PanelMail/tabRoot/tabRoot/1"));
 		NCellMail cell = mail.mailGrid.GetComponentInChildren<NCellMail>();
 		Assert.Equal("[66FA33]" + writer + "[-]@Orders", cell.lbTitle.text);
@@ -174,12 +170,12 @@ public class SocialTests : IDisposable
 		Scene.run(0.5f);
 		Assert.False(DBUtl.haveUnreadMail());
 		Assert.False(mail.UnReadMailFlag.activeSelf);
-		Captain.tap(cell, "Answer");
+		Play.tap(cell, "Answer");
 		Assert.Equal(writer, mail.InputReciver.text);
 		Assert.Equal("Re.Orders", mail.InputTitle.text);
 
-		Captain.login("reader");
-		Assert.True(Captain.until(() => GlVar.mails.Count == 1));
+		Play.login("reader");
+		Assert.True(Play.until(() => GlVar.mails.Count == 1));
 		Assert.True(((NMail)GlVar.mails[0]).isRead);
 	}
 
@@ -191,20 +187,18 @@ public class SocialTests : IDisposable
 	[InlineData("someone", "Orders", "", "PleaseInput")]
 	public void aMailWithoutItsReceiverOrTextIsNotSent(string to, string title, string text, string toast)
 	{
-		Captain.online("writer");
-		Assert.True(Scene.click("PanelMain/ButtonMail"));
-		Scene.run(0.5f);
+		Play.online();
+		Play.tap("PanelMain/ButtonMail", 0.5f);
 		Assert.True(Scene.click("PanelMail/tabRoot/tabRoot/2"));
 		NPanelMail mail = NPanelMail.self();
 		mail.InputReciver.text = to;
 		mail.InputTitle.text = title;
 		mail.InputContent01.text = text;
 
-		Assert.True(Scene.click("PanelMail/SendMail"));
-		Scene.run(1);
+		Play.tap("PanelMail/SendMail", 0.5f);
 
-		Assert.Contains(Captain.loc(toast), Captain.toasts());
-		Assert.DoesNotContain(Captain.loc("SendSuccess"), Captain.toasts());
+		Assert.Contains(Play.loc(toast), Play.toasts());
+		Assert.DoesNotContain(Play.loc("SendSuccess"), Play.toasts());
 	}
 
 	static NCellRankMatch[] rankRows()
@@ -219,17 +213,17 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void theRankingListsThePlayers()
 	{
-		Captain.online("first");
+		Play.online("first");
 		string first = GlVar.islandInfor.name;
 		string second = player("second");
 
 		Assert.True(Scene.click("PanelMain/Ranking"));
-		Assert.True(Captain.until(() => GlVar.ranks.Count == 2));
+		Assert.True(Play.until(() => GlVar.ranks.Count == 2));
 
 		Assert.IsType<NPanelRanking>(NPanelManager.topPanel);
 		Assert.Equal(new[] { first, second }, Array.ConvertAll(rankRows(), r => r.data.pname));
 		Assert.True(Scene.click("PanelRanking/tabRoot/tabRoot/3"));
-		Assert.True(Captain.until(() => Captain.toasts().Contains(Captain.loc("NoMoreContent"))));
+		Assert.True(Play.until(() => Play.toasts().Contains(Play.loc("NoMoreContent"))));
 		Assert.Empty(GlVar.allianceRanks);
 	}
 
@@ -239,49 +233,43 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void aVisitShowsTheOtherIslandAndGoesHome()
 	{
-		Captain.online("host");
+		Play.online("host");
 		string host = GlVar.islandInfor.name;
 		string guest = player("guest");
 		Assert.True(Scene.click("PanelMain/Ranking"));
-		Assert.True(Captain.until(() => GlVar.ranks.Count == 2));
+		Assert.True(Play.until(() => GlVar.ranks.Count == 2));
 
 		Array.Find(rankRows(), r => r.data.pname == host).SendMessage("OnClick");
 		Scene.run(0.2f);
 		Assert.Equal(host, NPanelRankingProc.self().lbTitle.text);
 		Assert.True(Scene.click("PanelRankingProc/Visit"));
-		Assert.True(Captain.until(() => NPanelMainVisit.self().isActive, 10));
+		Assert.True(Play.until(() => NPanelMainVisit.self().isActive, 10));
 
 		Assert.Equal(GameMode.visit, GlVar.gameMode);
 		Assert.Equal(host, NPanelMainVisit.self().lbName.text);
 		Assert.Equal(host, SIsland.self.data.name);
 		Assert.True(Scene.click("PanelMainVisit/Gohome"));
-		Assert.True(Captain.until(() => NPanelMain._self.isActive, 10));
+		Assert.True(Play.until(() => NPanelMain._self.isActive, 10));
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
 		Assert.Equal(guest, SIsland.self.data.name);
 	}
 
 	/// <summary>
 	/// The island gets an alliance harbour, which a new island, at headquarters level 1, can't
-	/// build yet: made on the server at once, on cells the island has free, the island loaded again.
+	/// build yet: made on the server at once, the island loaded again.
 	/// </summary>
-	static void harbour(string account)
+	static void harbour()
 	{
-		DBBuilding attr = DBCFBuilding.getbyGIDAndLev(DBGIDS.Alliance, 1);
-		int k = GlVar.islandInfor.Headquarters.gIndex + 10;
-		while (!SIsland.self.isSizeInFreeCell(SIsland.self.gridRoot.getOwnGrids(k, attr.Width), attr, false))
-		{
-			k++;
-		}
-		Net.createBuilding(++GlVar.userInfor.maxBuidId, DBGIDS.Alliance, k, "g", 0, 0, 0);
+		Play.harbour();
 		Scene.run(0.5f);
-		Captain.login(account);
+		Play.login();
 		Assert.NotNull(SIsland.self.alliance);
 	}
 
 	// A player with a harbour who founds an alliance; its id.
-	static string founder(string account, string name)
+	static string founder(string name)
 	{
-		harbour(account);
+		harbour();
 		Net.createClan(1, name, "Free sailors", "g", 0, 0);
 		Scene.run(0.5f);
 		return GlVar.getAlliance().id;
@@ -292,17 +280,15 @@ public class SocialTests : IDisposable
 	/// </summary>
 	static NPanelAlliance openAlliance()
 	{
-		SIsland.self.alliance.SendMessage("OnClick");
-		Scene.run(0.3f);
-		int i = NPanelMain._self.buildingProc.lbName.FindIndex(l => l.text == Captain.loc("Alliance"));
-		Captain.click("twps" + i + "/" + i);
-		Assert.True(Captain.until(() => NPanelAlliance.self().isActive && !NHotWheel.self.gameObject.activeInHierarchy));
+		Play.tap(SIsland.self.alliance);
+		Play.action("Alliance");
+		Assert.True(Play.until(() => NPanelAlliance.self().isActive && !NHotWheel.self.gameObject.activeInHierarchy));
 		return NPanelAlliance.self();
 	}
 
 	static void allianceTab(string tab)
 	{
-		Captain.click("PanelAlliance/tabRoot/tabRoot/" + tab);
+		Play.tap("PanelAlliance/tabRoot/tabRoot/" + tab);
 	}
 
 	static T row<T>(Component list, Predicate<T> which) where T : Component
@@ -317,8 +303,8 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void anAllianceIsFoundedWithCrystalMakingUpTheGold()
 	{
-		Captain.online("founder");
-		harbour("founder");
+		Play.online();
+		harbour();
 		long crystal = GlVar.userInfor.crystal;
 		int gems = DBUtl.resToGems(100000 - (int)GlVar.islandInfor.gold);
 		NPanelAlliance alliance = openAlliance();
@@ -326,18 +312,18 @@ public class SocialTests : IDisposable
 		alliance.panelNew.InputName.text = "Corsairs";
 		alliance.panelNew.InputDesc.text = "Free sailors";
 
-		Captain.tap(alliance.panelNew, "NewAlliance");
+		Play.tap(alliance.panelNew, "NewAlliance");
 		Assert.IsType<NPanelCrystalExchange>(NPanelManager.topPanel);
 		Assert.Equal(gems.ToString(), NPanelCrystalExchange.self().lbCrystal.text);
 		Assert.True(Scene.click("PanelCrystalExchange/OK"));
-		Assert.True(Captain.until(() => !string.IsNullOrEmpty(GlVar.getAlliance().id)));
+		Assert.True(Play.until(() => !string.IsNullOrEmpty(GlVar.getAlliance().id)));
 
 		Assert.Equal(0, GlVar.islandInfor.gold);
 		Assert.Equal(crystal - gems, GlVar.userInfor.crystal);
 		Assert.Equal("Corsairs", GlVar.getAlliance().name);
 		Assert.True(alliance.panelMembers.gameObject.activeSelf);
 		Assert.StartsWith("Corsairs", alliance.panelMembers.LabelName.text);
-		Captain.login("founder");
+		Play.login();
 		Assert.Equal("Corsairs", GlVar.getAlliance().name);
 		Assert.Equal(0, GlVar.getAlliance().post);
 		Assert.Equal(crystal - gems, GlVar.userInfor.crystal);
@@ -354,18 +340,18 @@ public class SocialTests : IDisposable
 	[InlineData("Corsairs", "Free sailors", 23, "CannotJoinAlliance")]
 	public void anAllianceTheScreenTurnsDownIsNotFounded(string name, string desc, int hoursSinceLeaving, string toast)
 	{
-		Captain.online("founder");
-		harbour("founder");
+		Play.online();
+		harbour();
 		GlVar.islandInfor.leaveAllianceTime = Utl.nowMS() - hoursSinceLeaving * 3600000L;
 		NPanelAlliance alliance = openAlliance();
 		allianceTab("3");
 		alliance.panelNew.InputName.text = name;
 		alliance.panelNew.InputDesc.text = desc;
 
-		Captain.tap(alliance.panelNew, "NewAlliance");
+		Play.tap(alliance.panelNew, "NewAlliance");
 		Scene.run(0.5f);
 
-		Assert.Contains(Captain.loc(toast), Captain.toasts());
+		Assert.Contains(Play.loc(toast), Play.toasts());
 		Assert.IsType<NPanelAlliance>(NPanelManager.topPanel);
 		Assert.True(string.IsNullOrEmpty(GlVar.getAlliance().id));
 	}
@@ -377,24 +363,24 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void aPlayerFindsAnAllianceAndAsksToJoin()
 	{
-		Captain.online("leader");
-		founder("leader", "Corsairs");
+		Play.online("leader");
+		founder("Corsairs");
 		string joiner = player("joiner");
-		harbour("joiner");
+		harbour();
 		NPanelAlliance alliance = openAlliance();
 		allianceTab("2");
 		alliance.panelSearch.InputName.text = "cors";
 
-		Captain.tap(alliance.panelSearch, "ButtonSearch");
-		Assert.True(Captain.until(() => row<NCellAlliance>(alliance.panelSearch, c => c.data.name == "Corsairs") != null));
+		Play.tap(alliance.panelSearch, "ButtonSearch");
+		Assert.True(Play.until(() => row<NCellAlliance>(alliance.panelSearch, c => c.data.name == "Corsairs") != null));
 		row<NCellAlliance>(alliance.panelSearch, c => c.data.name == "Corsairs").SendMessage("OnClick");
 		Scene.run(0.2f);
 		Assert.IsType<NPanelAllianceProc>(NPanelManager.topPanel);
 		Assert.True(NPanelAllianceProc.self().ButtonJoin.activeSelf);
 		Assert.True(Scene.click("PanelAllianceProc/Join"));
-		Assert.True(Captain.until(() => Captain.toasts().Contains(Captain.loc("error_-39"))));
+		Assert.True(Play.until(() => Play.toasts().Contains(Play.loc("error_-39"))));
 
-		Captain.login("leader");
+		Play.login("leader");
 		alliance = openAlliance();
 		allianceTab("4");
 		Assert.NotNull(row<NCellAllianceApply>(alliance.gridRequests, c => c.data.pname == joiner));
@@ -408,18 +394,18 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void theLeaderAcceptsPromotesAndPutsOutAMember()
 	{
-		Captain.online("leader");
-		string ccid = founder("leader", "Corsairs");
+		Play.online("leader");
+		string ccid = founder("Corsairs");
 		string joiner = player("joiner");
-		harbour("joiner");
+		harbour();
 		Net.joinInClan(ccid);
 		Scene.run(0.5f);
-		Captain.login("leader");
+		Play.login("leader");
 		NPanelAlliance alliance = openAlliance();
 		allianceTab("4");
 
-		Captain.tap(row<NCellAllianceApply>(alliance.gridRequests, c => c.data.pname == joiner), "Accept");
-		Assert.True(Captain.until(() => GlVar.getAlliance().members.Count == 2));
+		Play.tap(row<NCellAllianceApply>(alliance.gridRequests, c => c.data.pname == joiner), "Accept");
+		Assert.True(Play.until(() => GlVar.getAlliance().members.Count == 2));
 		Assert.Empty(GlVar.clanRequests);
 		allianceTab("1");
 		row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pName == joiner).SendMessage("OnClick");
@@ -427,24 +413,24 @@ public class SocialTests : IDisposable
 		NPanelAllianceProc proc = NPanelAllianceProc.self();
 		Assert.True(proc.ButtonRemove.activeSelf && proc.ButtonSetPost.activeSelf);
 		Assert.True(Scene.click("PanelAllianceProc/SetPost"));
-		Assert.True(Captain.until(() => Captain.toasts().Contains(Captain.loc("ProcSuccess"))));
+		Assert.True(Play.until(() => Play.toasts().Contains(Play.loc("ProcSuccess"))));
 		Assert.Equal(1, row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pName == joiner).data.post);
 
-		Captain.login("joiner");
+		Play.login("joiner");
 		alliance = openAlliance();
 		Assert.Equal(ccid, GlVar.getAlliance().id);
 		Assert.Equal(1, GlVar.getAlliance().post);
-		Assert.Equal(Captain.loc("ExitAlliance"), alliance.panelMembers.LabelAllianceProc.text);
+		Assert.Equal(Play.loc("ExitAlliance"), alliance.panelMembers.LabelAllianceProc.text);
 		Assert.False(alliance.panelMembers.ButtonEditDesc.activeSelf);
-		Captain.login("leader");
+		Play.login("leader");
 		alliance = openAlliance();
 		row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pName == joiner).SendMessage("OnClick");
 		Scene.run(0.2f);
-		Captain.click("PanelAllianceProc/Remove");
-		Assert.Equal(Captain.loc("RemoveAllianceMemComfire"), Captain.alert());
-		Captain.answer(true);
-		Assert.True(Captain.until(() => GlVar.getAlliance().members.Count == 1));
-		Captain.login("joiner");
+		Play.tap("PanelAllianceProc/Remove");
+		Assert.Equal(Play.loc("RemoveAllianceMemComfire"), Play.alert());
+		Play.answer(true);
+		Assert.True(Play.until(() => GlVar.getAlliance().members.Count == 1));
+		Play.login("joiner");
 		Assert.True(string.IsNullOrEmpty(GlVar.getAlliance().id));
 	}
 
@@ -455,17 +441,17 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void theLeaderRewritesTheDescription()
 	{
-		Captain.online("leader");
-		founder("leader", "Corsairs");
+		Play.online();
+		founder("Corsairs");
 		NPanelAlliance alliance = openAlliance();
 
-		Captain.tap(alliance.panelMembers, "EditDesc");
+		Play.tap(alliance.panelMembers, "EditDesc");
 		Assert.Equal("Free sailors", NPanelAllianceDescModify.self().InputDesc.text);
 		NPanelAllianceDescModify.self().InputDesc.text = "Sail at dawn";
-		Captain.click("PanelAllianceDescModify/Save");
-		Assert.True(Captain.until(() => alliance.panelMembers.LabelAllianceDesc.text == "Sail at dawn"));
+		Play.tap("PanelAllianceDescModify/Save");
+		Assert.True(Play.until(() => alliance.panelMembers.LabelAllianceDesc.text == "Sail at dawn"));
 
-		Captain.login("leader");
+		Play.login();
 		Assert.Equal("Sail at dawn", GlVar.getAlliance().desc);
 	}
 
@@ -478,29 +464,29 @@ public class SocialTests : IDisposable
 	[InlineData(true)]
 	public void leavingTheAllianceEndsItOnlyForTheLeader(bool leader)
 	{
-		Captain.online("leader");
-		string ccid = founder("leader", "Corsairs");
+		Play.online("leader");
+		string ccid = founder("Corsairs");
 		player("member");
-		harbour("member");
+		harbour();
 		Net.joinInClan(ccid);
 		Scene.run(0.5f);
-		Captain.login("leader");
+		Play.login("leader");
 		Net.acceptAllianceJoinIn(ccid, GlVar.userInfor.uid + 1);
 		Scene.run(0.5f);
 		string who = leader ? "leader" : "member";
-		Captain.login(who);
+		Play.login(who);
 		NPanelAlliance alliance = openAlliance();
 		Assert.Equal(ccid, GlVar.getAlliance().id);
 
-		Captain.tap(alliance.panelMembers, "ButtonAllianceProc");
-		Assert.Equal(Captain.loc(leader ? "DelAllianceComfire" : "ExitAllianceComfire"), Captain.alert());
-		Captain.answer(true);
-		Assert.True(Captain.until(() => string.IsNullOrEmpty(GlVar.getAlliance().id)));
+		Play.tap(alliance.panelMembers, "ButtonAllianceProc");
+		Assert.Equal(Play.loc(leader ? "DelAllianceComfire" : "ExitAllianceComfire"), Play.alert());
+		Play.answer(true);
+		Assert.True(Play.until(() => string.IsNullOrEmpty(GlVar.getAlliance().id)));
 
 		Assert.True(alliance.panelMembers.LabelNoneAlliance.gameObject.activeSelf);
 		allianceTab("2");
 		alliance.panelSearch.InputName.text = "Corsairs";
-		Captain.tap(alliance.panelSearch, "ButtonSearch");
+		Play.tap(alliance.panelSearch, "ButtonSearch");
 		Scene.run(1);
 		NCellAlliance found = row<NCellAlliance>(alliance.panelSearch, c => c.data.name == "Corsairs");
 		Assert.Equal(leader, found == null);
@@ -510,7 +496,7 @@ public class SocialTests : IDisposable
 			found.SendMessage("OnClick");
 			Scene.run(0.2f);
 			Assert.True(Scene.click("PanelAllianceProc/Join"));
-			Assert.Contains(Captain.loc("CannotJoinAlliance"), Captain.toasts());
+			Assert.Contains(Play.loc("CannotJoinAlliance"), Play.toasts());
 		}
 	}
 
@@ -522,31 +508,31 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void aMemberDonatesGoldOnceADay()
 	{
-		Captain.online("leader");
-		founder("leader", "Corsairs");
-		Captain.login("leader");
+		Play.online();
+		founder("Corsairs");
+		Play.login();
 		NPanelAlliance alliance = openAlliance();
 		long crystal = GlVar.userInfor.crystal;
 		long gold = GlVar.islandInfor.gold;
-		Captain.tap(row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pid == GlVar.userInfor.uid), "Contribute");
+		Play.tap(row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pid == GlVar.userInfor.uid), "Contribute");
 		NPanelAllianceDonate donate = NPanelAllianceDonate.self();
 		Assert.IsType<NPanelAllianceDonate>(NPanelManager.topPanel);
 		int amount = (int)(GlVar.getAlliance().nextLevGold / 100);
 		Assert.Equal(amount.ToString(), donate.checkBoxGold1.label.text);
 
-		Captain.tap(donate, "DonateGold");
-		Assert.Contains(Captain.loc("SelectDonateValue"), Captain.toasts());
+		Play.tap(donate, "DonateGold");
+		Assert.Contains(Play.loc("SelectDonateValue"), Play.toasts());
 		donate.SendMessage("OnClickCheckedGold1", true);
-		Captain.tap(donate, "DonateGold");
+		Play.tap(donate, "DonateGold");
 		Assert.IsType<NPanelCrystalExchange>(NPanelManager.topPanel);
 		Assert.True(Scene.click("PanelCrystalExchange/OK"));
-		Assert.True(Captain.until(() => !donate.ButtonDonateGold.activeSelf));
+		Assert.True(Play.until(() => !donate.ButtonDonateGold.activeSelf));
 
 		int gems = DBUtl.resToGems(amount - (int)gold);
 		Assert.True(donate.LabelAlertDonateGold.activeSelf);
 		Assert.Equal(0, GlVar.islandInfor.gold);
 		Assert.Equal(crystal - gems, GlVar.userInfor.crystal);
-		Captain.login("leader");
+		Play.login();
 		Assert.Equal(amount, GlVar.getAlliance().curGold);
 		Assert.Equal(crystal - gems, GlVar.userInfor.crystal);
 	}
@@ -558,21 +544,21 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void thePlayerIsRenamedFromTheSettings()
 	{
-		Captain.online("captain");
-		Captain.click("PanelMain/ButtonSetting");
-		Captain.click("PanelSetting/Rename");
-		Assert.Equal(Captain.loc("RenameAlert"), Captain.alert());
-		Captain.answer(true);
+		Play.online();
+		Play.tap("PanelMain/ButtonSetting");
+		Play.tap("PanelSetting/Rename");
+		Assert.Equal(Play.loc("RenameAlert"), Play.alert());
+		Play.answer(true);
 		Assert.IsType<NPanelSetName>(NPanelManager.topPanel);
 		Assert.Equal(GlVar.islandInfor.name, NPanelSetName.self()._InputName.text);
 
 		NPanelSetName.self()._InputName.text = " Blackbeard ";
 		Assert.True(Scene.click("PanelSetName/ButtonOK"));
-		Assert.True(Captain.until(() => GlVar.islandInfor.name == "Blackbeard"));
+		Assert.True(Play.until(() => GlVar.islandInfor.name == "Blackbeard"));
 
 		Assert.IsNotType<NPanelSetName>(NPanelManager.topPanel);
 		Assert.Equal("Blackbeard", GlVar.userInfor.uname);
-		Captain.login("captain");
+		Play.login();
 		Assert.Equal("Blackbeard", GlVar.islandInfor.name);
 	}
 
@@ -583,20 +569,20 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void theGuidesNameScreenNamesThePlayerAndEndsTheGuide()
 	{
-		Captain.online("newcomer");
+		Play.online();
 		// The guide's step that asks for the name (the server's players are past the guide).
 		GlVar.userInfor.guid_step = 1;
 		NPanelManager.showTopPanel(NPanelSetName.self(), true, true);
-		Assert.True(Captain.until(() => NPanelSetName.self()._InputName.text.Length > 0));
+		Assert.True(Play.until(() => NPanelSetName.self()._InputName.text.Length > 0));
 		string offered = NPanelSetName.self()._InputName.text;
 		Assert.False(NPanelSetName.self().closeButton.activeSelf);
 
 		Assert.True(Scene.click("PanelSetName/ButtonOK"));
-		Assert.True(Captain.until(() => SIsland.self.data != null && SIsland.self.data.name == offered, 10));
+		Assert.True(Play.until(() => SIsland.self.data != null && SIsland.self.data.name == offered, 10));
 
 		Assert.Equal(100, GlVar.userInfor.guid_step);
 		Assert.Equal(offered, GlVar.islandInfor.name);
-		Captain.login("newcomer");
+		Play.login();
 		Assert.Equal(offered, GlVar.islandInfor.name);
 	}
 
@@ -610,40 +596,38 @@ public class SocialTests : IDisposable
 	[InlineData("bad word", "HaveUnlawful")]
 	public void aNameTheScreenTurnsDownIsNotSent(string name, string toast)
 	{
-		Captain.offline();
+		Play.offline();
 		string had = GlVar.islandInfor.name;
-		Captain.click("PanelMain/ButtonSetting");
-		Captain.click("PanelSetting/Rename");
-		Captain.answer(true);
+		Play.tap("PanelMain/ButtonSetting");
+		Play.tap("PanelSetting/Rename");
+		Play.answer(true);
 		NPanelSetName.self()._InputName.text = name;
 
-		Assert.True(Scene.click("PanelSetName/ButtonOK"));
-		Scene.run(0.5f);
+		Play.tap("PanelSetName/ButtonOK", 0.5f);
 
-		Assert.Contains(Captain.loc(toast), Captain.toasts());
+		Assert.Contains(Play.loc(toast), Play.toasts());
 		Assert.IsType<NPanelSetName>(NPanelManager.topPanel);
 		Assert.Equal(had, GlVar.islandInfor.name);
 	}
 
 	/// <summary>
 	/// Taste mode keeps what needs the server behind its alert, whose first button leads to the
-	/// login: chat, mail, the ranking, achievements.
+	/// login: chat, the ranking, achievements (mail: PanelsTests.theAlertsButtonsReachTheirCallbacks).
 	/// </summary>
 	[Theory]
 	[InlineData("PanelMain/ChatMini")]
-	[InlineData("PanelMain/ButtonMail")]
 	[InlineData("PanelMain/Ranking")]
 	[InlineData("PanelMain/ButtonAchievement")]
 	public void tasteModeKeepsTheSocialScreensBehindItsAlert(string button)
 	{
-		Captain.offline();
+		Play.offline();
 
-		Captain.click(button);
+		Play.tap(button);
 
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
-		Assert.Equal(Captain.loc("NotWorkForTasteMode"), Captain.alert());
-		Captain.answer(true);
-		Assert.True(Captain.until(() => NPanelManager.topPanel is NPanelLogin4FA));
+		Assert.Equal(Play.loc("NotWorkForTasteMode"), Play.alert());
+		Play.answer(true);
+		Assert.True(Play.until(() => NPanelManager.topPanel is NPanelLogin4FA));
 		Assert.True(Cfg.self.isNetwork);
 	}
 }

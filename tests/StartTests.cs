@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -8,13 +6,17 @@ using Xunit;
 /// starter island, the prologue's replay, the main panel.
 /// </summary>
 [Collection("Game")]
-public class StartTests
+public class StartTests : IDisposable
 {
+	public void Dispose()
+	{
+		Play.clean();
+	}
+
 	[Fact]
 	public void offlineStartReachesTheMainPanelInTasteMode()
 	{
-		StandIn.persistentDataPath = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
-		Scene.build(false);
+		Play.fresh(false);
 
 		Assert.True(Scene.start());
 

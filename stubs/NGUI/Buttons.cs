@@ -1,7 +1,6 @@
 // Stands in for NGUI 2.x's event and button scripts: UIEventListener, UIButtonMessage, UIButtonSound,
 // UIButtonTween and ActiveAnimation. Events reach objects as NGUI sends them: by SendMessage
 // ("OnClick", "OnPress", "OnDrag" ...).
-using AnimationOrTween;
 using UnityEngine;
 
 /// <summary>
@@ -47,77 +46,14 @@ public class UIButtonSound : MonoBehaviour
 public class UIButtonTween : MonoBehaviour
 {
 	/// <summary>
-	/// Holds the tweens a click plays; the button itself when none is set.
-	/// </summary>
-	public GameObject tweenTarget;
-	public Direction playDirection = Direction.Forward;
-
-	/// <summary>
-	/// EnableThenPlay shows a hidden target before playing; otherwise a hidden target stays still.
-	/// </summary>
-	public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
-
-	/// <summary>
-	/// Hides the target once its tweens have finished forward (DisableAfterForward) or back
-	/// (DisableAfterReverse).
-	/// </summary>
-	public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
-
-	// The tweens the last click set going, until they have all finished.
-	UITweener[] mTweens;
-
-	/// <summary>
-	/// Plays the target's tweens in playDirection; Toggle turns each round (public in the project's
-	/// copy: NCellMail calls it).
+	/// Plays the button's tweens forward (public in the project's copy: NCellMail calls it).
 	/// </summary>
 	public void OnClick()
 	{
-		GameObject go = target();
-		if (!go.activeInHierarchy)
+		foreach (UITweener tw in GetComponents<UITweener>())
 		{
-			if (ifDisabledOnPlay != EnableCondition.EnableThenPlay)
-			{
-				return;
-			}
-			NGUITools.SetActive(go, true);
+			tw.Play(true);
 		}
-		mTweens = go.GetComponents<UITweener>();
-		foreach (UITweener tw in mTweens)
-		{
-			if (playDirection == Direction.Toggle)
-			{
-				tw.Toggle();
-			}
-			else
-			{
-				tw.Play(playDirection == Direction.Forward);
-			}
-		}
-	}
-
-	void Update()
-	{
-		if (mTweens == null || mTweens.Length == 0)
-		{
-			return;
-		}
-		foreach (UITweener tw in mTweens)
-		{
-			if (tw != null && tw.enabled)
-			{
-				return;
-			}
-		}
-		if (disableWhenFinished != DisableCondition.DoNotDisable && (int)mTweens[0].direction == (int)disableWhenFinished)
-		{
-			NGUITools.SetActive(target(), false);
-		}
-		mTweens = null;
-	}
-
-	GameObject target()
-	{
-		return tweenTarget != null ? tweenTarget : gameObject;
 	}
 }
 

@@ -1,5 +1,5 @@
 // Stands in for NGUI 2.x's input controls: UISlider, UICheckbox, UIInput and UIPopupList. They hold
-// their state; a checkbox tells its receiver when it changes.
+// their state.
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
@@ -23,29 +23,12 @@ public class UICheckbox : MonoBehaviour
 	/// </summary>
 	public UILabel label;
 
-	/// <summary>
-	/// Gets functionName(bool) each time the state changes.
-	/// </summary>
-	public GameObject eventReceiver;
-	public string functionName = "OnActivate";
-
 	[SerializeField] bool mChecked;
 
 	public bool isChecked
 	{
 		get { return mChecked; }
-		set
-		{
-			if (mChecked == value)
-			{
-				return;
-			}
-			mChecked = value;
-			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-			{
-				eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
-			}
-		}
+		set { mChecked = value; }
 	}
 
 	/// <summary>
@@ -70,7 +53,7 @@ public class UIInput : MonoBehaviour
 	/// <summary>
 	/// What was typed; null clears it.
 	/// </summary>
-	public virtual string text
+	public string text
 	{
 		get { return mText; }
 		set

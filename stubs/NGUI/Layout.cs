@@ -1,45 +1,90 @@
-// Stands in for NGUI 2.x's UIGrid and UITable: they lay their children out in rows and columns once
-// started, on Reposition() and on the Update after repositionNow is set.
+// Stands in for NGUI 2.x's UIGrid and UITable: they lay their active children out, the grid in a row
+// and the table in a column, once started, on Reposition() and on the Update after repositionNow is set.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+/// <summary>
+/// What the grid and the table share: when they lay out, in which order, and scrolling back.
+/// </summary>
+public abstract class UILayout : MonoBehaviour
 {
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical,
-	}
-
-	/// <summary>
-	/// Horizontal fills a row before the next one starts below; Vertical fills a column before the
-	/// next one starts to the right.
-	/// </summary>
-	public Arrangement arrangement = Arrangement.Horizontal;
-
-	/// <summary>
-	/// Cells in a row (or column) before the next one starts; 0 puts them all in one.
-	/// </summary>
-	public int maxPerLine;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-
 	/// <summary>
 	/// Orders the children by name before laying them out.
 	/// </summary>
 	public bool sorted;
 
 	/// <summary>
-	/// Leaves inactive children out of the layout.
-	/// </summary>
-	public bool hideInactive = true;
-
-	/// <summary>
-	/// Set to lay the grid out on its next Update.
+	/// Set to lay out on the next Update.
 	/// </summary>
 	public bool repositionNow;
 
-	bool mStarted;
+	protected bool mStarted;
+
+	/// <summary>
+	/// Lays out (public in the project's copy).
+	/// </summary>
+	public void Start()
+	{
+		mStarted = true;
+		Reposition();
+	}
+
+	void Update()
+	{
+		if (repositionNow)
+		{
+			repositionNow = false;
+			Reposition();
+		}
+	}
+
+	/// <summary>
+	/// Lays the active children out, in order. Before Start this only asks for a layout on the
+	/// next Update.
+	/// </summary>
+	public void Reposition()
+	{
+		if (!mStarted)
+		{
+			repositionNow = true;
+			return;
+		}
+		List<Transform> list = new List<Transform>();
+		for (int i = 0; i < transform.childCount; ++i)
+		{
+			Transform t = transform.GetChild(i);
+			if (t.gameObject.activeSelf)
+			{
+				list.Add(t);
+			}
+		}
+		if (sorted)
+		{
+			list.Sort(delegate(Transform a, Transform b) { return string.Compare(a.name, b.name); });
+		}
+		layout(list);
+	}
+
+	protected abstract void layout(List<Transform> children);
+
+	/// <summary>
+	/// Scrolls the draggable panel it sits in back to its start, if there is one (the project's
+	/// copy had it).
+	/// </summary>
+	public void resetPosition()
+	{
+		UIDraggablePanel drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
+		if (drag != null)
+		{
+			drag.resetPosition();
+		}
+	}
+}
+
+public class UIGrid : UILayout
+{
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
 
 	/// <summary>
 	/// Public in the project's copy: the grid waits for Start again before it lays out.
@@ -50,165 +95,32 @@ public class UIGrid : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Lays the grid out (public in the project's copy).
+	/// Puts cell i at i cell widths right of the grid's origin; a child keeps its z.
 	/// </summary>
-	public void Start()
+	protected override void layout(List<Transform> children)
 	{
-		mStarted = true;
-		Reposition();
-	}
-
-	void Update()
-	{
-		if (repositionNow)
+		for (int i = 0; i < children.Count; ++i)
 		{
-			repositionNow = false;
-			Reposition();
+			children[i].localPosition = new Vector3(cellWidth * i, 0f, children[i].localPosition.z);
 		}
-	}
-
-	/// <summary>
-	/// Puts cell i of each line at i cell widths right (or heights down) of the grid's origin; a
-	/// child keeps its z. Before Start this only asks for a layout on the next Update.
-	/// </summary>
-	public void Reposition()
-	{
-		if (!mStarted)
-		{
-			repositionNow = true;
-			return;
-		}
-		int x = 0;
-		int y = 0;
-		foreach (Transform t in layoutChildren(transform, sorted, hideInactive))
-		{
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ?
-				new Vector3(cellWidth * x, -cellHeight * y, z) :
-				new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
-		}
-	}
-
-	/// <summary>
-	/// Scrolls the draggable panel the grid sits in back to its start (the project's copy had it).
-	/// </summary>
-	public void resetPosition()
-	{
-		UIDraggablePanel.resetPosition(gameObject);
-	}
-
-	/// <summary>
-	/// The children to lay out, in order.
-	/// </summary>
-	internal static List<Transform> layoutChildren(Transform parent, bool sorted, bool hideInactive)
-	{
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < parent.childCount; ++i)
-		{
-			Transform t = parent.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf)
-			{
-				list.Add(t);
-			}
-		}
-		if (sorted)
-		{
-			list.Sort(delegate(Transform a, Transform b) { return string.Compare(a.name, b.name); });
-		}
-		return list;
 	}
 }
 
-public class UITable : MonoBehaviour
+public class UITable : UILayout
 {
 	/// <summary>
-	/// Children in a row before the next row starts; 0 puts them all in one row.
+	/// Sizes each child by the widgets it holds and stacks them downward from the table's origin,
+	/// each as tall as it is, with its top left corner at the row's start.
 	/// </summary>
-	public int columns = 1;
-
-	/// <summary>
-	/// Orders the children by name before laying them out.
-	/// </summary>
-	public bool sorted;
-
-	/// <summary>
-	/// Leaves inactive children out of the layout.
-	/// </summary>
-	public bool hideInactive = true;
-
-	/// <summary>
-	/// Set to lay the table out on its next Update.
-	/// </summary>
-	public bool repositionNow;
-
-	bool mStarted;
-
-	/// <summary>
-	/// Lays the table out (public in the project's copy).
-	/// </summary>
-	public void Start()
+	protected override void layout(List<Transform> children)
 	{
-		mStarted = true;
-		Reposition();
-	}
-
-	void Update()
-	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
-	}
-
-	/// <summary>
-	/// Sizes each child by the widgets it holds and packs them from the table's origin rightward and
-	/// downward: a column is as wide as its widest child, a row as tall as its tallest, and each child
-	/// sits at the top left of its cell. Before Start this only asks for a layout on the next Update.
-	/// </summary>
-	public void Reposition()
-	{
-		if (!mStarted)
-		{
-			repositionNow = true;
-			return;
-		}
-		List<Transform> list = UIGrid.layoutChildren(transform, sorted, hideInactive);
-		int cols = columns > 0 ? columns : Mathf.Max(list.Count, 1);
-		Bounds[] bounds = new Bounds[list.Count];
-		float[] widths = new float[cols];
-		float[] heights = new float[(list.Count + cols - 1) / cols];
-		for (int i = 0; i < list.Count; ++i)
-		{
-			bounds[i] = NGUIMath.CalculateRelativeWidgetBounds(transform, list[i]);
-			widths[i % cols] = Mathf.Max(widths[i % cols], bounds[i].size.x);
-			heights[i / cols] = Mathf.Max(heights[i / cols], bounds[i].size.y);
-		}
-		float x = 0f;
 		float y = 0f;
-		for (int i = 0; i < list.Count; ++i)
+		foreach (Transform t in children)
 		{
-			Vector3 pos = list[i].localPosition;
-			list[i].localPosition = new Vector3(x + pos.x - bounds[i].min.x, y + pos.y - bounds[i].max.y, pos.z);
-			x += widths[i % cols];
-			if (i % cols == cols - 1)
-			{
-				x = 0f;
-				y -= heights[i / cols];
-			}
+			Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform, t);
+			Vector3 pos = t.localPosition;
+			t.localPosition = new Vector3(pos.x - b.min.x, y + pos.y - b.max.y, pos.z);
+			y -= b.size.y;
 		}
-	}
-
-	/// <summary>
-	/// Scrolls the draggable panel the table sits in back to its start (the project's copy had it).
-	/// </summary>
-	public void resetPosition()
-	{
-		UIDraggablePanel.resetPosition(gameObject);
 	}
 }

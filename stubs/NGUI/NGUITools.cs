@@ -13,21 +13,15 @@ public static class NGUITools
 	}
 
 	/// <summary>
-	/// Puts the object and everything below it on the layer.
+	/// Puts the object and everything below it on the layer. Layers only sort what cameras draw,
+	/// and nothing is drawn here, so the stand-in keeps none.
 	/// </summary>
 	public static void SetLayer(GameObject go, int layer)
 	{
-		go.layer = layer;
-		Transform t = go.transform;
-		for (int i = 0; i < t.childCount; ++i)
-		{
-			SetLayer(t.GetChild(i).gameObject, layer);
-		}
 	}
 
 	/// <summary>
-	/// A copy of the prefab under parent, at the parent's origin with no rotation and unit scale,
-	/// on the parent's layer.
+	/// A copy of the prefab under parent, at the parent's origin with no rotation and unit scale.
 	/// </summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
@@ -39,7 +33,6 @@ public static class NGUITools
 			t.localPosition = Vector3.zero;
 			t.localRotation = Quaternion.identity;
 			t.localScale = Vector3.one;
-			go.layer = parent.layer;
 		}
 		return go;
 	}

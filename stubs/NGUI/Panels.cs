@@ -28,11 +28,6 @@ public class UIPanel : MonoBehaviour
 
 public class UIDraggablePanel : MonoBehaviour
 {
-	/// <summary>
-	/// How far a drag moves the panel along each axis: 1 follows it, 0 holds still.
-	/// </summary>
-	public Vector3 scale = new Vector3(1f, 1f, 0f);
-
 	// Where the panel stood before it was first scrolled.
 	Vector3 mStart;
 	bool mHasStart;
@@ -68,18 +63,6 @@ public class UIDraggablePanel : MonoBehaviour
 			mHasStart = true;
 		}
 	}
-
-	/// <summary>
-	/// Scrolls the draggable panel that holds the content back to its start, if there is one.
-	/// </summary>
-	internal static void resetPosition(GameObject content)
-	{
-		UIDraggablePanel drag = NGUITools.FindInParents<UIDraggablePanel>(content);
-		if (drag != null)
-		{
-			drag.resetPosition();
-		}
-	}
 }
 
 public class UIDragPanelContents : MonoBehaviour
@@ -98,7 +81,7 @@ public class UIDragPanelContents : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Scrolls the panel by the drag, along the axes it moves on (public in the project's copy).
+	/// Scrolls the panel by the drag (public in the project's copy).
 	/// </summary>
 	public void OnDrag(Vector2 delta)
 	{
@@ -108,7 +91,7 @@ public class UIDragPanelContents : MonoBehaviour
 		}
 		if (draggablePanel != null)
 		{
-			draggablePanel.MoveRelative(new Vector3(delta.x * draggablePanel.scale.x, delta.y * draggablePanel.scale.y, 0f));
+			draggablePanel.MoveRelative(delta);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stands in for NGUI 2.x's tweens: UITweener and TweenPosition, TweenScale, TweenRotation, TweenColor,
 // TweenAlpha. An enabled tween runs on the engine's clock from its start (from) to its end (to), or
 // back, and then calls its finish callbacks.
-using AnimationOrTween;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -52,14 +51,6 @@ public abstract class UITweener : MonoBehaviour
 	float mDirection = 1f;
 
 	/// <summary>
-	/// The way the tween runs, or last ran.
-	/// </summary>
-	public Direction direction
-	{
-		get { return mDirection < 0f ? Direction.Reverse : Direction.Forward; }
-	}
-
-	/// <summary>
 	/// Runs towards the end, or back towards the start, from where the tween is.
 	/// </summary>
 	public void Play(bool forward)
@@ -76,14 +67,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		mFactor = mDirection < 0f ? 1f : 0f;
 		sample();
-	}
-
-	/// <summary>
-	/// Runs the other way: forward from the start or while going back, back otherwise.
-	/// </summary>
-	public void Toggle()
-	{
-		Play(mDirection < 0f || mFactor <= 0f);
 	}
 
 	void Update()

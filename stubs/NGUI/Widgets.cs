@@ -17,7 +17,7 @@ public abstract class UIWidget : MonoBehaviour
 	/// <summary>
 	/// The material the widget draws with, made on first use.
 	/// </summary>
-	public virtual Material material
+	public Material material
 	{
 		get
 		{
@@ -40,7 +40,7 @@ public abstract class UIWidget : MonoBehaviour
 	/// <summary>
 	/// Sizes the widget to its art's size in pixels. There is no art here, so the size stays.
 	/// </summary>
-	public virtual void MakePixelPerfect()
+	public void MakePixelPerfect()
 	{
 	}
 }
@@ -48,7 +48,7 @@ public abstract class UIWidget : MonoBehaviour
 public class UILabel : UIWidget
 {
 	[SerializeField] string mText = string.Empty;
-	UIFont mFont = new UIFont();
+	readonly UIFont mFont = new UIFont();
 	[SerializeField] bool mEncoding = true;
 	[SerializeField] UIFont.SymbolStyle mSymbols = UIFont.SymbolStyle.Uncolored;
 
@@ -64,7 +64,6 @@ public class UILabel : UIWidget
 	public UIFont font
 	{
 		get { return mFont; }
-		set { mFont = value; }
 	}
 
 	/// <summary>
@@ -73,13 +72,11 @@ public class UILabel : UIWidget
 	public bool supportEncoding
 	{
 		get { return mEncoding; }
-		set { mEncoding = value; }
 	}
 
 	public UIFont.SymbolStyle symbolStyle
 	{
 		get { return mSymbols; }
-		set { mSymbols = value; }
 	}
 
 	/// <summary>
@@ -139,9 +136,7 @@ public class UIFont
 {
 	public enum SymbolStyle
 	{
-		None,
 		Uncolored,
-		Colored,
 	}
 
 	static readonly Regex colorTag = new Regex(@"\[([0-9a-fA-F]{6}|-)\]");

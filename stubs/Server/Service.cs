@@ -31,8 +31,6 @@ namespace Server
 		readonly List<NChat> chats = new List<NChat>();
 		// The alliance each alliance chat was said in, by ncid.
 		readonly Hashtable chatClans = new Hashtable();
-		// The login ids and passwords of the accounts registered here.
-		readonly Hashtable accounts = new Hashtable();
 		readonly Random random = new Random();
 		int clanSeq;
 		int orderSeq;
@@ -159,41 +157,6 @@ namespace Server
 			return home(p);
 		}
 
-		public object[] loginUserByUid(string uid)
-		{
-			NPlayers m = new NPlayers() { uplayers = new ArrayList() };
-			foreach (Player x in players.FindAll(x => x.account == uid))
-				m.uplayers.Add(x.info);
-			return new object[] { m };
-		}
-
-		public object[] loginQH360(string authCode)
-		{
-			throw new Refusal(-1, "no 360 platform here");
-		}
-
-		/// <summary>
-		/// A new login id with a password made up for it.
-		/// </summary>
-		public object[] cmRegistFast()
-		{
-			string id;
-			do {
-				id = "cm" + random.Next(100000, 1000000);
-			} while (accounts.ContainsKey(id));
-			string pwd = random.Next(100000, 1000000).ToString();
-			accounts[id] = pwd;
-			return new object[] { new NStrVal() { val = id }, new NStrVal() { val = pwd } };
-		}
-
-		public object[] cmRegist(string lgId, string lgPwd)
-		{
-			if (string.IsNullOrEmpty(lgId) || string.IsNullOrEmpty(lgPwd) || accounts.ContainsKey(lgId))
-				throw new Refusal(-1, "login id taken or empty");
-			accounts[lgId] = lgPwd;
-			return none;
-		}
-
 		/// <summary>
 		/// The number of sessions; or, once, the code of the alliance someone else took the player
 		/// out of (-29 dissolved, -32 put out), on which the client drops it.
@@ -273,33 +236,28 @@ namespace Server
 			return new object[] { p.herosMsg() };
 		}
 
-		public object[] shareSuccess(Player p)
-		{
-			return none;
-		}
-
 		#endregion
 
 		#region buildings, walls and obstacles
 
 		public object[] createBuilding(Player p, int bid, int gid, int gIndex, string rscType, int cost, int crystal, int buildTimeMs)
 		{
-			if (bid <= p.info.maxBuidId)
-				throw new Refusal(-1, "building id " + bid + " in use");
-			needBuilder(p, null, buildTimeMs);
-			p.pay(rscType, cost, crystal);
-			p.info.maxBuidId = bid;
-			start(p.add(bid, gid, gIndex, now()), buildTimeMs);
-			return none;
+			return create(p, ref p.info.maxBuidId, bid, gid, gIndex, rscType, cost, crystal, buildTimeMs);
 		}
 
 		public object[] addObstWall(Player p, int bid, int gid, int gIndex, string rscType, int cost, int crystal, int buildTimeMs)
 		{
-			if (bid <= p.info.maxObstId)
-				throw new Refusal(-1, "obstacle id " + bid + " in use");
+			return create(p, ref p.info.maxObstId, bid, gid, gIndex, rscType, cost, crystal, buildTimeMs);
+		}
+
+		// A new building (or wall) paid for, its id past the last one of its kind (maxId).
+		static object[] create(Player p, ref int maxId, int bid, int gid, int gIndex, string rscType, int cost, int crystal, int buildTimeMs)
+		{
+			if (bid <= maxId)
+				throw new Refusal(-1, "id " + bid + " in use");
 			needBuilder(p, null, buildTimeMs);
 			p.pay(rscType, cost, crystal);
-			p.info.maxObstId = bid;
+			maxId = bid;
 			start(p.add(bid, gid, gIndex, now()), buildTimeMs);
 			return none;
 		}
@@ -387,7 +345,7 @@ namespace Server
 			return remove(p, p.build(bid, true), rscType, cost, crystal, timeMs, refundRscType, refund);
 		}
 
-		// Paid for and refunded now; gone now, or once its time is up (finishRemove...).
+		// Paid for and refunded now; gone now, or once its time is up (finishRemoveObst).
 		object[] remove(Player p, NBuild b, string rscType, int cost, int crystal, int timeMs, string refundRscType, int refund)
 		{
 			if (b.gid == DBGIDS.Headquarters)
@@ -402,18 +360,9 @@ namespace Server
 			return none;
 		}
 
-		public object[] finishRemoveBuild(Player p, int bid, int crystal)
-		{
-			return finishRemove(p, p.build(bid), crystal);
-		}
-
 		public object[] finishRemoveObst(Player p, int bid, int crystal)
 		{
-			return finishRemove(p, p.build(bid, true), crystal);
-		}
-
-		object[] finishRemove(Player p, NBuild b, int crystal)
-		{
+			NBuild b = p.build(bid, true);
 			if (b.cooldown == 0)
 				throw new Refusal(-1, "no removal under way at " + b.client_id);
 			p.pay(string.Empty, 0, crystal);

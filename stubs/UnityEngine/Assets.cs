@@ -11,17 +11,16 @@ namespace UnityEngine
 	/// <summary>Loads assets by path below Assets/Resources.</summary>
 	public static class Resources
 	{
-		static readonly string[] textExtensions = { ".txt", ".bytes", ".json", ".xml", ".csv", ".html", ".htm", ".yaml", ".fnt" };
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
 		internal static void clear() { loaded.Clear(); }
 
-		/// <summary>A text asset Assets/Resources/&lt;path&gt;.&lt;ext&gt;, else the prefab placeholder StandIn.prefabResolver
+		/// <summary>A text asset Assets/Resources/&lt;path&gt;.txt, else the prefab placeholder StandIn.prefabResolver
 		/// names for the path (a template outside the scene), else null.</summary>
 		public static Object Load(string path)
 		{
 			string key = path.ToLowerInvariant();
-			if (loaded.TryGetValue(key, out Object asset) && asset) return asset;
+			if (loaded.TryGetValue(key, out Object asset) && asset != null) return asset;
 			asset = loadText(path);
 			if (asset == null && StandIn.prefabResolver != null)
 			{
@@ -32,37 +31,17 @@ namespace UnityEngine
 			return asset;
 		}
 
-		/// <summary>As Load, when the asset is of that type (a prefab answers for its components too).</summary>
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			Object asset = Load(path);
-			if (asset is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance)) return go.GetComponent(systemTypeInstance);
-			return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
-		}
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+		/// <summary>As Load, when the asset is of that type.</summary>
+		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
-		// Resources paths ignore case, as in Unity.
+		// Resources paths ignore case, as in Unity; the game's text assets lie in the folder itself.
 		static TextAsset loadText(string path)
 		{
-			string[] parts = path.Split('/');
 			string dir = Path.Combine(StandIn.dataPath, "Resources");
-			for (int i = 0; i < parts.Length - 1 && dir != null; i++) dir = match(Directory.Exists(dir) ? Directory.GetDirectories(dir) : new string[0], parts[i], false);
-			if (dir == null || !Directory.Exists(dir)) return null;
-			string file = match(Directory.GetFiles(dir), parts[parts.Length - 1], true);
-			if (file == null) return null;
-			TextAsset t = new TextAsset(File.ReadAllBytes(file));
-			t.name = parts[parts.Length - 1];
-			return t;
-		}
-
-		static string match(string[] entries, string name, bool textFile)
-		{
-			foreach (string e in entries)
-			{
-				string n = textFile ? Path.GetFileNameWithoutExtension(e) : Path.GetFileName(e);
-				if (string.Equals(n, name, StringComparison.OrdinalIgnoreCase)
-					&& (!textFile || Array.IndexOf(textExtensions, Path.GetExtension(e).ToLowerInvariant()) >= 0)) return e;
-			}
+			if (!Directory.Exists(dir)) return null;
+			foreach (string file in Directory.GetFiles(dir, "*.txt"))
+				if (string.Equals(Path.GetFileNameWithoutExtension(file), path, StringComparison.OrdinalIgnoreCase))
+					return new TextAsset(File.ReadAllText(file)) { name = path };
 			return null;
 		}
 	}
@@ -70,21 +49,10 @@ namespace UnityEngine
 	/// <summary>A text file asset.</summary>
 	public class TextAsset : Object
 	{
-		readonly byte[] mBytes;
+		internal TextAsset(string text) { this.text = text; }
 
-		internal TextAsset(byte[] bytes) { mBytes = bytes; }
-
-		public byte[] bytes { get { return mBytes; } }
 		/// <summary>The content as UTF-8 text (a byte order mark is dropped).</summary>
-		public string text { get { return decode(mBytes); } }
-
-		internal static string decode(byte[] b)
-		{
-			int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
-			return Encoding.UTF8.GetString(b, skip, b.Length - skip);
-		}
-
-		public override string ToString() { return text; }
+		public string text { get; }
 	}
 
 	/// <summary>Small saved settings, kept in Application.persistentDataPath/PlayerPrefs.json.</summary>
@@ -119,7 +87,7 @@ namespace UnityEngine
 			lock (sync)
 			{
 				store[key] = JsonSerializer.SerializeToElement(value);
-				Save();
+				File.WriteAllText(file, JsonSerializer.Serialize(store));
 			}
 		}
 
@@ -128,24 +96,11 @@ namespace UnityEngine
 			lock (sync) return store.TryGetValue(key, out e) && e.ValueKind == kind;
 		}
 
-		public static void SetInt(string key, int value) { set(key, new[] { value }); }
-		public static void SetFloat(string key, float value) { set(key, value); }
+		public static void SetInt(string key, int value) { set(key, value); }
 		public static void SetString(string key, string value) { set(key, value); }
 
-		// Ints are kept as a one-element array so that they stay apart from floats.
-		public static int GetInt(string key, int defaultValue) { return get(key, JsonValueKind.Array, out JsonElement e) ? e[0].GetInt32() : defaultValue; }
-		public static float GetFloat(string key, float defaultValue) { return get(key, JsonValueKind.Number, out JsonElement e) ? e.GetSingle() : defaultValue; }
+		public static int GetInt(string key, int defaultValue) { return get(key, JsonValueKind.Number, out JsonElement e) ? e.GetInt32() : defaultValue; }
 		public static string GetString(string key, string defaultValue) { return get(key, JsonValueKind.String, out JsonElement e) ? e.GetString() : defaultValue; }
-
-		public static bool HasKey(string key) { lock (sync) return store.ContainsKey(key); }
-		public static void DeleteKey(string key) { lock (sync) { store.Remove(key); Save(); } }
-		public static void DeleteAll() { lock (sync) { store.Clear(); Save(); } }
-
-		/// <summary>Writes the settings to their file (every change does so already).</summary>
-		public static void Save()
-		{
-			lock (sync) File.WriteAllText(file, JsonSerializer.Serialize(store));
-		}
 	}
 
 	/// <summary>Fetches a URL. A local file (file:// or a plain path) is read at once; a web address ends with
@@ -172,28 +127,20 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return true; } }
 		public string error { get { return mError; } }
 		public byte[] bytes { get { return mBytes ?? new byte[0]; } }
-		public string text { get { return mBytes == null ? "" : TextAsset.decode(mBytes); } }
+		/// <summary>The content as UTF-8 text (a byte order mark is dropped).</summary>
+		public string text { get { return mBytes == null ? "" : Encoding.UTF8.GetString(mBytes).TrimStart('\uFEFF'); } }
 	}
 
 	/// <summary>Where the game runs and its folders.</summary>
 	public static class Application
 	{
-		public static string dataPath { get { return StandIn.dataPath; } }
 		public static string streamingAssetsPath { get { return StandIn.dataPath + "/StreamingAssets"; } }
 		public static string persistentDataPath { get { return StandIn.persistentDataPath; } }
 
-		/// <summary>The desktop player of the operating system the stand-in runs on.</summary>
-		public static RuntimePlatform platform
-		{
-			get
-			{
-				if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
-				return OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-			}
-		}
+		/// <summary>A desktop player: not an editor, Android or an iPhone.</summary>
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isPlaying { get { return true; } }
 
 		/// <summary>There is no browser here: the address is printed.</summary>

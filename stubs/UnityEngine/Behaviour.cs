@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -31,8 +30,6 @@ namespace UnityEngine
 		/// <summary>Enabled on an active object: it gets Start, Update and LateUpdate.</summary>
 		internal bool live;
 		internal bool started;
-
-		public MonoBehaviour() { }
 
 		/// <summary>Awake the first time its object is active, then OnEnable/OnDisable as the state changes.</summary>
 		internal void refreshLive(bool goActive)
@@ -103,13 +100,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The base of the values a coroutine may yield.</summary>
-	public class YieldInstruction
-	{
-	}
-
 	/// <summary>Suspends a coroutine for some seconds of the stand-in's (scaled) clock.</summary>
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -117,7 +109,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A running coroutine; yielding it waits for it to finish.</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly string name;
@@ -148,8 +140,6 @@ namespace UnityEngine
 			if (done || lastStep >= Time.frameCount) return false;
 			if (waitFor is WaitForSeconds) return Time.time >= resumeAt;
 			if (waitFor is Coroutine c) return c.done;
-			if (waitFor is WWW w) return w.isDone;
-			if (waitFor is AsyncOperation op) return op.isDone;
 			return true;
 		}
 
@@ -182,7 +172,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A level load or other background work; under the stand-in it is over at once.</summary>
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get { return true; } }
 		public float progress { get { return 1f; } }

@@ -14,11 +14,10 @@ namespace UnityEngine
 		DontRequireReceiver = 1
 	}
 
-	/// <summary>The space a Translate or Rotate works in.</summary>
+	/// <summary>The space a Translate works in.</summary>
 	public enum Space
 	{
-		World = 0,
-		Self = 1
+		World = 0
 	}
 
 	/// <summary>The base of everything the engine owns. A destroyed object equals null.</summary>
@@ -52,24 +51,17 @@ namespace UnityEngine
 			return ReferenceEquals(x, y);
 		}
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
-		public static implicit operator bool(Object exists) { return !isNull(exists); }
 
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override int GetHashCode() { return id; }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		/// <summary>Clones a GameObject (or the GameObject of a component) with its whole hierarchy.</summary>
-		public static Object Instantiate(Object original) { return Prefabs.instantiate(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Prefabs.instantiate(original, Tuple.Create(position, rotation));
-		}
+		public static Object Instantiate(Object original) { return Prefabs.instantiate(original); }
 
-		/// <summary>Destroys the object at the end of the frame (or t seconds later).</summary>
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		/// <summary>Destroys the object at the end of the frame.</summary>
+		public static void Destroy(Object obj)
 		{
-			if (!isNull(obj)) StandIn.scheduleDestroy(obj, Time.time + t);
+			if (!isNull(obj)) StandIn.scheduleDestroy(obj);
 		}
 	}
 
@@ -97,16 +89,14 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public AudioSource audio { get { return gameObject.audio; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public Collider collider { get { return gameObject.collider; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			gameObject.SendMessage(methodName, value, options);
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
 	}
 
 	/// <summary>An object in the scene: a name, a Transform and components.</summary>
@@ -121,10 +111,6 @@ namespace UnityEngine
 		/// <summary>Set on a Resources template (or a clone being built): it and its children are not in the scene.</summary>
 		internal bool asset;
 
-		public int layer;
-		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -167,7 +153,7 @@ namespace UnityEngine
 			}
 		}
 		public bool activeInHierarchy { get { return activeChain && inScene; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool active { get { return activeInHierarchy; } }
 
 		public void SetActive(bool value)
 		{
@@ -238,9 +224,6 @@ namespace UnityEngine
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		/// <summary>Calls the named method on every behaviour of this object (private ones too).</summary>
@@ -250,30 +233,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-		/// <summary>Calls the named method on this object and all its active children.</summary>
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		bool broadcast(string methodName, object parameter)
-		{
-			bool got = deliver(methodName, parameter);
-			foreach (Transform child in mTransform.children.ToArray()) got |= child.mGameObject.broadcast(methodName, parameter);
-			return got;
-		}
-
-		/// <summary>Calls the named method on this object and each of its parents.</summary>
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool got = false;
-			for (Transform t = mTransform; !(t is null); t = t.mParent) got |= t.mGameObject.deliver(methodName, value);
-			if (!got && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 
 		// Messages reach only active objects; disabled behaviours still receive them.
 		bool deliver(string methodName, object value)
@@ -382,21 +341,17 @@ namespace UnityEngine
 			return divide(Quaternion.Inverse(mLocalRotation) * (v - mLocalPosition), mLocalScale);
 		}
 
-		/// <summary>Moves along the world axes, or (Space.Self) along its own.</summary>
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : rotation * translation;
-		}
+		/// <summary>Moves along the world axes.</summary>
+		public void Translate(Vector3 translation, Space relativeTo) { position += translation; }
 
 		/// <summary>Turns about its own axes.</summary>
 		public void Rotate(Vector3 eulerAngles) { mLocalRotation = mLocalRotation * Quaternion.Euler(eulerAngles); }
 		public void Rotate(Vector3 axis, float angle) { mLocalRotation = mLocalRotation * Quaternion.AngleAxis(angle, axis); }
 
 		/// <summary>Turns the forward axis toward the target.</summary>
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition)
+		public void LookAt(Transform target)
 		{
-			Vector3 dir = worldPosition - position;
+			Vector3 dir = target.position - position;
 			if (dir.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(dir);
 		}
 	}

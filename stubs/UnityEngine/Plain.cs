@@ -11,8 +11,6 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
@@ -62,9 +60,12 @@ namespace UnityEngine
 
 		public Material(Shader shader) { this.shader = shader; }
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Color color
+		{
+			get { return colors.TryGetValue("_Color", out Color c) ? c : Color.white; }
+			set { SetColor("_Color", value); }
+		}
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
-		public Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
 	}
 
 	/// <summary>Draws nothing; keeps its material (one of its own once read, as in Unity).</summary>
@@ -100,13 +101,12 @@ namespace UnityEngine
 		public void Clear() { }
 	}
 
-	/// <summary>Sound data; only its size is known.</summary>
+	/// <summary>Sound data; only its size is known (at 44.1 kHz).</summary>
 	public sealed class AudioClip : Object
 	{
 		public int samples;
-		public int frequency = 44100;
 
-		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+		public float length { get { return samples / 44100f; } }
 	}
 
 	/// <summary>Plays nothing aloud, but keeps whether it is playing (a clip that does not loop ends after its length).</summary>
@@ -164,19 +164,18 @@ namespace UnityEngine
 		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
-	/// <summary>A curve through keys, evaluated linearly between them (0 without keys).</summary>
+	/// <summary>A curve through keys (in time order), evaluated linearly between them (0 without keys).</summary>
 	[Serializable]
 	public class AnimationCurve
 	{
 		public Keyframe[] keys;
 
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		public float Evaluate(float time)
 		{
-			if (keys == null || keys.Length == 0) return 0f;
-			Keyframe[] k = (Keyframe[])keys.Clone();
-			Array.Sort(k, (a, b) => a.time.CompareTo(b.time));
+			Keyframe[] k = keys;
+			if (k.Length == 0) return 0f;
 			if (time <= k[0].time) return k[0].value;
 			for (int i = 1; i < k.Length; i++)
 				if (time <= k[i].time)
@@ -192,9 +191,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-
-		/// <summary>The world box it covers.</summary>
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public class BoxCollider : Collider
@@ -202,7 +198,8 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
-		public override Bounds bounds
+		/// <summary>The world box it covers.</summary>
+		public Bounds bounds
 		{
 			get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
 		}
@@ -215,8 +212,8 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Collider collider { get; set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		/// <summary>Nothing is ever hit.</summary>
+		public Transform transform { get { return null; } }
 	}
 
 	/// <summary>There is no physics scene: a raycast hits nothing.</summary>
@@ -224,7 +221,7 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = -5;
 
-		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+		public static Vector3 gravity { get; } = new Vector3(0, -9.81f, 0);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -235,18 +232,13 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			return false;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			hitInfo = new RaycastHit();
-			return false;
-		}
 	}
 
 	/// <summary>A finger on the screen.</summary>
 	public struct Touch
 	{
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
+		public Vector2 position { get; }
+		public Vector2 deltaPosition { get; }
 	}
 
 	/// <summary>No input device: nothing is pressed, there are no touches.</summary>
@@ -265,39 +257,20 @@ namespace UnityEngine
 		public static int height { get { return 640; } }
 	}
 
-	/// <summary>A camera with a simple perspective or orthographic projection onto the fixed screen.</summary>
+	/// <summary>A camera with a simple perspective projection (60 degrees high) onto the fixed screen;
+	/// under the stand-in no camera is orthographic.</summary>
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
-		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
 		public Rect rect = new Rect(0, 0, 1, 1);
-
-		/// <summary>The enabled camera tagged MainCamera, else the first enabled camera.</summary>
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (GameObject go in StandIn.objects)
-				{
-					Camera c = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
-					if (c == null || !c.enabled) continue;
-					if (go.tag == "MainCamera") return c;
-					if (first == null) first = c;
-				}
-				return first;
-			}
-		}
 
 		public float pixelWidth { get { return Screen.width * rect.width; } }
 		public float pixelHeight { get { return Screen.height * rect.height; } }
 		public float aspect { get { return pixelHeight > 0 ? pixelWidth / pixelHeight : 1f; } }
 
 		// Half the view's height at distance z (the half width is that times the aspect).
-		float halfHeight(float z) { return orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
+		static float halfHeight(float z) { return z * Mathf.Tan(30f * Mathf.Deg2Rad); }
 
 		/// <summary>x and y from 0 to 1 across the view, z the distance in front of the camera.</summary>
 		public Vector3 WorldToViewportPoint(Vector3 position)
@@ -313,30 +286,19 @@ namespace UnityEngine
 			Vector3 p = new Vector3((position.x - 0.5f) * 2f * h * aspect, (position.y - 0.5f) * 2f * h, position.z);
 			return transform.position + transform.rotation * p;
 		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(rect.x * Screen.width + v.x * pixelWidth, rect.y * Screen.height + v.y * pixelHeight, v.z);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(toViewport(position)); }
+		/// <summary>The ray from the near clip plane (0.3) through the screen point.</summary>
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			Vector3 v = toViewport(position);
-			Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
-			Vector3 far = ViewportToWorldPoint(new Vector3(v.x, v.y, farClipPlane));
+			float x = (position.x - rect.x * Screen.width) / pixelWidth, y = (position.y - rect.y * Screen.height) / pixelHeight;
+			Vector3 near = ViewportToWorldPoint(new Vector3(x, y, 0.3f));
+			Vector3 far = ViewportToWorldPoint(new Vector3(x, y, farClipPlane));
 			return new Ray(near, far - near);
-		}
-		Vector3 toViewport(Vector3 screen)
-		{
-			return new Vector3((screen.x - rect.x * Screen.width) / pixelWidth, (screen.y - rect.y * Screen.height) / pixelHeight, screen.z);
 		}
 	}
 
 	/// <summary>A Java object on Android; there is no Java here, so calls do nothing and answer default.</summary>
 	public class AndroidJavaObject
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-
 		public void CallStatic(string methodName, params object[] args) { }
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
 		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
@@ -344,7 +306,7 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className) { }
+		public AndroidJavaClass(string className) { }
 	}
 
 	/// <summary>The social platform; nobody is signed in and signing in fails.</summary>
@@ -359,7 +321,6 @@ namespace UnityEngine
 			public string id { get { return "0"; } }
 			public string userName { get { return ""; } }
 			public bool underage { get { return false; } }
-			public bool authenticated { get { return false; } }
 			public void Authenticate(Action<bool> callback) { callback(false); }
 		}
 	}
@@ -376,7 +337,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser : IUserProfile
 	{
 		bool underage { get; }
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 }

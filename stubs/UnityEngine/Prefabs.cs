@@ -12,18 +12,21 @@ namespace UnityEngine
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly object skip = new object();
+		// How many blank entries an empty list or array field of a placeholder gets, and how deep
+		// blank children of placeholders are themselves filled.
+		const int fillCount = 4, fillDepth = 3;
 
 		/// <summary>Clones the hierarchy of original; references into it are remapped to the clones.</summary>
-		internal static Object instantiate(Object original, Tuple<Vector3, Quaternion> place)
+		internal static Object instantiate(Object original)
 		{
-			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null) return original.copy();
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject root = cloneTree(src, null, map);
 			root.name = src.name + "(Clone)";
-			root.transform.localPosition = place == null ? src.transform.position : place.Item1;
-			root.transform.localRotation = place == null ? src.transform.rotation : place.Item2;
+			root.transform.localPosition = src.transform.position;
+			root.transform.localRotation = src.transform.rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component c && !(c is Transform)) copyFields(c, (Component)pair.Value, map);
 			root.asset = false;
@@ -35,8 +38,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name);
 			go.asset = parent == null;
-			go.layer = src.layer;
-			go.tag = src.tag;
 			if (!src.activeSelf) go.SetActive(false);
 			if (parent != null) go.transform.setParent(parent, false);
 			go.transform.localPosition = src.transform.localPosition;
@@ -137,11 +138,11 @@ namespace UnityEngine
 
 		/// <summary>Gives each null public or [SerializeField] field of a GameObject, Transform or component type a
 		/// blank child named after the field (a component of that type on the same object instead, when there is
-		/// one; lists and arrays get StandIn.fillCount entries), each null Material field a blank material
+		/// one; lists and arrays get fillCount entries), each null Material field a blank material
 		/// with a blank texture and each null AnimationCurve an empty curve, as the inspector leaves them.</summary>
 		static void fill(Component c, int depth)
 		{
-			if (depth >= StandIn.fillDepth) return;
+			if (depth >= fillDepth) return;
 			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
@@ -154,7 +155,7 @@ namespace UnityEngine
 					else if (v == null && ft == typeof(AnimationCurve)) f.SetValue(c, new AnimationCurve());
 					else if (ft.IsArray && fillable(ft.GetElementType()) && (v == null || ((Array)v).Length == 0))
 					{
-						Array arr = Array.CreateInstance(ft.GetElementType(), StandIn.fillCount);
+						Array arr = Array.CreateInstance(ft.GetElementType(), fillCount);
 						for (int i = 0; i < arr.Length; i++) arr.SetValue(blank(c, f.Name + i, ft.GetElementType(), depth), i);
 						f.SetValue(c, arr);
 					}
@@ -162,7 +163,7 @@ namespace UnityEngine
 						&& (v == null || ((IList)v).Count == 0))
 					{
 						IList list = (IList)(v ?? Activator.CreateInstance(ft));
-						for (int i = 0; i < StandIn.fillCount; i++) list.Add(blank(c, f.Name + i, ft.GetGenericArguments()[0], depth));
+						for (int i = 0; i < fillCount; i++) list.Add(blank(c, f.Name + i, ft.GetGenericArguments()[0], depth));
 						f.SetValue(c, list);
 					}
 				}

@@ -13,10 +13,6 @@ namespace UnityEngine
 	{
 		/// <summary>Names the component types a Resources prefab path carries; null (or a null answer): no asset.</summary>
 		public static Func<string, Type[]> prefabResolver;
-		/// <summary>How many blank entries an empty list or array field of a placeholder gets.</summary>
-		public static int fillCount = 4;
-		/// <summary>How deep blank children of placeholders are themselves filled.</summary>
-		public static int fillDepth = 3;
 		/// <summary>Called with each placeholder once it is filled, before Awake: the host adds what a real prefab
 		/// would carry (templates pass it on to their clones).</summary>
 		public static Action<GameObject> placeholderBuilt;
@@ -26,12 +22,12 @@ namespace UnityEngine
 		static string mDataPath;
 		static string mPersistentDataPath;
 
-		/// <summary>Application.dataPath: UNITY_DATA_PATH, else the "Assets" folder of the nearest ancestor of the program that has one.</summary>
+		/// <summary>Application.dataPath: the "Assets" folder of the nearest ancestor of the program that has one.</summary>
 		public static string dataPath
 		{
 			get
 			{
-				if (mDataPath == null) mDataPath = Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? findAssets();
+				if (mDataPath == null) mDataPath = findAssets();
 				return mDataPath;
 			}
 			set { mDataPath = value; Resources.clear(); }
@@ -60,7 +56,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<InvokeCall> invokes = new List<InvokeCall>();
-		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> pendingDestroy = new List<Object>();
 
 		internal class InvokeCall
 		{
@@ -106,12 +102,9 @@ namespace UnityEngine
 			runCoroutines();
 			foreach (MonoBehaviour mb in all) if (mb.live && mb.started && !mb.destroyed) callMessage(mb, "LateUpdate");
 
-			foreach (KeyValuePair<Object, float> p in pendingDestroy.ToArray())
-			{
-				if (p.Value > Time.time) continue;
-				pendingDestroy.Remove(p);
-				destroyNow(p.Key);
-			}
+			Object[] due = pendingDestroy.ToArray();
+			pendingDestroy.Clear();
+			foreach (Object o in due) destroyNow(o);
 		}
 
 		// A coroutine that waits for another goes on in the frame that one ends, hence the repeat.
@@ -162,10 +155,7 @@ namespace UnityEngine
 			Time.frameCount = 0;
 		}
 
-		internal static void scheduleDestroy(Object obj, float at)
-		{
-			pendingDestroy.Add(new KeyValuePair<Object, float>(obj, at));
-		}
+		internal static void scheduleDestroy(Object obj) { pendingDestroy.Add(obj); }
 
 		/// <summary>Destroys a GameObject with its children, or one component: OnDisable, OnDestroy, then gone.</summary>
 		internal static void destroyNow(Object obj)
