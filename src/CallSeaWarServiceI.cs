@@ -114,8 +114,10 @@ public abstract class CallSeaWarServiceI
 	public const string const_AllotClanPost = "onAllotClanPost";
 	public const string const_DonateClanOil = "onDonateClanOil";
 	public const string const_Rename = "onRename";
+	public const string const_DownBuildLvl = "onDownBuildLvl";
 	public const string const_CmRegistFast = "onCmRegistFast";
 	public const string const_CmRegist = "onCmRegist";
+	public const string const_ShareSuccess = "onShareSuccess";
 	public const string const_LootMerchant = "onLootMerchant";
 
 	// The replies, in the order of their arguments on the wire.
@@ -284,6 +286,7 @@ public abstract class CallSeaWarServiceI
 	// A mail poll gives the newest mid the client holds (0: none) and gets the newer ones; chats
 	// keep no id on the client, so the server sends each session the chats it hasn't had yet.
 	public void loginUPlayer(NUser user) { call("loginUPlayer", user.toMap()); }
+	public void loginUserByUid(string uid) { call("loginUserByUid", uid); }
 	public void heart() { call("heart"); }
 	public void getAttMails(int lastMid) { call("getAttMails", lastMid); }
 	public void getNMails(int lastMid) { call("getNMails", lastMid); }
@@ -295,7 +298,12 @@ public abstract class CallSeaWarServiceI
 	public void getOwnClanMember() { call("getOwnClanMember"); }
 	public void getOwnClanRequest() { call("getOwnClanRequest"); }
 	public void changeClan(int icon, string desc) { call("changeClan", icon, desc); }
+	public void finishRemoveBuild(int bid, int crystal) { call("finishRemoveBuild", bid, crystal); }
 	public void rewardFirstPay() { call("rewardFirstPay"); }
+	public void shareSuccess() { call("shareSuccess"); }
+	public void loginQH360(string authCode) { call("loginQH360", authCode); }
+	public void cmRegistFast() { call("cmRegistFast"); }
+	public void cmRegist(string lgId, string lgPwd) { call("cmRegist", lgId, lgPwd); }
 
 	void call(string name, params object[] args)
 	{
