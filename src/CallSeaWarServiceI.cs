@@ -114,10 +114,8 @@ public abstract class CallSeaWarServiceI
 	public const string const_AllotClanPost = "onAllotClanPost";
 	public const string const_DonateClanOil = "onDonateClanOil";
 	public const string const_Rename = "onRename";
-	public const string const_DownBuildLvl = "onDownBuildLvl";
 	public const string const_CmRegistFast = "onCmRegistFast";
 	public const string const_CmRegist = "onCmRegist";
-	public const string const_ShareSuccess = "onShareSuccess";
 	public const string const_LootMerchant = "onLootMerchant";
 
 	// The replies, in the order of their arguments on the wire.
