@@ -153,12 +153,6 @@ public static class Scene
 	static bool realTime;
 
 	/// <summary>
-	/// Set, networked frames don't wait for the wall clock: each only gives the server's replies a
-	/// moment to come (the tests, where the server runs in-process).
-	/// </summary>
-	public static bool fastNetwork;
-
-	/// <summary>
 	/// The component types the prefab at a Resources path carries, or null: no such asset.
 	/// </summary>
 	public static Type[] resolve(string path)
@@ -417,33 +411,15 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// Clears the scene and the game's statics of a last run, and builds the main scene: offline
-	/// (taste mode) or against the game server at host:port.
+	/// Builds the main scene: offline (taste mode) or against the game server at host:port.
 	/// </summary>
 	public static void build(bool online, string host = "127.0.0.1", int port = 7301)
 	{
-		StandIn.reset();
 		realTime = online;
 		panels = panels ?? findPanels();
 		StandIn.prefabResolver = resolve;
 		StandIn.placeholderBuilt = completePrefab;
 		StandIn.fillFilter = isPart;
-		NPanelManager.isFinishStart = false;
-		NPanelManager.panelBuff.Clear();
-		NPanelManager.showingPanels.Clear();
-		NPanelManager.panelRetainLayer.Clear();
-		NPanelManager.seaShowPanel.Clear();
-		NPanelManager.seaHidePanel.Clear();
-		NPanelManager.isShowPanel = NPanelManager.isHidePanel = NPanelManager.isShowTopPanel = false;
-		NPanelManager.topPanel = NPanelManager.oldPanel = NPanelManager.oldoldPanel = null;
-		NAbsPanel.networkQueue.Clear();
-		GlVar.clean();
-		GlVar.gameMode = GameMode.normal;
-		GlVar.platformUid = string.Empty;
-		GlVar.isTasteMode = GlVar.newGuidMode = false;
-		GlVar.userInfor = null;
-		GlVar.islandInfor = null;
-		Utl.adjustTime(DateTime.Now.Ticks / 10000);
 
 		GameObject main = new GameObject("Main");
 		Cfg cfg = main.AddComponent<Cfg>();
@@ -559,11 +535,6 @@ public static class Scene
 		{
 			StandIn.frame(1f / 30f);
 			t += 1f / 30f;
-			if (fastNetwork)
-			{
-				Thread.Sleep(2);
-				continue;
-			}
 			int ahead = (int)(t * 1000 - clock.ElapsedMilliseconds);
 			if (ahead > 0)
 			{

@@ -280,11 +280,10 @@ public abstract class CallSeaWarServiceI
 	public void moveObst(int bid, int gIndex) { call("moveObst", bid, gIndex); }
 	public void moveBuild(int bid, int gIndex) { call("moveBuild", bid, gIndex); }
 
-	// Login, the session's polls and the rest, sent by the start, Main and the platform code.
+	// Login, the session's polls and the rest, sent by the start, Main and the panels.
 	// A mail poll gives the newest mid the client holds (0: none) and gets the newer ones; chats
 	// keep no id on the client, so the server sends each session the chats it hasn't had yet.
 	public void loginUPlayer(NUser user) { call("loginUPlayer", user.toMap()); }
-	public void loginUserByUid(string uid) { call("loginUserByUid", uid); }
 	public void heart() { call("heart"); }
 	public void getAttMails(int lastMid) { call("getAttMails", lastMid); }
 	public void getNMails(int lastMid) { call("getNMails", lastMid); }
@@ -296,12 +295,7 @@ public abstract class CallSeaWarServiceI
 	public void getOwnClanMember() { call("getOwnClanMember"); }
 	public void getOwnClanRequest() { call("getOwnClanRequest"); }
 	public void changeClan(int icon, string desc) { call("changeClan", icon, desc); }
-	public void finishRemoveBuild(int bid, int crystal) { call("finishRemoveBuild", bid, crystal); }
 	public void rewardFirstPay() { call("rewardFirstPay"); }
-	public void shareSuccess() { call("shareSuccess"); }
-	public void loginQH360(string authCode) { call("loginQH360", authCode); }
-	public void cmRegistFast() { call("cmRegistFast"); }
-	public void cmRegist(string lgId, string lgPwd) { call("cmRegist", lgId, lgPwd); }
 
 	void call(string name, params object[] args)
 	{

@@ -3,8 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Another alliance seen from outside (the answer to a visit from NPanelAllianceProc): its flag,
-/// name, bonuses, description, renown and members. A player without an alliance may ask to join
-/// it here; a member's row offers a visit to that player.
+/// name, bonuses, description, renown and members; a member's row offers a visit to that player.
 /// </summary>
 public class NPanelAllianceDetail : NAbsPanel
 {
@@ -16,7 +15,6 @@ public class NPanelAllianceDetail : NAbsPanel
 	public UILabel LabelAddHP;
 	public UILabel LabelAllianceDesc;
 	public UILabel lbXZ;
-	public GameObject ButtonJoin;
 	public UITable table;
 
 	private DBAlliance alliance;
@@ -46,7 +44,6 @@ public class NPanelAllianceDetail : NAbsPanel
 			renowns.Add(m.renownAll);
 		}
 		lbXZ.text = DBUtl.getAllianceRenown(renowns).ToString();
-		NGUITools.SetActive(ButtonJoin, string.IsNullOrEmpty(GlVar.getAlliance().id));
 		index = 1;
 		alliance.members.Sort(new AllianceMemSort(true));
 		resetList(table, Utl.loadGobj("prefab/ui/cell/cellAllianceMember"), alliance.members,
@@ -66,43 +63,9 @@ public class NPanelAllianceDetail : NAbsPanel
 	}
 
 	/// <summary>
-	/// Joining needs the alliance building, no alliance yet and a day past leaving the last one.
-	/// </summary>
-	private void OnClickJoin()
-	{
-		if (SIsland.self.alliance == null)
-		{
-			NAlertTxt.add(Utl.getLocString("error_-44"), Color.red, 1);
-			return;
-		}
-		if (!string.IsNullOrEmpty(GlVar.getAlliance().id))
-		{
-			NAlertTxt.add(Utl.getLocString("error_-35"), Color.red, 1);
-			return;
-		}
-		if (GlVar.islandInfor.leaveAllianceTime + 24.0 * 3600000 > Utl.nowMS())
-		{
-			NAlertTxt.add(Utl.getLocString("CannotJoinAlliance"), Color.red, 1);
-			return;
-		}
-		NHotWheel.showImm();
-		Net.joinInClan(alliance.id);
-	}
-
-	/// <summary>
-	/// The request to join is sent; the alliance's leaders answer it later.
+	/// The screen sends no request of its own.
 	/// </summary>
 	public override void procNetwork(OnNetWorkData data)
 	{
-		if (data.interfaceName != CallSeaWarServiceI.const_JoinInClan)
-		{
-			return;
-		}
-		NHotWheel.hide();
-		if (data.succ == 0)
-		{
-			NGUITools.SetActive(ButtonJoin, false);
-			NAlertTxt.add(Utl.getLocString("error_-39"), Color.yellow, 1);
-		}
 	}
 }

@@ -267,7 +267,7 @@ public class BattleRulesTests : IDisposable
 		Assert.Equal(DBGIDS.Cannon, cannon.gid);
 		Assert.True(ship.transform.position.x > west.x + 10);
 		Assert.True(ship.inAttackRange(cannon));
-		Scene.run(2);
+		Play.run(2);
 		Assert.True(cannon.currHP < cannon.attr.Hitpoints);
 	}
 
@@ -284,7 +284,7 @@ public class BattleRulesTests : IDisposable
 
 		ship.onHurt(ship.currHP);
 		// It sinks with its sounds, then leaves the battle.
-		Scene.run(1);
+		Play.run(1);
 		Assert.False(FBattle.self.offense.runShips.Contains(ship));
 
 		Play.tapAt(Play.sea);

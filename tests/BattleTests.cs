@@ -80,7 +80,7 @@ public class BattleTests : IDisposable
 		Play.tapAt(Play.sea);
 		// The first ship begins the attack on the server, which names the patches three stars win.
 		Assert.True(Play.until(() => FBattle.self.result.pieceGid > 0, 5));
-		Scene.run(2);
+		Play.run(2);
 		Assert.True(Scene.click("PanelFightBattle/Exit"));
 		// No stars: the exit button shows at once.
 		Assert.True(Play.until(() => NPanelFightResult.self().buttonExit.activeInHierarchy, 5));
@@ -109,7 +109,7 @@ public class BattleTests : IDisposable
 		deployed.infos.Add(new NAttackInfo() { type = 1, gid = 1009, lvl = 1, num = 1, x = Play.sea.x, y = Play.sea.z, diffTime = 500 });
 		Net.attackInfor(1, deployed, new NAttackInfos() { infos = new ArrayList() }, new NAttackInfos() { infos = new ArrayList() });
 		// The server times the fight on its own clock.
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		System.Threading.Thread.Sleep(1500);
 		Net.endAttack(1, 0, 0, 0, 0, 0, 2500, 2500, new NAttackInfos() { infos = new ArrayList() },
 			new NBuildBlast() { bcids = new ArrayList(), bgids = new ArrayList() },
@@ -214,7 +214,7 @@ public class BattleTests : IDisposable
 	{
 		Play.offline();
 		NPanelManager.showTopPanel(NPanelCamps.self());
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.Equal(Utl.getLocString("Camps2"), Play.label("PanelCamps", "LabelCampsName"));
 
 		GameObject button = new GameObject("3");

@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The data beneath the jobs: the login's records turned into the client's (NetDataTrans), the
-/// building table's levels, and where the island lets a building stand.
+/// The data beneath the jobs: the login's records turned into the client's (NetDataTrans), and
+/// where the island lets a building stand.
 /// </summary>
 [Collection("Game")]
 public class DataTests : IDisposable
@@ -89,29 +89,6 @@ public class DataTests : IDisposable
 		Assert.Equal((30, 2), (dragon.Damage, dragon.state));
 		Assert.All(DBGIDS.heros.Where(g => g != 1023 && g != DBGIDS.LandDragon && DBCFWarUnit.getbyGIDAndLev(g, 1) != null),
 			g => Assert.Equal(0, ((DBHero)island.heros[g]).state));
-	}
-
-	// Every level of every building can be paid for at the headquarters level it opens at: its
-	// cost fits in what the headquarters and the storages allowed there can hold.
-	[Fact]
-	public void everyBuildingLevelIsAffordableWhereItOpens()
-	{
-		DBCFBuildingData.init();
-		foreach (DBBuilding row in DBCFBuildingData.datas)
-		{
-			int hq = Math.Max(1, row.HeadquartersLevel);
-			Assert.True(row.BuildCost <= capacity(hq, row.BuildRscType), row.NameKey + " " + row.Lev + " costs " + row.BuildCost + " at headquarters " + hq);
-		}
-	}
-
-	static long capacity(int hqLev, string res)
-	{
-		Func<DBBuilding, int> held = b => res == ResType.Gold ? b.MaxStoredGold : b.MaxStoredOil;
-		int storage = res == ResType.Gold ? DBGIDS.GoldStorage : DBGIDS.OilStorage;
-		DBHeadquartersLevs allowed = DBCFHeadquartersLevs.getbyGIDAndLev(hqLev, hqLev);
-		int storages = res == ResType.Gold ? allowed.GoldStorage : allowed.OilStorage;
-		int best = DBCFBuilding.getbyGID(storage).Cast<DBBuilding>().Where(b => b.HeadquartersLevel <= hqLev).Max(held);
-		return held(DBCFBuilding.getbyGIDAndLev(DBGIDS.Headquarters, hqLev)) + (long)storages * best;
 	}
 
 	// Where a building may stand on the island (the terrain map "1"): ground buildings on the

@@ -101,7 +101,7 @@ public class EconomyTests : IDisposable
 		Play.answer(true);
 		// The order came back and went to the billing, which gives the screen back.
 		Assert.True(Play.until(() => !NHotWheel.self.gameObject.activeInHierarchy));
-		Scene.run(1);
+		Play.run(1);
 		Play.login();
 
 		Assert.Equal(crystal, GlVar.userInfor.crystal);
@@ -180,7 +180,7 @@ public class EconomyTests : IDisposable
 		go.transform.parent = NPanelManager.self.uiPanelRoot;
 		NPanelFAPayment.self.popPayType.selection = "VIETTEL";
 		NPanelManager.showTopPanel(NPanelFAPayment.self);
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		long order = NPanelFAPayment.self.orderid;
 		string status = NPanelFAPayment.self.LabelAlter.text;
 
@@ -242,7 +242,7 @@ public class EconomyTests : IDisposable
 	public void theDaysLoginRewardIsTakenOnce()
 	{
 		Play.fresh(true, Play.serve());
-		Assert.False(Scene.start());
+		Assert.False(Play.start());
 		Play.tap("PanelLogin4FA/ButtonLogin");
 		Assert.True(Play.until(() => NPanelLoginAward.self().isActive));
 		DBActivity day = DBCFActivity.getByLoginDay(GlVar.userInfor.continuousLoginDays);
@@ -255,7 +255,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(crystal + day.GemAward, GlVar.userInfor.crystal);
 		Assert.Equal(gold + day.GoldAward, GlVar.islandInfor.gold);
 		Play.login();
-		Scene.run(1.5f);
+		Play.run(1.5f);
 		Assert.False(NPanelLoginAward.self().isActive);
 		Assert.Equal(crystal + day.GemAward, GlVar.userInfor.crystal);
 		Assert.Equal(gold + day.GoldAward, GlVar.islandInfor.gold);
@@ -274,7 +274,7 @@ public class EconomyTests : IDisposable
 		long gold = GlVar.islandInfor.gold = SIsland.self.data.gold = 0;
 		NPanelLoginAward.self().init(daysInARow);
 		NPanelLoginAward.self().showPanel();
-		Scene.run(0.2f);
+		Play.run(0.2f);
 
 		Assert.Equal(Play.loc("TheDay").Replace("@Num@", day.ToString()), NPanelLoginAward.self().lbTheDay.text);
 		Assert.True(Scene.click("PanelLoginAward/ButtonProc"));
@@ -388,7 +388,7 @@ public class EconomyTests : IDisposable
 				Net.upgradeBuilding(c.bid, "g", 0, 0, 0);
 			}
 		}
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Play.login();
 		long crystal = GlVar.userInfor.crystal;
 		int exp = GlVar.userInfor.lev;
@@ -475,7 +475,7 @@ public class EconomyTests : IDisposable
 		Play.tap("PanelMain/BuyShield");
 		tapGood("grid2", 0);
 		Play.answer(true);
-		Scene.run(0.5f);
+		Play.run(0.5f);
 
 		Assert.Contains(Play.loc(toast), Play.toasts());
 		Assert.Equal(toast == "CrystalNotEnough", NPanelShop2.self().PanelContent1.activeSelf);
@@ -533,10 +533,10 @@ public class EconomyTests : IDisposable
 		NPanelTreasureBox.self().init(DBGIDS.pieces[0], 2);
 		NPanelManager.showTopPanelImm(NPanelTreasureBox.self(), true, true);
 
-		Scene.run(19);
+		Play.run(19);
 		Assert.Equal(had, pieces());
 		Assert.False(NPanelTreasureBox.self().buttonClose.activeSelf);
-		Scene.run(2.5f);
+		Play.run(2.5f);
 
 		Assert.Equal(had + 2, pieces());
 		Assert.True(NPanelTreasureBox.self().buttonClose.activeSelf);
@@ -554,9 +554,9 @@ public class EconomyTests : IDisposable
 		DBPrefs.setPlayerOpenBoxTimes(closedBefore);
 		NPanelTreasureBox.self().init(DBGIDS.pieces[0], 2);
 		NPanelManager.showTopPanelImm(NPanelTreasureBox.self(), true, true);
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Play.tap("PanelTreasureBox/Box");
-		Scene.run(1.5f);
+		Play.run(1.5f);
 
 		Play.tap("PanelTreasureBox/Close");
 

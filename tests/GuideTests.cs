@@ -56,7 +56,7 @@ public class GuideTests : IDisposable
 		Assert.True(GlVar.userInfor.guid_step > NPanelGuidMask.lastNewGuidSteps);
 
 		talk();
-		Scene.run(20);
+		Play.run(20);
 
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
 		Assert.Empty(FBattle.self.offense.runShips);
@@ -79,7 +79,7 @@ public class GuideTests : IDisposable
 
 		NPanelGuidMask.self.init4CollectRes(false, true);
 		NPanelManager.showPanel(NPanelGuidMask.self);
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Assert.Same(mine.transform, NPanelGuidMask.self.leakRoot.target);
 		Play.tap("PanelGuidMask/Leakage", 2f);
 
@@ -96,7 +96,7 @@ public class GuideTests : IDisposable
 		Play.buy("ButtonDefense", DBGIDS.Cannon);
 
 		((SWoman)SIsland.self.womans[0]).gameObject.SendMessage("OnClick");
-		Scene.run(2);
+		Play.run(2);
 		NPanelTipsGuid tips = Assert.IsType<NPanelTipsGuid>(NPanelManager.topPanel);
 		Assert.Contains(tips.LabelContentLeft.text, Enumerable.Range(1, 14).Select(i => Play.loc("WomanTalk" + i)));
 		Assert.IsType<SWoman>(tips.sp_roleLeft);
@@ -104,7 +104,7 @@ public class GuideTests : IDisposable
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
 
 		((SWorker)SIsland.self.workers[0]).gameObject.SendMessage("OnClick");
-		Scene.run(2);
+		Play.run(2);
 		Assert.Same(tips, NPanelManager.topPanel);
 		IEnumerable<string> builders = Enumerable.Range(1, 12).Select(i => Play.loc("WorkerTalk" + i));
 		IEnumerable<string> hints = DBCFTipsData.datas.Cast<DBTips>().Select(t => Play.loc(t.GID));
@@ -123,13 +123,13 @@ public class GuideTests : IDisposable
 		SBuilding cannon = Play.buy("ButtonDefense", DBGIDS.Cannon);
 		Assert.Equal(0, cannon.data.lev);
 
-		Scene.run(61);
+		Play.run(61);
 
 		Assert.Equal(1, cannon.data.lev);
 		Assert.IsType<NPanelPlayerLevUp>(NPanelManager.topPanel);
 		Assert.Equal(2, DBPrefs.getPlayerOldLev());
 		NPanelManager.hideTopPanel();
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		NPanelMain._self.refreshRes();
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
 	}
@@ -152,7 +152,7 @@ public class GuideTests : IDisposable
 		Assert.False(Cfg.self.s_sea_audio.isPlaying);
 		Assert.True(Cfg.self.Sprite_night.activeSelf);
 		NPanelManager.hideTopPanel();
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Play.tap("PanelMain/ButtonSetting", 0.5f);
 		Assert.False(setting.CheckboxMusic.isChecked);
 		Assert.False(setting.CheckboxSound.isChecked);
@@ -180,7 +180,7 @@ public class GuideTests : IDisposable
 		setting.gameObject.SendMessage("OnActivateEditNPC", true);
 		setting.InputNpcNo.text = "1";
 		setting.gameObject.SendMessage("OnClickButtonLoadNpc");
-		Scene.run(3);
+		Play.run(3);
 		Assert.True(GlVar.isEditNPC);
 		Assert.Equal("Npc1", SIsland.self.data.name);
 		Assert.Equal(new[] { 2, 2 }, SIsland.self.defenses.Cast<SBuilding>().Select(b => b.data.lev));
@@ -188,11 +188,11 @@ public class GuideTests : IDisposable
 		setting.InputNpcNo.text = "99";
 		setting.inputGold.text = "12345";
 		setting.gameObject.SendMessage("OnClickButtonSaveNpc");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.False(File.Exists(copy + "/StreamingAssets/npc/99.npc"));
 		Play.tap("panelAlert/Ok", 0.2f);
 		setting.gameObject.SendMessage("OnClickButtonLoadNpc");
-		Scene.run(3);
+		Play.run(3);
 		Assert.Equal(("Npc1", 12345L), (SIsland.self.data.name, SIsland.self.data.gold));
 	}
 
@@ -207,7 +207,7 @@ public class GuideTests : IDisposable
 		SExpCfg hunt = StandIn.placeholder("Explore", typeof(SExpCfg)).GetComponent<SExpCfg>();
 		SExplorePlayer ship = StandIn.placeholder("ExplorePlayer", typeof(SExplorePlayer), typeof(ShipController)).GetComponent<SExplorePlayer>();
 		StandIn.placeholder("Portal", typeof(SPortal)).SendMessage("OnClick");
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Assert.Equal(GameMode.explore, GlVar.gameMode);
 		Assert.False(SIsland.self.gameObject.activeSelf);
 		Assert.IsType<UIPExploreStart>(NPanelManager.topPanel);
@@ -222,7 +222,7 @@ public class GuideTests : IDisposable
 		Assert.Equal(DBCFLevCfg.getbyLev(1).ObsNum, hunt.hillsRoot.transform.childCount);
 		Assert.Equal("240s", panel.labelTime.text);
 
-		Scene.run(250);
+		Play.run(250);
 		Assert.DoesNotContain(coins, c => c.gameObject.activeSelf);
 		Play.tap("PanelExploreMain/Exit", 3);
 		Assert.Equal(GameMode.normal, GlVar.gameMode);

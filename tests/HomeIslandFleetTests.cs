@@ -47,12 +47,12 @@ public class HomeIslandFleetTests : IDisposable
 		NCellArsenal marine = Array.Find(NPanelArsenalTotal.currPage.gridShip.GetComponentsInChildren<NCellArsenal>(), c => c.data.gid == 1008);
 		marine.gameObject.SendMessage("OnClick");
 		marine.gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.Equal(1000 - 2 * 25, GlVar.islandInfor.oil);
 		Assert.Equal(0, ships(1008));
 
 		// 20 seconds each.
-		Scene.run(2 * 20 + 2);
+		Play.run(2 * 20 + 2);
 		Assert.Equal(2, ships(1008));
 		Assert.Equal("2/20", NPanelArsenalTotal.currPage.LabelCurSpace.text);
 	}
@@ -65,10 +65,10 @@ public class HomeIslandFleetTests : IDisposable
 		int before = ships(1008);
 		shipCell(1008).gameObject.SendMessage("OnClick");
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_ProduceArmy));
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.True(Scene.click("panelArsenal/ButtonProc"));
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_FastFinishProduceArmy));
-		Scene.run(0.2f);
+		Play.run(0.2f);
 
 		Assert.Equal(before + 1, ships(1008));
 		Assert.True(GlVar.userInfor.crystal < crystal);
@@ -89,7 +89,7 @@ public class HomeIslandFleetTests : IDisposable
 	{
 		NPanelTechCenter centre = NPanelTechCenter.self();
 		Array.Find(centre.grid.GetComponentsInChildren<NCellUnit>(), c => ((SubUnitSimple)c.data).gid == gid).gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Play.tap("PanelUnitInfor/ButtonProc");
 	}
 
@@ -127,7 +127,7 @@ public class HomeIslandFleetTests : IDisposable
 
 		// 7500 oil: the island has 6000, gems make up the rest; taste mode adds the spell at once.
 		airRaid.gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.True(Scene.click("PanelCrystalExchange/OK"));
 		Assert.Equal(1, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3000)));
 		Assert.Equal(2000 - DBUtl.resToGems(1500), GlVar.userInfor.crystal);
@@ -135,7 +135,7 @@ public class HomeIslandFleetTests : IDisposable
 		// The headquarters at level 4 allows one air raid and no cure.
 		airRaid.gameObject.SendMessage("OnClick");
 		cure.gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.IsType<NPanelSkill>(NPanelManager.topPanel);
 		Assert.Equal(1, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3000)));
 		Assert.Equal(0, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3001)));
@@ -149,7 +149,7 @@ public class HomeIslandFleetTests : IDisposable
 		Play.tap(Play.unit(DBGIDS.CallHeroDoor));
 		Play.action("Pet");
 		Array.Find(NPanelHero.self().grid.GetComponentsInChildren<NCellHero>(), c => c.data.gid == gid).gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.True(Scene.click("panelAlert/Ok"));
 	}
 
@@ -160,7 +160,7 @@ public class HomeIslandFleetTests : IDisposable
 		long crystal = GlVar.userInfor.crystal;
 		summon(1020);
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_BuyHero));
-		Scene.run(0.2f);
+		Play.run(0.2f);
 
 		Assert.Equal(1, ((DBHero)GlVar.islandInfor.heros[1020]).state);
 		Assert.Equal(crystal - 380, GlVar.userInfor.crystal);
@@ -189,7 +189,7 @@ public class HomeIslandFleetTests : IDisposable
 		Play.tap("heroPatch1/ButtonStrengthen");
 		Assert.True(Scene.click("panelAlert/Ok"));
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_AddHeroEnergy));
-		Scene.run(0.2f);
+		Play.run(0.2f);
 
 		Assert.Equal(patches - 9, life.num);
 		Assert.Equal(hitpoints + 100, dragon.Hitpoints);
@@ -201,7 +201,7 @@ public class HomeIslandFleetTests : IDisposable
 		// Not wired: NBuildingProc.showStorehouse, which no action calls, shows it so.
 		Play.offline(island => island.ships.Add(new DBIslandUnit() { type = 1000, gid = 1008, lev = 1, num = 7, bid = 1 }));
 		NPanelManager.showTopPanel(NPanelStorage.self(), true);
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		NCellUnit cell = NPanelStorage.self().gridShips.GetComponentsInChildren<NCellUnit>()[0];
 		Assert.Equal(1008, ((SubUnitSimple)cell.data).gid);
 		Assert.Equal("7", ((SubUnitSimple)cell.data).text1);

@@ -59,7 +59,7 @@ public class HomeIslandTests : IDisposable
 		GlVar.userInfor.crystal = 1500;
 		GlVar.userInfor.protectTime = Utl.nowMS() + 3600 * 1000;
 		NPanelMain.isRefreshPanel = true;
-		Scene.run(0.1f);
+		Play.run(0.1f);
 
 		Assert.Equal("1500", main.LabelCrystal.text);
 		Assert.NotEqual(Utl.getLocString("None"), main.LabelShield.text);
@@ -95,7 +95,7 @@ public class HomeIslandTests : IDisposable
 		Assert.Equal(0, cannon.data.lev);
 		Assert.Equal(BState.Upgrading, cannon.data.state);
 		Assert.Equal("1/2", NPanelMain._self.lbBuilder.text);
-		Scene.run(61);
+		Play.run(61);
 		Assert.Equal(1, cannon.data.lev);
 	}
 
@@ -141,7 +141,7 @@ public class HomeIslandTests : IDisposable
 		Assert.Equal(0, GlVar.islandInfor.gold);
 		Assert.Equal(BState.Upgrading, hq.data.state);
 		Assert.Equal("1/2", NPanelMain._self.lbBuilder.text);
-		Scene.run(5 * 60 + 2);
+		Play.run(5 * 60 + 2);
 		Assert.Equal(2, hq.data.lev);
 		// Experience: the square root of the build seconds (5 minutes).
 		Assert.Equal(exp + 17, GlVar.userInfor.lev);
@@ -242,7 +242,7 @@ public class HomeIslandTests : IDisposable
 		Assert.Equal(500, GlVar.islandInfor.gold);
 		Assert.Equal("1/2", NPanelMain._self.lbBuilder.text);
 
-		Scene.run(61);
+		Play.run(61);
 		Assert.False(SIsland.self.obstructs.Contains(tree));
 		Assert.True(((DBIslandGridCell)GlVar.islandInfor.layoutOfDock[place]).isFree);
 	}
@@ -288,7 +288,7 @@ public class HomeIslandTests : IDisposable
 	{
 		Play.offline();
 		SBuilding flag = Play.buy("ButtonDecoration", DBGIDS.Flag1);
-		Scene.run(1.5f);
+		Play.run(1.5f);
 		Assert.Equal(0, GlVar.islandInfor.gold);
 		Play.tap(flag);
 		Play.action("Sail");
@@ -328,7 +328,7 @@ public class HomeIslandTests : IDisposable
 		Assert.True(mine.resCollectPoc.gameObject.activeInHierarchy);
 
 		mine.resCollectPoc.gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 
 		Assert.Equal(collected, GlVar.islandInfor.gold);
 		Assert.Equal(collected.ToString(), NPanelMain._self.LabelGold.text);
@@ -371,7 +371,7 @@ public class HomeIslandTests : IDisposable
 		File.WriteAllText(file, cfg);
 		MethodInfo get = typeof(NPanelMain).GetMethod("getEventCfg", BindingFlags.Instance | BindingFlags.NonPublic);
 		NPanelMain._self.StartCoroutine((IEnumerator)get.Invoke(NPanelMain._self, new object[] { "file://" + file }));
-		Scene.run(0.1f);
+		Play.run(0.1f);
 		Assert.Equal(boosting, MapEx.getInt(GlVar.FAEventCfg, "buildingBoosting"));
 	}
 }

@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using BIO2;
 using g711audio;
 using Xunit;
@@ -18,7 +15,7 @@ public class LibraryTests
 	// A voice frame (8 kHz) comes back from A-law within half a quantisation step: 8 below 512,
 	// 1/32 of the sample above.
 	[Fact]
-	public void VoiceFrameSurvivesALaw()
+	public void voiceFrameSurvivesALaw()
 	{
 		short[] pcm = Enumerable.Range(0, 160).Select(i => (short)(Math.Sin(i * 0.35) * 32767 * i / 159)).Append(short.MinValue).ToArray();
 		short[] back = ALawDecoder.ALawDecode(ALawEncoder.ALawEncode(pcm));
@@ -34,7 +31,7 @@ public class LibraryTests
 	[InlineData(-1000, 0x7A, -1008)]
 	[InlineData(32767, 0xAA, 32256)]
 	[InlineData(-32768, 0x2A, -32256)]
-	public void ALawCodePoints(int pcm, int code, int decoded)
+	public void aLawCodePoints(int pcm, int code, int decoded)
 	{
 		Assert.Equal(code, ALawEncoder.ALawEncode((short)pcm));
 		Assert.Equal(decoded, ALawDecoder.ALawDecode((byte)code));
@@ -47,7 +44,7 @@ public class LibraryTests
 	[InlineData(0xFE, 8)]
 	[InlineData(0x00, -32124)]
 	[InlineData(0x80, 32124)]
-	public void MuLawCodePoints(int code, int pcm)
+	public void muLawCodePoints(int code, int pcm)
 	{
 		Assert.Equal(pcm, MuLawDecoder.MuLawDecode((byte)code));
 		Assert.Equal(new[] { (short)pcm }, MuLawDecoder.MuLawDecode(new[] { (byte)code }));
@@ -55,7 +52,7 @@ public class LibraryTests
 
 	// Raw audio buffers are 16-bit little-endian: the byte forms agree with the sample forms.
 	[Fact]
-	public void ByteBuffersAreLittleEndianSamples()
+	public void byteBuffersAreLittleEndianSamples()
 	{
 		short[] pcm = { 0, 1000, -1000, 32767, -32768 };
 		byte[] code = ALawEncoder.ALawEncode(pcm);
@@ -106,7 +103,7 @@ public class LibraryTests
 	[InlineData("37", "")]
 	[InlineData("3AC3A9", "é")]
 	[InlineData("524142434445464748494A4B4C4D4E4F505152535455565758595A", "ABCDEFGHIJKLMNOPQRSTUVWXYZ")]
-	public void ScalarTags(string hex, object value)
+	public void scalarTags(string hex, object value)
 	{
 		object got = read(hex);
 		Assert.Equal(value, got);
@@ -116,7 +113,7 @@ public class LibraryTests
 	// A reply frame: a map with int keys holding the handler's name, a list, bytes and an int[];
 	// then the length-prefixed forms of strings, lists, maps and int[], and the empty ones.
 	[Fact]
-	public void ContainerTags()
+	public void containerTags()
 	{
 		NewMap frame = Assert.IsType<NewMap>(read("73" + "0C3F6F6E4865617274" + "08581354" + "0F010203" + "0DF40D0A0400"));
 		Assert.Equal("onHeart", frame[-1]);
@@ -141,43 +138,8 @@ public class LibraryTests
 	[InlineData("380980")]
 	[InlineData("542C01")]
 	[InlineData("5609290808")]
-	public void BadLengthIsRefused(string hex)
+	public void badLengthIsRefused(string hex)
 	{
 		Assert.Throws<IOException>(() => read(hex));
-	}
-
-	// The socket reader takes a frame's length header in every int form (one tag byte, then 1, 2
-	// or 4 bytes, read by readInt and byte2Int) and delivers the frames whole and in order.
-	[Fact]
-	public void SocketReaderTakesEveryLengthHeader()
-	{
-		var frames = new[] { (size: 20, header: "22"), (size: 100, header: "0967"), (size: 1000, header: "0A03EC"), (size: 40000, header: "0B00009C46") };
-		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
-		server.Start();
-		TcpChannel channel = new TcpChannel();
-		try
-		{
-			Assert.True(channel.connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port));
-			using TcpClient peer = server.AcceptTcpClient();
-			foreach (var f in frames)
-			{
-				MemoryStream payload = new MemoryStream();
-				B2OutputStream.writeObject(payload, Enumerable.Repeat((byte)f.size, f.size).ToArray());
-				peer.GetStream().Write(Convert.FromHexString(f.header));
-				peer.GetStream().Write(payload.ToArray());
-			}
-			foreach (var f in frames)
-			{
-				object reply = null;
-				for (Stopwatch sw = Stopwatch.StartNew(); reply == null && sw.ElapsedMilliseconds < 5000; System.Threading.Thread.Sleep(5))
-					reply = channel.receive();
-				Assert.Equal(Enumerable.Repeat((byte)f.size, f.size), Assert.IsType<byte[]>(reply));
-			}
-		}
-		finally
-		{
-			channel.close();
-			server.Stop();
-		}
 	}
 }

@@ -13,7 +13,8 @@ public class LocalDataTests : IDisposable
 {
 	public LocalDataTests()
 	{
-		Play.bareIsland(3);
+		Play.fresh(false);
+		GlVar.islandInfor = Play.starter();
 	}
 
 	public void Dispose()
@@ -67,12 +68,12 @@ public class LocalDataTests : IDisposable
 		tech.techMapShip[DBGIDS.Barbarian] = 3;
 		tech.currUpTechGid = DBGIDS.Archer;
 		tech.finishUpgradeTime = island.lastProcObsTime + 60000;
-		Play.addBuilding(DBGIDS.TechnologicalCenter, 1).buildingFeatures = tech;
+		Play.cell(island, 2, DBGIDS.TechnologicalCenter, 100).buildingFeatures = tech;
 		DBBuildingFeatureRes mine = new DBBuildingFeatureRes();
 		mine.resProc = 321;
 		mine.beginTime = island.lastProcObsTime;
-		Play.addBuilding(DBGIDS.GoldMine, 2, BState.Upgrading).buildingFeatures = mine;
-		Play.addBuilding(DBGIDS.Arsenal, 1);
+		Play.cell(island, 3, DBGIDS.GoldMine, 150, 2, BState.Upgrading).buildingFeatures = mine;
+		Play.cell(island, 4, DBGIDS.Arsenal, 200);
 		island = DBIsland.parse(island.ToMap());
 		((DBHero)island.heros[DBGIDS.LandDragon]).state = DBHero.Living;
 		GlVar.islandInfor = island;

@@ -69,7 +69,7 @@ public class MendsTests : IDisposable
 		Assert.False(NPanelMain._self.gameObject.activeSelf);
 
 		NPanelManager.hideTopPanel();
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
 		Assert.True(NPanelMain._self.gameObject.activeSelf);
 	}
@@ -134,7 +134,7 @@ public class MendsTests : IDisposable
 		Assert.Same(mine.data, SIsland.self.data.layoutOfDock[2389]);
 		mine.transform.position += new Vector3(-6, 0, 0);
 
-		Scene.run(DBCFBuilding.getbyGIDAndLev(DBGIDS.GoldMine, 2).BuildTimeM * 60 + 2);
+		Play.run(DBCFBuilding.getbyGIDAndLev(DBGIDS.GoldMine, 2).BuildTimeM * 60 + 2);
 
 		Assert.Equal((2, BState.Idle, 2389 - 6), (mine.data.lev, mine.data.state, mine.data.gIndex));
 		Assert.Same(mine.data, SIsland.self.data.layoutOfDock[2389 - 6]);
@@ -164,7 +164,7 @@ public class MendsTests : IDisposable
 		training.bid = 1;
 		Play.offline(island => arsenal(island, 0, training));
 
-		Scene.run(3);
+		Play.run(3);
 
 		Assert.Equal(1, DBPrefsTask.getShipNum(task.ShipGid));
 		Assert.Equal(1, DBUtl.getTasks().Cast<DBAcheveData>().First(d => d.content.localId == task.id).currValue);
@@ -177,13 +177,13 @@ public class MendsTests : IDisposable
 	{
 		Play.online();
 		Net.createBuilding(++GlVar.userInfor.maxBuidId, DBGIDS.TechnologicalCenter, 2573, ResType.Oil, 0, 0, 0);
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Play.login();
 		Play.tap(SIsland.self.techCenter);
 		Play.action("Study", 0.5f);
 		NCellUnit barbarian = NPanelTechCenter.self().GetComponentsInChildren<NCellUnit>().First(c => ((SubUnitSimple)c.data).gid == DBGIDS.Barbarian);
 		barbarian.gameObject.SendMessage("OnClick");
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Play.tap("PanelUnitInfor/ButtonProc", 0.5f);
 		Play.tap("PanelCrystalExchange/OK", 1);
 

@@ -39,7 +39,7 @@ public class NetworkTests : IDisposable
 		Net.close();
 
 		Net.createBuilding(bid, DBGIDS.Cannon, GlVar.islandInfor.Headquarters.gIndex + 10, "g", 250, 0, 60000);
-		Scene.run(1f);
+		Play.run(1f);
 
 		Assert.Empty(NAbsPanel.networkQueue);
 		Assert.True(Play.onTop<NPanelMain>());

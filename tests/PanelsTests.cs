@@ -69,7 +69,7 @@ public class PanelsTests : IDisposable
 		Assert.Equal(Play.loc("NetworkMode"), NPanelAlert.self.LabelOk.text);
 
 		Play.answer(ok);
-		Scene.run(0.3f);
+		Play.run(0.3f);
 
 		Assert.False(NPanelAlert.self.isActive);
 		// Network mode leaves taste mode for the login; cancel leaves the player where it was.
@@ -120,7 +120,7 @@ public class PanelsTests : IDisposable
 	}
 
 	[Fact]
-	public void theAllianceDetailScreenShowsTheAllianceAndSendsTheRequestToJoin()
+	public void theAllianceDetailScreenShowsTheAlliance()
 	{
 		toTheRivalsAlliance();
 
@@ -128,11 +128,6 @@ public class PanelsTests : IDisposable
 		Assert.Equal("Corsairs", detail.LabelName.text);
 		Assert.Equal("Fair winds", detail.LabelAllianceDesc.text);
 		Assert.StartsWith("1/", detail.LabelMembers.text);
-		Assert.True(detail.ButtonJoin.activeSelf);
-
-		Assert.True(Scene.click("PanelAllianceDetail/Join"));
-
-		Assert.True(Play.until(() => !detail.ButtonJoin.activeSelf, 2f));
 	}
 
 	[Fact]

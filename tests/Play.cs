@@ -30,6 +30,8 @@ static class Play
 	public static GameServer server { get; private set; }
 
 	static TcpListener listener;
+	// The scene was built online.
+	static bool network;
 	// The saved-data folders made, to drop at clean().
 	static readonly List<string> folders = new List<string>();
 	// Replies reply() has given: they stay queued for the panels, but are not given again.
@@ -41,6 +43,26 @@ static class Play
 	/// </summary>
 	public static string fresh(bool online, int port = 7301, string saved = null)
 	{
+		// What the last build in this process left: the scene, the panels' buffers, the game's
+		// statics, the clock.
+		StandIn.reset();
+		NPanelManager.isFinishStart = false;
+		NPanelManager.panelBuff.Clear();
+		NPanelManager.showingPanels.Clear();
+		NPanelManager.panelRetainLayer.Clear();
+		NPanelManager.seaShowPanel.Clear();
+		NPanelManager.seaHidePanel.Clear();
+		NPanelManager.isShowPanel = NPanelManager.isHidePanel = NPanelManager.isShowTopPanel = false;
+		NPanelManager.topPanel = NPanelManager.oldPanel = NPanelManager.oldoldPanel = null;
+		NAbsPanel.networkQueue.Clear();
+		GlVar.clean();
+		GlVar.gameMode = GameMode.normal;
+		GlVar.platformUid = string.Empty;
+		GlVar.isTasteMode = GlVar.newGuidMode = false;
+		GlVar.userInfor = null;
+		GlVar.islandInfor = null;
+		Utl.adjustTime(DateTime.Now.Ticks / 10000);
+		network = online;
 		StandIn.persistentDataPath = saved ?? folder();
 		Scene.build(online, "127.0.0.1", port);
 		GlVar.isGetNewChat = GlVar.isGetNewMail = GlVar.isGetNewFightMail = false;
@@ -61,12 +83,20 @@ static class Play
 		DBUtl.saveUser(user);
 		if (change != null)
 		{
-			DBIsland island = DBIsland.parse((Hashtable)BIO2.B2InputStream.readObject(new MemoryStream(File.ReadAllBytes(Application.streamingAssetsPath + "/npc/0.npc"))));
+			DBIsland island = starter();
 			change(island);
 			GlVar.islandInfor = island;
 			DBUtl.saveIsland(island);
 		}
 		Assert.True(Scene.start());
+	}
+
+	/// <summary>
+	/// Taste mode's starter island (StreamingAssets/npc/0.npc).
+	/// </summary>
+	public static DBIsland starter()
+	{
+		return DBIsland.parse((Hashtable)BIO2.B2InputStream.readObject(new MemoryStream(File.ReadAllBytes(Application.streamingAssetsPath + "/npc/0.npc"))));
 	}
 
 	/// <summary>
@@ -133,7 +163,7 @@ static class Play
 		}
 		else
 		{
-			Assert.False(Scene.start());
+			Assert.False(start());
 			if (account != null)
 			{
 				DBPrefs.setStr("uuid", account);
@@ -147,7 +177,7 @@ static class Play
 			Assert.True(Scene.click("PanelLoginAward/ButtonProc"));
 			Assert.True(until(() => !NPanelLoginAward.self().isActive));
 		}
-		Scene.run(0.5f);
+		run(0.5f);
 	}
 
 	/// <summary>
@@ -156,13 +186,13 @@ static class Play
 	/// </summary>
 	public static void other(string account, Action act)
 	{
-		Scene.run(0.1f);
+		run(0.1f);
 		Assert.True(Net.connect());
 		CallSeaWarServiceI.__uid = 0;
 		Net.loginUPlayer(account);
 		Assert.True(until(() => CallSeaWarServiceI.__uid != 0, 3f));
 		act();
-		Scene.run(0.5f);
+		run(0.5f);
 		Net.close();
 	}
 
@@ -248,13 +278,42 @@ static class Play
 	}
 
 	/// <summary>
+	/// Lets the game run for that many seconds of its clock (Scene.run); networked frames don't wait
+	/// for the wall clock: each only gives the server in this process a moment to answer.
+	/// </summary>
+	public static void run(float seconds)
+	{
+		if (!network && !Cfg.self.isNetwork)
+		{
+			Scene.run(seconds);
+			return;
+		}
+		for (float t = 0; t < seconds; t += 1f / 30f)
+		{
+			StandIn.frame(1f / 30f);
+			Thread.Sleep(2);
+		}
+	}
+
+	/// <summary>
+	/// Scene.start in the tests' frames: until the main panel, or the login panel, is on top, and a
+	/// little more; true when the main panel is on screen.
+	/// </summary>
+	public static bool start()
+	{
+		until(() => NPanelManager.topPanel is NPanelMain || NPanelManager.topPanel is NPanelLogin4FA, 120f);
+		run(0.5f);
+		return NPanelMain._self != null && NPanelMain._self.isActive;
+	}
+
+	/// <summary>
 	/// Runs frames until done holds (true) or that many seconds of the game's clock have passed.
 	/// </summary>
 	public static bool until(Func<bool> done, float seconds = 10f)
 	{
 		for (float t = 0; t < seconds && !done(); t += 0.1f)
 		{
-			Scene.run(0.1f);
+			run(0.1f);
 		}
 		return done();
 	}
@@ -273,7 +332,7 @@ static class Play
 	public static void tap(string path, float seconds = 0.2f)
 	{
 		Assert.True(Scene.click(path), "nothing to tap at " + path);
-		Scene.run(seconds);
+		run(seconds);
 	}
 
 	/// <summary>
@@ -282,7 +341,7 @@ static class Play
 	public static void tap(Component owner, string button)
 	{
 		owner.transform.Find(button).gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		run(0.2f);
 	}
 
 	/// <summary>
@@ -308,7 +367,7 @@ static class Play
 		}
 		MyMainCamera.lastHit = new RaycastHit() { point = unit.transform.position };
 		unit.gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		run(0.2f);
 	}
 
 	/// <summary>
@@ -340,14 +399,12 @@ static class Play
 
 	/// <summary>
 	/// The campaign's attack on an NPC island: the main panel's button, a tap on the NPC's cell
-	/// (as the campaign's pages build it), the attack button; whether the battle panel comes up.
+	/// (on its page, twenty a page), the attack button; whether the battle panel comes up.
 	/// </summary>
 	public static bool attackNpc(int npc)
 	{
 		tap("PanelMain/ButtonPVE");
-		NCellNpc cell = Utl.cloneRes("prefab/ui/cell/cellNpc").GetComponent<NCellNpc>();
-		cell.init(npc);
-		cell.OnClick();
+		tap("page" + (npc - 1) / 20 + "/cellRoot/cellRoot/" + npc);
 		Assert.True(Scene.click("PanelNpcPirate/Attack"));
 		return until(onTop<NPanelFightBattle>);
 	}
@@ -416,38 +473,25 @@ static class Play
 	}
 
 	/// <summary>
-	/// A bare home island for the rules, without the host's scene: an SIsland with a 40 x 40 grid,
-	/// a new player, and an island with only its headquarters, at hqLev.
+	/// A bare home island for the rules: the offline start of a returning player whose island holds
+	/// only its headquarters, at hqLev, and has grown no obstacle.
 	/// </summary>
 	public static void bareIsland(int hqLev)
 	{
-		StandIn.reset();
-		StandIn.persistentDataPath = folder();
-		GlVar.gameMode = GameMode.normal;
-		GlVar.isEditNPC = false;
-		GlVar.isTasteMode = false;
-		GlVar.newGuidMode = false;
-		GlVar.clean();
-		SIsland island = StandIn.placeholder("Island", typeof(SIsland)).GetComponent<SIsland>();
-		island.gridRoot.numCols = 40;
-		island.gridRoot.numRows = 40;
-		// Its Start (pools, screen touch) needs the whole scene, which these tests don't build.
-		island.enabled = false;
-		GlVar.userInfor = DBUser.instance(1, 1);
-		GlVar.islandInfor = new DBIsland();
-		GlVar.islandInfor.uid = 1;
-		GlVar.islandInfor.layoutOfDock = new Hashtable();
-		for (int i = 0; i < 40 * 40; i++)
+		offline(island =>
 		{
-			GlVar.islandInfor.layoutOfDock[i] = new DBIslandGridCell();
-		}
-		GlVar.islandInfor.skills = new Hashtable();
-		addBuilding(DBGIDS.Headquarters, hqLev);
+			foreach (object k in new ArrayList(island.layoutOfDock.Keys))
+			{
+				island.layoutOfDock[k] = new DBIslandGridCell();
+			}
+			island.lastProcObsTime = Utl.nowMS();
+			cell(island, 1, DBGIDS.Headquarters, 100, hqLev);
+		});
 	}
 
 	/// <summary>
-	/// A building added to the bare island, shown as SIsland.init shows it (a copy), the scene's
-	/// buildings counted by gid.
+	/// A building added to the player's island, which is loaded again as the game loads an island
+	/// (SIsland.init).
 	/// </summary>
 	public static DBIslandGridCell addBuilding(int gid, int lev, int state = BState.Idle)
 	{
@@ -456,13 +500,9 @@ static class Play
 		{
 			placed += c.gid > 0 ? 1 : 0;
 		}
-		int gIndex = 100 + 50 * placed;
-		DBIslandGridCell cell = DBIslandGridCell.instance(gid, gIndex, 1);
-		cell.lev = lev;
-		cell.state = state;
-		GlVar.islandInfor.layoutOfDock[gIndex] = cell;
-		SIsland.self.data = DBIsland.parse(GlVar.islandInfor.ToMap());
-		SIsland.self.buildingsCount[gid] = MapEx.getInt(SIsland.self.buildingsCount, gid) + 1;
-		return cell;
+		DBIslandGridCell added = cell(GlVar.islandInfor, placed + 1, gid, 100 + 50 * placed, lev, state);
+		SIsland.self.init(GlVar.islandInfor);
+		Assert.True(until(() => !SIsland.self.isDoingInit, 5f));
+		return added;
 	}
 }

@@ -28,12 +28,12 @@ public class SessionTests : IDisposable
 		splash.transform.parent = NPanelManager.self.uiPanelRoot;
 		splash.gameObject.SetActive(true);
 
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Assert.Same(splash, NPanelManager.topPanel);
 		Assert.Equal("loading_logo04", splash.spLogo.spriteName);
 		Assert.False(splash.progressBar.gameObject.activeSelf);
 
-		Scene.run(1f);
+		Play.run(1f);
 		Assert.True(splash.progressBar.gameObject.activeSelf);
 	}
 
@@ -45,11 +45,11 @@ public class SessionTests : IDisposable
 		Play.fresh(false);
 		Cfg.self.isWelratro = welratro;
 
-		Scene.run(2.8f);
+		Play.run(2.8f);
 		Assert.True(Play.onTop<NPanelCompany>());
 		Assert.Equal(welratro, NPanelCompany.self.content2.activeSelf);
 
-		Scene.run(0.4f);
+		Play.run(0.4f);
 		Assert.Same(NPanelLoading.self(), NPanelManager.topPanel);
 	}
 
@@ -99,7 +99,7 @@ public class SessionTests : IDisposable
 		closed.Start();
 		closed.Stop();
 		Play.fresh(true, ((IPEndPoint)closed.LocalEndpoint).Port);
-		Assert.False(Scene.start());
+		Assert.False(Play.start());
 
 		Play.tap("PanelLogin4FA/ButtonLogin", 0.5f);
 		Assert.Equal(Utl.getLocString("error_-9999"), Play.alert());
@@ -122,14 +122,14 @@ public class SessionTests : IDisposable
 		long crystal = GlVar.userInfor.crystal;
 		GlVar.userInfor.crystal = 0;
 		StandIn.wait(30f);
-		Scene.run(1f);
+		Play.run(1f);
 		Assert.Equal(crystal, GlVar.userInfor.crystal);
 		Assert.Equal(crystal.ToString(), NPanelMain._self.LabelCrystal.text);
 
 		Main.self.isCheckAnybody = false;
 		GlVar.userInfor.crystal = 0;
 		StandIn.wait(30f);
-		Scene.run(1f);
+		Play.run(1f);
 		Assert.Equal(0, GlVar.userInfor.crystal);
 	}
 

@@ -3,8 +3,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
-/// Points the engine stand-in at the repository's Assets folder, wherever the tests are built, and
-/// lets networked frames run without waiting for the wall clock.
+/// Points the engine stand-in at the repository's Assets folder, wherever the tests are built.
 /// </summary>
 static class Setup
 {
@@ -12,7 +11,6 @@ static class Setup
 	internal static void init()
 	{
 		StandIn.dataPath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source()), "..", "Assets"));
-		Scene.fastNetwork = true;
 	}
 
 	static string source([CallerFilePath] string file = "")

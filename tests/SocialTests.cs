@@ -64,7 +64,7 @@ public class SocialTests : IDisposable
 		Assert.Equal(1, count(GlVar.chatPublic, "fair winds"));
 		Assert.Equal(string.Empty, NPanelChat.self()._inputLabel.text);
 		Net.service.getNChats();
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Assert.Equal(1, count(GlVar.chatPublic, "fair winds"));
 
 		Play.login("listener");
@@ -117,7 +117,7 @@ public class SocialTests : IDisposable
 		say(tab, text);
 		Assert.Contains(Play.loc(toast), Play.toasts());
 		Net.service.getNChats();
-		Scene.run(0.5f);
+		Play.run(0.5f);
 
 		Assert.Equal(0, count(GlVar.chatPublic, text) + count(GlVar.chatPrivate, text));
 	}
@@ -167,7 +167,7 @@ public class SocialTests : IDisposable
 		Assert.Equal("[66FA33]" + writer + "[-]@Orders", cell.lbTitle.text);
 		Assert.Equal("Meet at dawn", cell.lbContent.text);
 		cell.SendMessage("OnClick");
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Assert.False(DBUtl.haveUnreadMail());
 		Assert.False(mail.UnReadMailFlag.activeSelf);
 		Play.tap(cell, "Answer");
@@ -240,7 +240,7 @@ public class SocialTests : IDisposable
 		Assert.True(Play.until(() => GlVar.ranks.Count == 2));
 
 		Array.Find(rankRows(), r => r.data.pname == host).SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.Equal(host, NPanelRankingProc.self().lbTitle.text);
 		Assert.True(Scene.click("PanelRankingProc/Visit"));
 		Assert.True(Play.until(() => NPanelMainVisit.self().isActive, 10));
@@ -261,7 +261,7 @@ public class SocialTests : IDisposable
 	static void harbour()
 	{
 		Play.harbour();
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Play.login();
 		Assert.NotNull(SIsland.self.alliance);
 	}
@@ -271,7 +271,7 @@ public class SocialTests : IDisposable
 	{
 		harbour();
 		Net.createClan(1, name, "Free sailors", "g", 0, 0);
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		return GlVar.getAlliance().id;
 	}
 
@@ -349,7 +349,7 @@ public class SocialTests : IDisposable
 		alliance.panelNew.InputDesc.text = desc;
 
 		Play.tap(alliance.panelNew, "NewAlliance");
-		Scene.run(0.5f);
+		Play.run(0.5f);
 
 		Assert.Contains(Play.loc(toast), Play.toasts());
 		Assert.IsType<NPanelAlliance>(NPanelManager.topPanel);
@@ -374,7 +374,7 @@ public class SocialTests : IDisposable
 		Play.tap(alliance.panelSearch, "ButtonSearch");
 		Assert.True(Play.until(() => row<NCellAlliance>(alliance.panelSearch, c => c.data.name == "Corsairs") != null));
 		row<NCellAlliance>(alliance.panelSearch, c => c.data.name == "Corsairs").SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Assert.IsType<NPanelAllianceProc>(NPanelManager.topPanel);
 		Assert.True(NPanelAllianceProc.self().ButtonJoin.activeSelf);
 		Assert.True(Scene.click("PanelAllianceProc/Join"));
@@ -399,7 +399,7 @@ public class SocialTests : IDisposable
 		string joiner = player("joiner");
 		harbour();
 		Net.joinInClan(ccid);
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Play.login("leader");
 		NPanelAlliance alliance = openAlliance();
 		allianceTab("4");
@@ -409,7 +409,7 @@ public class SocialTests : IDisposable
 		Assert.Empty(GlVar.clanRequests);
 		allianceTab("1");
 		row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pName == joiner).SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		NPanelAllianceProc proc = NPanelAllianceProc.self();
 		Assert.True(proc.ButtonRemove.activeSelf && proc.ButtonSetPost.activeSelf);
 		Assert.True(Scene.click("PanelAllianceProc/SetPost"));
@@ -425,7 +425,7 @@ public class SocialTests : IDisposable
 		Play.login("leader");
 		alliance = openAlliance();
 		row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pName == joiner).SendMessage("OnClick");
-		Scene.run(0.2f);
+		Play.run(0.2f);
 		Play.tap("PanelAllianceProc/Remove");
 		Assert.Equal(Play.loc("RemoveAllianceMemComfire"), Play.alert());
 		Play.answer(true);
@@ -469,10 +469,10 @@ public class SocialTests : IDisposable
 		player("member");
 		harbour();
 		Net.joinInClan(ccid);
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Play.login("leader");
 		Net.acceptAllianceJoinIn(ccid, GlVar.userInfor.uid + 1);
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		string who = leader ? "leader" : "member";
 		Play.login(who);
 		NPanelAlliance alliance = openAlliance();
@@ -487,14 +487,14 @@ public class SocialTests : IDisposable
 		allianceTab("2");
 		alliance.panelSearch.InputName.text = "Corsairs";
 		Play.tap(alliance.panelSearch, "ButtonSearch");
-		Scene.run(1);
+		Play.run(1);
 		NCellAlliance found = row<NCellAlliance>(alliance.panelSearch, c => c.data.name == "Corsairs");
 		Assert.Equal(leader, found == null);
 		if (!leader)
 		{
 			Assert.Equal(1, found.data.currMembers);
 			found.SendMessage("OnClick");
-			Scene.run(0.2f);
+			Play.run(0.2f);
 			Assert.True(Scene.click("PanelAllianceProc/Join"));
 			Assert.Contains(Play.loc("CannotJoinAlliance"), Play.toasts());
 		}

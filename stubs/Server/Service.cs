@@ -31,8 +31,6 @@ namespace Server
 		readonly List<NChat> chats = new List<NChat>();
 		// The alliance each alliance chat was said in, by ncid.
 		readonly Hashtable chatClans = new Hashtable();
-		// The login ids and passwords of the accounts registered here.
-		readonly Hashtable accounts = new Hashtable();
 		readonly Random random = new Random();
 		int clanSeq;
 		int orderSeq;
@@ -159,36 +157,6 @@ namespace Server
 			return home(p);
 		}
 
-		public object[] loginUserByUid(string uid)
-		{
-			NPlayers m = new NPlayers() { uplayers = new ArrayList() };
-			foreach (Player x in players.FindAll(x => x.account == uid))
-				m.uplayers.Add(x.info);
-			return new object[] { m };
-		}
-
-		/// <summary>
-		/// A new login id with a password made up for it.
-		/// </summary>
-		public object[] cmRegistFast()
-		{
-			string id;
-			do {
-				id = "cm" + random.Next(100000, 1000000);
-			} while (accounts.ContainsKey(id));
-			string pwd = random.Next(100000, 1000000).ToString();
-			accounts[id] = pwd;
-			return new object[] { new NStrVal() { val = id }, new NStrVal() { val = pwd } };
-		}
-
-		public object[] cmRegist(string lgId, string lgPwd)
-		{
-			if (string.IsNullOrEmpty(lgId) || string.IsNullOrEmpty(lgPwd) || accounts.ContainsKey(lgId))
-				throw new Refusal(-1, "login id taken or empty");
-			accounts[lgId] = lgPwd;
-			return none;
-		}
-
 		/// <summary>
 		/// The number of sessions; or, once, the code of the alliance someone else took the player
 		/// out of (-29 dissolved, -32 put out), on which the client drops it.
@@ -266,11 +234,6 @@ namespace Server
 		public object[] refreshHeros(Player p)
 		{
 			return new object[] { p.herosMsg() };
-		}
-
-		public object[] shareSuccess(Player p)
-		{
-			return none;
 		}
 
 		#endregion
@@ -395,11 +358,6 @@ namespace Server
 			else
 				p.builds.Remove(b);
 			return none;
-		}
-
-		public object[] finishRemoveBuild(Player p, int bid, int crystal)
-		{
-			return finishRemove(p, p.build(bid), crystal);
 		}
 
 		public object[] finishRemoveObst(Player p, int bid, int crystal)
