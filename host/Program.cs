@@ -2,8 +2,8 @@ using System;
 using System.Globalization;
 
 /// <summary>
-/// Starts the game: builds the main scene, runs it to the main panel (or the login panel) and then
-/// takes the player's input, one typed line a command:
+/// Starts the game: builds the splash scene, which loads the main scene, runs them to the main
+/// panel (or the login panel) and then takes the player's input, one typed line a command:
 ///   click &lt;object path&gt;   a tap on the object (e.g. click PanelMain/ButtonBuild)
 ///   wait &lt;seconds&gt;        lets the game run
 ///   show                 the top panel's name and its labels, then the other panels on screen
@@ -36,7 +36,7 @@ public static class Program
 			}
 		}
 
-		Scene.build(online, host, port);
+		Scene.splash(online, host, port);
 		Scene.start();
 		Console.WriteLine(Scene.show());
 

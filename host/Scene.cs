@@ -120,6 +120,33 @@ public static class Scene
 	};
 
 	/// <summary>
+	/// The checkboxes of prefabs with the owner script (found by name, or added) and the owner's
+	/// handler each tells of a change: its eventReceiver and functionName.
+	/// </summary>
+	static readonly (Type owner, string box, string handler)[] checkboxes =
+	{
+		(typeof(NPanelSetting), "CheckboxMusic", "OnActivateMusicSwitch"),
+		(typeof(NPanelSetting), "CheckboxSound", "OnActivateSoundSwitch"),
+		(typeof(NPanelSetting), "CheckboxNight", "OnActivateNight"),
+		(typeof(NPanelSetting), "CheckboxEditNPC", "OnActivateEditNPC"),
+		(typeof(NPanelAllianceDonate), "checkBoxGold1", "OnClickCheckedGold1"),
+		(typeof(NPanelAllianceDonate), "checkBoxGold2", "OnClickCheckedGold2"),
+		(typeof(NPanelAllianceDonate), "checkBoxGold3", "OnClickCheckedGold3"),
+		(typeof(NPanelAllianceDonate), "checkBoxOil1", "OnClickCheckedOil1"),
+		(typeof(NPanelAllianceDonate), "checkBoxOil2", "OnClickCheckedOil2"),
+		(typeof(NPanelAllianceDonate), "checkBoxOil3", "OnClickCheckedOil3"),
+	};
+
+	/// <summary>
+	/// The units that prefabs with the owner script hold in a field, each its own prefab: the
+	/// level-up celebration's woman.
+	/// </summary>
+	static readonly (Type owner, string field, string prefab)[] unitParts =
+	{
+		(typeof(NPanelPlayerLevUp), "woman", "prefab/scene/other/Woman"),
+	};
+
+	/// <summary>
 	/// The pages of a UIGridPage (at path in prefabs with the owner script): the view each page
 	/// carries, and the cells it holds under its part at cells, cell prefabs named by their number,
 	/// count a page up to last (page 0 holds 1..count, page 1 the next count); the grid shows the
@@ -282,6 +309,12 @@ public static class Scene
 		{
 			raid.disCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
 		}
+		// The objects its scripts show and hide as their handlers' buttons, which take the taps.
+		HashSet<Transform> buttons = new HashSet<Transform>();
+		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
+		{
+			buttons.UnionWith(handlers(mb.GetType()).Select(m => buttonOf(mb, m.Name.Substring(7))).Where(b => b != null));
+		}
 		foreach (Transform part in parts)
 		{
 			if (part != go.transform && part.GetComponents<Component>().Length == 1)
@@ -298,7 +331,8 @@ public static class Scene
 			{
 				part.gameObject.AddComponent<BoxCollider>();
 			}
-			if (part != go.transform)
+			// A part that takes taps (a button, a checkbox) sits in no group.
+			if (part != go.transform && !buttons.Contains(part) && part.GetComponent<UICheckbox>() == null)
 			{
 				Transform group = new GameObject(part.name).transform;
 				group.parent = part.parent;
@@ -329,7 +363,7 @@ public static class Scene
 			{
 				// A plain onClick takes taps on the object itself.
 				string button = m.Name.Substring(7);
-				Transform child = button.Length == 0 ? mb.transform : mb.transform.Find(button);
+				Transform child = button.Length == 0 ? mb.transform : buttonOf(mb, button) ?? mb.transform.Find(button);
 				if (child == null)
 				{
 					child = new GameObject(button).transform;
@@ -341,6 +375,23 @@ public static class Scene
 					message.target = mb.gameObject;
 					message.functionName = m.Name;
 				}
+			}
+		}
+		foreach (var row in checkboxes)
+		{
+			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
+			{
+				UICheckbox box = Array.Find(owner.GetComponentsInChildren<UICheckbox>(), b => b.name == row.box) ?? add(row.box, owner.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
+				box.eventReceiver = owner.gameObject;
+				box.functionName = row.handler;
+			}
+		}
+		foreach (var row in unitParts)
+		{
+			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
+			{
+				FieldInfo f = row.owner.GetField(row.field);
+				f.SetValue(owner, add(row.field, owner.transform, resolve(row.prefab)).GetComponent(f.FieldType));
 			}
 		}
 		foreach (NAbsPanel panel in go.GetComponentsInChildren<NAbsPanel>())
@@ -370,6 +421,17 @@ public static class Scene
 				page.transform.parent = go.transform.Find(row.path);
 			}
 		}
+	}
+
+	/// <summary>
+	/// The object a script shows and hides as the button of its handler OnClickXxx: its GameObject
+	/// field named Xxx or ButtonXxx (any case, "buttlon" too), or null.
+	/// </summary>
+	static Transform buttonOf(MonoBehaviour mb, string button)
+	{
+		FieldInfo f = Array.Find(mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public), k => k.FieldType == typeof(GameObject)
+			&& button.Length > 0 && Regex.IsMatch(k.Name, "^(butt?l?on)?" + button + "$", RegexOptions.IgnoreCase));
+		return (f?.GetValue(mb) as GameObject)?.transform;
 	}
 
 	/// <summary>
@@ -417,6 +479,27 @@ public static class Scene
 	}
 
 	/// <summary>
+	/// Builds the first scene, the splash: the scene's settings and the panel root with the splash
+	/// panel, whose load of "main" builds the main scene with the same settings.
+	/// </summary>
+	public static void splash(bool online, string host = "127.0.0.1", int port = 7301)
+	{
+		StandIn.reset();
+		realTime = online;
+		panels = panels ?? findPanels();
+		StandIn.prefabResolver = resolve;
+		StandIn.placeholderBuilt = completePrefab;
+		StandIn.fillFilter = isPart;
+		StandIn.levelLoader = level => build(online, host, port);
+		Cfg cfg = new GameObject("Cfg").AddComponent<Cfg>();
+		cfg.isNetwork = online;
+		GameObject panelRoot = add("Panels", new GameObject("UI Root").transform);
+		NPanelManager manager = panelRoot.AddComponent<NPanelManager>();
+		manager.uiPanelRoot = panelRoot.transform;
+		add("PanelSplash", panelRoot.transform, typeof(NPanelSplash)).SetActive(true);
+	}
+
+	/// <summary>
 	/// Clears the scene and the game's statics of a last run, and builds the main scene: offline
 	/// (taste mode) or against the game server at host:port.
 	/// </summary>
@@ -460,7 +543,10 @@ public static class Scene
 		manager.uiPanelRoot = panelRoot.transform;
 		manager.panelPath = panelPath;
 		add("PanelCompany", panelRoot.transform, typeof(NPanelCompany));
-		add("PanelBackplate", panelRoot.transform, typeof(NPanelBackplate));
+		// The backplate's tap closes the top panel.
+		UIButtonMessage back = add("PanelBackplate", panelRoot.transform, typeof(NPanelBackplate), typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
+		back.target = back.gameObject;
+		back.functionName = "CloseTopPanel";
 		// The guide's mask: a screen-wide collider, and a viewport on its camera.
 		NPanelGuidMask mask = add(NPanelGuidMask.pName, panelRoot.transform, typeof(NPanelGuidMask), typeof(BoxCollider)).GetComponent<NPanelGuidMask>();
 		mask.backBoxCoolider = mask.GetComponent<BoxCollider>();
@@ -519,12 +605,18 @@ public static class Scene
 		cfg.s_treeRoot = add("Trees", island.transform, typeof(CombineChildren)).GetComponent<CombineChildren>();
 		cfg.s_terrainEffectRoot = add("TerrainEffects", island.transform);
 		cfg.s_portals = add("Portals", island.transform).transform;
+		add("Portal", cfg.s_portals, typeof(SPortal));
+		// The treasure hunt's roots and ship, shown in explore mode (Utl.chgGameMode).
+		add("Explore", null, typeof(SExpCfg)).SetActive(false);
+		add("ExplorePlayer", null, typeof(SExplorePlayer), typeof(ShipController)).SetActive(false);
 		cfg.s_port1 = add("Port1", island.transform, typeof(SIslandPort)).GetComponent<SIslandPort>();
 		cfg.s_port2 = add("Port2", island.transform, typeof(SIslandPort)).GetComponent<SIslandPort>();
 		cfg.s_IslandCenter = add("IslandCenter", island.transform).transform;
 		cfg.s_IslandCenter.localPosition = centre;
 		cfg.s_directionalLight = add("Light", null, typeof(Light));
+		// The night overlay, hidden until the settings' night checkbox turns it on.
 		cfg.Sprite_night = add("Night", ui.transform, typeof(UISprite));
+		cfg.Sprite_night.SetActive(false);
 		GameObject shadows = add("FloorShadows", island.transform, typeof(UIPanel));
 		cfg.s_FloorShadowRoot = shadows.transform;
 		cfg.s_FloorShadowRootPanel = shadows.GetComponent<UIPanel>();
@@ -575,13 +667,18 @@ public static class Scene
 	/// <summary>
 	/// Runs frames until the player has something to do: the main panel, or the login panel, is on
 	/// top (at most maxSeconds of the clock), and a little more for what opens over it (the guide).
-	/// True when the main panel is on screen.
+	/// True when the main panel is on screen. Prints each panel that comes on top on the way.
 	/// </summary>
 	public static bool start(float maxSeconds = 120f)
 	{
+		string last = null;
 		for (float t = 0; t < maxSeconds; t += 0.5f)
 		{
 			NAbsPanel top = NPanelManager.topPanel;
+			if (top != null && top.name != last)
+			{
+				Console.WriteLine("on top: " + (last = top.name));
+			}
 			if (top is NPanelMain || top is NPanelLogin4FA)
 			{
 				break;

@@ -1,5 +1,5 @@
 // Stands in for NGUI 2.x's input controls: UISlider, UICheckbox, UIInput and UIPopupList. They hold
-// their state.
+// their state; a checkbox tells its receiver of a change.
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
@@ -23,12 +23,29 @@ public class UICheckbox : MonoBehaviour
 	/// </summary>
 	public UILabel label;
 
+	/// <summary>
+	/// Gets functionName with the new state on each change.
+	/// </summary>
+	public GameObject eventReceiver;
+	public string functionName = "OnActivate";
+
 	[SerializeField] bool mChecked;
 
 	public bool isChecked
 	{
 		get { return mChecked; }
-		set { mChecked = value; }
+		set
+		{
+			if (mChecked == value)
+			{
+				return;
+			}
+			mChecked = value;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			{
+				eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
+			}
+		}
 	}
 
 	/// <summary>

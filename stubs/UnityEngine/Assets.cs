@@ -146,10 +146,11 @@ namespace UnityEngine
 		/// <summary>There is no browser here: the address is printed.</summary>
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
 
-		/// <summary>There are no scenes under the stand-in (the host builds the scene), so a level load is over at once.</summary>
+		/// <summary>The host builds the scenes: the level is built once this frame is over, and its load reports done.</summary>
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
 			Console.WriteLine("LoadLevel: " + levelName);
+			StandIn.levelToLoad = levelName;
 			return new AsyncOperation();
 		}
 	}

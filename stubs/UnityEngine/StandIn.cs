@@ -18,6 +18,9 @@ namespace UnityEngine
 		public static Action<GameObject> placeholderBuilt;
 		/// <summary>Asked for each field a placeholder would fill; false leaves it empty (a link the game makes at run time).</summary>
 		public static Func<FieldInfo, bool> fillFilter;
+		/// <summary>Builds the scene of that name (Application.LoadLevelAsync), in place of the scene there is.</summary>
+		public static Action<string> levelLoader;
+		internal static string levelToLoad;
 
 		static string mDataPath;
 		static string mPersistentDataPath;
@@ -105,6 +108,10 @@ namespace UnityEngine
 			Object[] due = pendingDestroy.ToArray();
 			pendingDestroy.Clear();
 			foreach (Object o in due) destroyNow(o);
+
+			string level = levelToLoad;
+			levelToLoad = null;
+			if (level != null) levelLoader?.Invoke(level);
 		}
 
 		// A coroutine that waits for another goes on in the frame that one ends, hence the repeat.
@@ -134,12 +141,14 @@ namespace UnityEngine
 			for (float left = seconds; left > 1e-6f; left -= step) frame(Math.Min(step, left));
 		}
 
-		/// <summary>Clears the scene, the clock, pending calls, the loaded assets and the host's prefab hooks.</summary>
+		/// <summary>Clears the scene, the clock, pending calls, the loaded assets and the host's prefab and level hooks.</summary>
 		public static void reset()
 		{
 			prefabResolver = null;
 			placeholderBuilt = null;
 			fillFilter = null;
+			levelLoader = null;
+			levelToLoad = null;
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;
