@@ -131,7 +131,7 @@ public class BattleTests : IDisposable
 		Assert.True(Play.until(Play.onTop<NPanelMain>, 10));
 
 		Play.tap("PanelMain/ButtonFightMail");
-		Assert.True(Scene.click("00000/Revenge"));
+		Assert.True(Scene.click("00000/buttlonRevenge"));
 		Assert.True(Play.until(Play.onTop<NPanelFightBattle>, 10));
 		Assert.Equal(raider, GlVar.targetUser.uid);
 		Assert.True(NPanelFightMail.self().selectedAttMail.isHitBack);

@@ -159,7 +159,7 @@ public class EconomyTests : IDisposable
 		Play.tap("PanelTreasureBox/Box", 1.5f);
 
 		Assert.Equal(had + 3, pieces());
-		Play.tap("PanelTreasureBox/Close", 0.5f);
+		Play.tap("PanelTreasureBox/buttonClose", 0.5f);
 		Assert.IsNotType<NPanelTreasureBox>(NPanelManager.topPanel);
 		Play.login();
 		Assert.Equal(had + 3, pieces());
@@ -360,7 +360,7 @@ public class EconomyTests : IDisposable
 		Play.tap("PanelMain/ButtonAchievement", 0.5f);
 		NCellAchievement cell = Array.Find(NPanelAchievement.self().grid.GetComponentsInChildren<NCellAchievement>(), c => c.attr.id == task.id);
 		Assert.True(cell.data.canAcceptPrize);
-		Play.tap(cell, "Accept");
+		Play.tap(cell, "ButtonAccept");
 		Assert.True(Play.until(() => MapEx.getBool(GlVar.userInfor.taskDaily, "41")));
 		Net.service.getPInfo();
 		Assert.True(Play.until(() => GlVar.userInfor.crystal == crystal + task.Diamond));
@@ -368,6 +368,7 @@ public class EconomyTests : IDisposable
 		cell = Array.Find(NPanelAchievement.self().grid.GetComponentsInChildren<NCellAchievement>(), c => c.attr.id == task.id);
 		Assert.False(cell.data.canAcceptPrize);
 		Assert.Equal(Play.loc("Finished"), cell.LabelAlert.text);
+		Assert.False(Scene.click(cell.name + "/ButtonAccept"));
 		Play.login();
 		Assert.True(MapEx.getBool(GlVar.userInfor.taskDaily, "41"));
 	}
@@ -398,7 +399,7 @@ public class EconomyTests : IDisposable
 		Play.tap("PanelAchievement/tabRoot/tabRoot/2");
 		NCellAchievement cell = Array.Find(NPanelAchievement.self().grid.GetComponentsInChildren<NCellAchievement>(), c => c.attr.id == first.id);
 		Assert.True(cell.data.canAcceptPrize);
-		Play.tap(cell, "Accept");
+		Play.tap(cell, "ButtonAccept");
 		Assert.True(Play.until(() => GlVar.userInfor.crystal == crystal + first.Diamond));
 
 		Assert.Equal(exp + first.Exp, GlVar.userInfor.lev);
@@ -558,7 +559,7 @@ public class EconomyTests : IDisposable
 		Play.tap("PanelTreasureBox/Box");
 		Scene.run(1.5f);
 
-		Play.tap("PanelTreasureBox/Close");
+		Play.tap("PanelTreasureBox/buttonClose");
 
 		Assert.Equal(tip, NPanelTipsGuid.self().isActive);
 		Assert.Equal(tip ? closedBefore + 1 : closedBefore, DBPrefs.getPlayerOpenBoxTimes());

@@ -113,7 +113,7 @@ public class GuideTests : IDisposable
 	}
 
 	// A building finished raises the player's experience; the first time it makes a new level the
-	// celebration shows, once.
+	// celebration shows, once; a purchase after it is finished.
 	[Fact]
 	public void aNewLevelIsCelebratedOnce()
 	{
@@ -128,14 +128,15 @@ public class GuideTests : IDisposable
 		Assert.Equal(1, cannon.data.lev);
 		Assert.IsType<NPanelPlayerLevUp>(NPanelManager.topPanel);
 		Assert.Equal(2, DBPrefs.getPlayerOldLev());
-		NPanelManager.hideTopPanel();
-		Scene.run(0.5f);
+		Play.tap("PanelBackplate", 0.5f);
 		NPanelMain._self.refreshRes();
 		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
+		Assert.Equal(0, Play.buy("ButtonDefense", DBGIDS.Cannon).data.lev);
+		Assert.Equal(2, SIsland.self.defenses.Count);
 	}
 
-	// The settings: music and sound off are kept and shown again; music off silences the sea; the
-	// night overlay.
+	// The settings: music and sound off, ticked, are kept and shown again; music off silences the
+	// sea; the night overlay; the backplate's tap closes the panel.
 	[Fact]
 	public void theSettingsSwitchSoundAndKeepIt()
 	{
@@ -145,14 +146,16 @@ public class GuideTests : IDisposable
 		Assert.True(setting.CheckboxMusic.isChecked);
 		Assert.True(setting.CheckboxSound.isChecked);
 
-		setting.gameObject.SendMessage("OnActivateMusicSwitch", false);
-		setting.gameObject.SendMessage("OnActivateSoundSwitch", false);
-		setting.gameObject.SendMessage("OnActivateNight", true);
+		Assert.False(Cfg.self.Sprite_night.activeSelf);
+		Play.tap("PanelSetting/CheckboxMusic");
+		Play.tap("PanelSetting/CheckboxSound");
+		Play.tap("PanelSetting/CheckboxNight");
 
+		Assert.Equal(0, PlayerPrefs.GetInt("musicSwitch", 1));
 		Assert.False(Cfg.self.s_sea_audio.isPlaying);
 		Assert.True(Cfg.self.Sprite_night.activeSelf);
-		NPanelManager.hideTopPanel();
-		Scene.run(0.5f);
+		Play.tap("PanelBackplate", 0.5f);
+		Assert.True(Play.onTop<NPanelMain>());
 		Play.tap("PanelMain/ButtonSetting", 0.5f);
 		Assert.False(setting.CheckboxMusic.isChecked);
 		Assert.False(setting.CheckboxSound.isChecked);
@@ -196,18 +199,18 @@ public class GuideTests : IDisposable
 		Assert.Equal(("Npc1", 12345L), (SIsland.self.data.name, SIsland.self.data.gold));
 	}
 
-	// The treasure hunt behind the island's portal, which the island always hides (the portal and
-	// the hunt's scene parts are built here as the scene has them): the portal switches to the
+	// The treasure hunt behind the island's portal, which the island always hides (shown here): the
+	// portal switches to the
 	// hunt, Play lays the level's hills and three curves of coins around the ship and starts the
 	// clock; when it runs out the coins left go back to their pool; Exit goes home.
 	[Fact]
 	public void theTreasureHuntLaysItsCoinsAndEndsWithTheClock()
 	{
 		Play.offline();
-		SExpCfg hunt = StandIn.placeholder("Explore", typeof(SExpCfg)).GetComponent<SExpCfg>();
-		SExplorePlayer ship = StandIn.placeholder("ExplorePlayer", typeof(SExplorePlayer), typeof(ShipController)).GetComponent<SExplorePlayer>();
-		StandIn.placeholder("Portal", typeof(SPortal)).SendMessage("OnClick");
-		Scene.run(0.5f);
+		SExpCfg hunt = SExpCfg.self;
+		SExplorePlayer ship = SExplorePlayer.self;
+		Cfg.self.s_portals.gameObject.SetActive(true);
+		Play.tap("Portals/Portal", 0.5f);
 		Assert.Equal(GameMode.explore, GlVar.gameMode);
 		Assert.False(SIsland.self.gameObject.activeSelf);
 		Assert.IsType<UIPExploreStart>(NPanelManager.topPanel);
@@ -244,7 +247,7 @@ public class GuideTests : IDisposable
 		{
 			Play.tap(hq);
 			Play.action("Upgrade", 0.5f);
-			Play.tap("PanelBuildingInfor/ButtonUpgrade", 0.5f);
+			Play.tap("PanelBuildingInfor/buttonUpgrade", 0.5f);
 			Assert.Contains("PushMsgLocal: " + Play.loc(hq.nameKey) + " " + hq.data.bid + " done in ", log.ToString());
 			Assert.DoesNotContain("PushMsgLocal: cancelled", log.ToString());
 

@@ -136,7 +136,7 @@ public class HomeIslandTests : IDisposable
 		Play.tap(hq);
 		Play.action("Upgrade");
 		Assert.IsType<NPanelBuildingInfor>(NPanelManager.topPanel);
-		Play.tap("PanelBuildingInfor/ButtonUpgrade");
+		Play.tap("PanelBuildingInfor/buttonUpgrade");
 
 		Assert.Equal(0, GlVar.islandInfor.gold);
 		Assert.Equal(BState.Upgrading, hq.data.state);
@@ -165,7 +165,7 @@ public class HomeIslandTests : IDisposable
 		SBuilding hq = SIsland.self.headquarters;
 		Play.tap(hq);
 		Play.action("Upgrade");
-		Play.tap("PanelBuildingInfor/ButtonUpgrade");
+		Play.tap("PanelBuildingInfor/buttonUpgrade");
 		Assert.IsType<NPanelCrystalExchange>(NPanelManager.topPanel);
 		Play.tap("PanelCrystalExchange/OK");
 

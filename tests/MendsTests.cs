@@ -128,7 +128,7 @@ public class MendsTests : IDisposable
 
 		Play.tap(mine);
 		Play.action("Upgrade", 0.5f);
-		Play.tap("PanelBuildingInfor/ButtonUpgrade", 0.5f);
+		Play.tap("PanelBuildingInfor/buttonUpgrade", 0.5f);
 		Assert.Equal((1, BState.Upgrading), (mine.data.lev, mine.data.state));
 		Play.tap("BackGround", 0.5f);
 		Assert.Same(mine.data, SIsland.self.data.layoutOfDock[2389]);

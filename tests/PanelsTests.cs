@@ -115,7 +115,7 @@ public class PanelsTests : IDisposable
 		Assert.True(Play.until(() => GameObject.Find("panelSearch/grid/grid/00000") != null, 2f));
 		Assert.True(Scene.click("panelSearch/grid/grid/00000"));
 		Assert.True(Play.until(Play.onTop<NPanelAllianceProc>, 1f));
-		Assert.True(Scene.click("PanelAllianceProc/Visit"));
+		Assert.True(Scene.click("PanelAllianceProc/ButtonVisit"));
 		Assert.True(Play.until(Play.onTop<NPanelAllianceDetail>, 2f));
 	}
 
@@ -130,7 +130,7 @@ public class PanelsTests : IDisposable
 		Assert.StartsWith("1/", detail.LabelMembers.text);
 		Assert.True(detail.ButtonJoin.activeSelf);
 
-		Assert.True(Scene.click("PanelAllianceDetail/Join"));
+		Assert.True(Scene.click("PanelAllianceDetail/ButtonJoin"));
 
 		Assert.True(Play.until(() => !detail.ButtonJoin.activeSelf, 2f));
 	}
@@ -143,7 +143,7 @@ public class PanelsTests : IDisposable
 
 		Assert.True(Scene.click("PanelAllianceDetail/table/table/00000"));
 		Assert.True(Play.until(Play.onTop<NPanelAllianceProc>, 1f));
-		Assert.True(Scene.click("PanelAllianceProc/Visit"));
+		Assert.True(Scene.click("PanelAllianceProc/ButtonVisit"));
 		Assert.True(Play.until(Play.onTop<NPanelMainVisit>, 5f));
 		Assert.Equal(GameMode.visit, GlVar.gameMode);
 		Assert.Equal(GlVar.targetIslandInfor.name, SIsland.self.data.name);

@@ -348,7 +348,7 @@ static class Play
 		NCellNpc cell = Utl.cloneRes("prefab/ui/cell/cellNpc").GetComponent<NCellNpc>();
 		cell.init(npc);
 		cell.OnClick();
-		Assert.True(Scene.click("PanelNpcPirate/Attack"));
+		Assert.True(Scene.click("PanelNpcPirate/ButtonAttack"));
 		return until(onTop<NPanelFightBattle>);
 	}
 
@@ -391,7 +391,7 @@ static class Play
 	/// </summary>
 	public static void answer(bool ok)
 	{
-		tap(ok ? "panelAlert/Ok" : "panelAlert/Cancel");
+		tap(ok ? "panelAlert/Ok" : "panelAlert/ButtonCancel");
 	}
 
 	/// <summary>

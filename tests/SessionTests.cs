@@ -22,19 +22,17 @@ public class SessionTests : IDisposable
 	public void theSplashShowsItsLogoThenLoadsTheMainScene()
 	{
 		Play.fresh(false);
-		// The first scene: the splash, shown, and no Main yet.
-		UnityEngine.Object.Destroy(Main.self);
-		NPanelSplash splash = StandIn.placeholder("PanelSplash", typeof(NPanelSplash)).GetComponent<NPanelSplash>();
-		splash.transform.parent = NPanelManager.self.uiPanelRoot;
-		splash.gameObject.SetActive(true);
+		Main last = Main.self;
+		Scene.splash(false);
 
 		Scene.run(0.5f);
-		Assert.Same(splash, NPanelManager.topPanel);
+		NPanelSplash splash = Assert.IsType<NPanelSplash>(NPanelManager.topPanel);
 		Assert.Equal("loading_logo04", splash.spLogo.spriteName);
-		Assert.False(splash.progressBar.gameObject.activeSelf);
+		Assert.Same(last, Main.self);
 
 		Scene.run(1f);
-		Assert.True(splash.progressBar.gameObject.activeSelf);
+		Assert.NotSame(last, Main.self);
+		Assert.True(Play.until(Play.onTop<NPanelCompany>, 1f));
 	}
 
 	[Theory]

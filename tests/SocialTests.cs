@@ -377,7 +377,7 @@ public class SocialTests : IDisposable
 		Scene.run(0.2f);
 		Assert.IsType<NPanelAllianceProc>(NPanelManager.topPanel);
 		Assert.True(NPanelAllianceProc.self().ButtonJoin.activeSelf);
-		Assert.True(Scene.click("PanelAllianceProc/Join"));
+		Assert.True(Scene.click("PanelAllianceProc/ButtonJoin"));
 		Assert.True(Play.until(() => Play.toasts().Contains(Play.loc("error_-39"))));
 
 		Play.login("leader");
@@ -412,7 +412,7 @@ public class SocialTests : IDisposable
 		Scene.run(0.2f);
 		NPanelAllianceProc proc = NPanelAllianceProc.self();
 		Assert.True(proc.ButtonRemove.activeSelf && proc.ButtonSetPost.activeSelf);
-		Assert.True(Scene.click("PanelAllianceProc/SetPost"));
+		Assert.True(Scene.click("PanelAllianceProc/ButtonSetPost"));
 		Assert.True(Play.until(() => Play.toasts().Contains(Play.loc("ProcSuccess"))));
 		Assert.Equal(1, row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pName == joiner).data.post);
 
@@ -426,7 +426,7 @@ public class SocialTests : IDisposable
 		alliance = openAlliance();
 		row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pName == joiner).SendMessage("OnClick");
 		Scene.run(0.2f);
-		Play.tap("PanelAllianceProc/Remove");
+		Play.tap("PanelAllianceProc/ButtonRemove");
 		Assert.Equal(Play.loc("RemoveAllianceMemComfire"), Play.alert());
 		Play.answer(true);
 		Assert.True(Play.until(() => GlVar.getAlliance().members.Count == 1));
@@ -445,7 +445,7 @@ public class SocialTests : IDisposable
 		founder("Corsairs");
 		NPanelAlliance alliance = openAlliance();
 
-		Play.tap(alliance.panelMembers, "EditDesc");
+		Play.tap(alliance.panelMembers, "ButtonEditDesc");
 		Assert.Equal("Free sailors", NPanelAllianceDescModify.self().InputDesc.text);
 		NPanelAllianceDescModify.self().InputDesc.text = "Sail at dawn";
 		Play.tap("PanelAllianceDescModify/Save");
@@ -495,7 +495,7 @@ public class SocialTests : IDisposable
 			Assert.Equal(1, found.data.currMembers);
 			found.SendMessage("OnClick");
 			Scene.run(0.2f);
-			Assert.True(Scene.click("PanelAllianceProc/Join"));
+			Assert.True(Scene.click("PanelAllianceProc/ButtonJoin"));
 			Assert.Contains(Play.loc("CannotJoinAlliance"), Play.toasts());
 		}
 	}
@@ -514,16 +514,16 @@ public class SocialTests : IDisposable
 		NPanelAlliance alliance = openAlliance();
 		long crystal = GlVar.userInfor.crystal;
 		long gold = GlVar.islandInfor.gold;
-		Play.tap(row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pid == GlVar.userInfor.uid), "Contribute");
+		Play.tap(row<NCellAllianceMember>(alliance.panelMembers, c => c.data.pid == GlVar.userInfor.uid), "ButtonContribute");
 		NPanelAllianceDonate donate = NPanelAllianceDonate.self();
 		Assert.IsType<NPanelAllianceDonate>(NPanelManager.topPanel);
 		int amount = (int)(GlVar.getAlliance().nextLevGold / 100);
 		Assert.Equal(amount.ToString(), donate.checkBoxGold1.label.text);
 
-		Play.tap(donate, "DonateGold");
+		Play.tap(donate, "ButtonDonateGold");
 		Assert.Contains(Play.loc("SelectDonateValue"), Play.toasts());
-		donate.SendMessage("OnClickCheckedGold1", true);
-		Play.tap(donate, "DonateGold");
+		Play.tap("PanelAllianceDonate/checkBoxGold1");
+		Play.tap(donate, "ButtonDonateGold");
 		Assert.IsType<NPanelCrystalExchange>(NPanelManager.topPanel);
 		Assert.True(Scene.click("PanelCrystalExchange/OK"));
 		Assert.True(Play.until(() => !donate.ButtonDonateGold.activeSelf));
