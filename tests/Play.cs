@@ -340,7 +340,8 @@ static class Play
 
 	/// <summary>
 	/// The campaign's attack on an NPC island: the main panel's button, a tap on the NPC's cell
-	/// (as the campaign's pages build it), the attack button; whether the battle panel comes up.
+	/// (as the campaign's pages build it), the attack button it moves onto the cell; whether the
+	/// battle panel comes up.
 	/// </summary>
 	public static bool attackNpc(int npc)
 	{
@@ -348,7 +349,7 @@ static class Play
 		NCellNpc cell = Utl.cloneRes("prefab/ui/cell/cellNpc").GetComponent<NCellNpc>();
 		cell.init(npc);
 		cell.OnClick();
-		Assert.True(Scene.click("PanelNpcPirate/ButtonAttack"));
+		Assert.True(Scene.click(cell.name + "/ButtonAttack"));
 		return until(onTop<NPanelFightBattle>);
 	}
 
