@@ -399,13 +399,15 @@ static class Play
 
 	/// <summary>
 	/// The campaign's attack on an NPC island: the main panel's button, a tap on the NPC's cell
-	/// (on its page, twenty a page), the attack button; whether the battle panel comes up.
+	/// (on its page, twenty a page), the attack button it moves onto the cell; whether the battle
+	/// panel comes up.
 	/// </summary>
 	public static bool attackNpc(int npc)
 	{
 		tap("PanelMain/ButtonPVE");
-		tap("page" + (npc - 1) / 20 + "/cellRoot/cellRoot/" + npc);
-		Assert.True(Scene.click("PanelNpcPirate/Attack"));
+		string cell = "page" + (npc - 1) / 20 + "/cellRoot/cellRoot/" + npc;
+		tap(cell);
+		Assert.True(Scene.click(cell + "/ButtonAttack"));
 		return until(onTop<NPanelFightBattle>);
 	}
 
@@ -448,7 +450,7 @@ static class Play
 	/// </summary>
 	public static void answer(bool ok)
 	{
-		tap(ok ? "panelAlert/Ok" : "panelAlert/Cancel");
+		tap(ok ? "panelAlert/Ok" : "panelAlert/ButtonCancel");
 	}
 
 	/// <summary>
