@@ -39,6 +39,8 @@ public class Main : MonoBehaviour
 	void Start()
 	{
 		InvokeRepeating("checkAnybody", checkInterval, checkInterval);
+		// The splash scene registered its own panels; this scene's are registered anew.
+		NPanelManager.self.reset();
 		NPanelManager.showTopPanel(NPanelCompany.self);
 	}
 

@@ -33,6 +33,7 @@ public class SessionTests : IDisposable
 		Play.run(1f);
 		Assert.NotSame(last, Main.self);
 		Assert.True(Play.until(Play.onTop<NPanelCompany>, 1f));
+		Assert.True(NPanelManager.panelBuff.ContainsKey(NPanelNpcPirate.pName));
 	}
 
 	[Theory]
