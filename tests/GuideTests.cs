@@ -113,7 +113,7 @@ public class GuideTests : IDisposable
 	}
 
 	// A building finished raises the player's experience; the first time it makes a new level the
-	// celebration shows, once; a purchase after it is finished.
+	// celebration shows, once, and closes by itself; a purchase after it is finished.
 	[Fact]
 	public void aNewLevelIsCelebratedOnce()
 	{
@@ -128,9 +128,8 @@ public class GuideTests : IDisposable
 		Assert.Equal(1, cannon.data.lev);
 		Assert.IsType<NPanelPlayerLevUp>(NPanelManager.topPanel);
 		Assert.Equal(2, DBPrefs.getPlayerOldLev());
-		Play.tap("PanelBackplate", 0.5f);
+		Assert.True(Play.until(Play.onTop<NPanelMain>, 5f));
 		NPanelMain._self.refreshRes();
-		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
 		Assert.Equal(0, Play.buy("ButtonDefense", DBGIDS.Cannon).data.lev);
 		Assert.Equal(2, SIsland.self.defenses.Count);
 	}

@@ -138,22 +138,35 @@ namespace UnityEngine
 		public bool isPlaying { get { return false; } }
 	}
 
-	/// <summary>An animator without a controller: no layers, and its parameters drive nothing.</summary>
+	/// <summary>
+	/// An animator without its controller asset: the integer parameter last changed enters the state
+	/// tagged with its value, and each state's motion plays once, in a second at speed 1.
+	/// </summary>
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
+		int state;
+		float entered;
 
-		public int layerCount { get { return 0; } }
+		public int layerCount { get { return 1; } }
 		public void SetFloat(string name, float value) { }
-		public void SetInteger(string name, int value) { }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+		public void SetInteger(string name, int value)
+		{
+			if (value == state) return;
+			state = value;
+			entered = Time.time;
+		}
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state.ToString(), (Time.time - entered) * speed); }
 	}
 
 	public struct AnimatorStateInfo
 	{
-		public float normalizedTime { get { return 0f; } }
+		readonly string tag;
+
+		public AnimatorStateInfo(string tag, float normalizedTime) { this.tag = tag; this.normalizedTime = normalizedTime; }
+		public float normalizedTime { get; }
 		public bool loop { get { return false; } }
-		public bool IsTag(string tag) { return false; }
+		public bool IsTag(string tag) { return this.tag == tag; }
 	}
 
 	public struct Keyframe
