@@ -256,7 +256,8 @@ public static class Scene
 	/// fading tweens, a collider on its input fields, a group around each part (as widgets sit in buttons and groups), the parts'
 	/// components, a button for each click handler of its scripts (a UIButtonMessage calling
 	/// OnClickXxx on the script's object, on a child named Xxx), the materials its arrays pick
-	/// from, its panels saved inactive until NPanelManager shows them, and the pages of its page
+	/// from, its panels saved inactive until NPanelManager shows them (with the backplate only where
+	/// the back key may close them), and the pages of its page
 	/// grid with their cells.
 	/// </summary>
 	static void completePrefab(GameObject go)
@@ -388,8 +389,10 @@ public static class Scene
 				f.SetValue(owner, add(row.field, owner.transform, resolve(row.prefab)).GetComponent(f.FieldType));
 			}
 		}
+		// A panel that the back key never closes (it answers false) needs no backplate to close it.
 		foreach (NAbsPanel panel in go.GetComponentsInChildren<NAbsPanel>())
 		{
+			panel.isNeedBackplate = panel.GetType().GetMethod("hideSelfOnKeyBack").DeclaringType == typeof(NAbsPanel);
 			panel.gameObject.SetActive(false);
 		}
 		// Pages, whose panels show with the page.

@@ -135,7 +135,7 @@ public class GuideTests : IDisposable
 	}
 
 	// The settings: music and sound off, ticked, are kept and shown again; music off silences the
-	// sea; the night overlay; the backplate's tap closes the panel.
+	// sea; the night overlay; the backplate's tap closes the panel, and is gone under the main panel.
 	[Fact]
 	public void theSettingsSwitchSoundAndKeepIt()
 	{
@@ -155,6 +155,7 @@ public class GuideTests : IDisposable
 		Assert.True(Cfg.self.Sprite_night.activeSelf);
 		Play.tap("PanelBackplate", 0.5f);
 		Assert.True(Play.onTop<NPanelMain>());
+		Assert.False(Scene.click("PanelBackplate"));
 		Play.tap("PanelMain/ButtonSetting", 0.5f);
 		Assert.False(setting.CheckboxMusic.isChecked);
 		Assert.False(setting.CheckboxSound.isChecked);
