@@ -5,6 +5,11 @@ using System.Globalization;
 /// Starts the game: builds the main scene, runs it to the main panel (or the login panel) and then
 /// takes the player's input, one typed line a command:
 ///   click &lt;object path&gt;   a tap on the object (e.g. click PanelMain/ButtonBuild)
+///   type &lt;path&gt; &lt;text&gt;    text typed into the input field there
+///   press / release &lt;path&gt;  a finger put down on the object, lifted from it
+///   drag &lt;path&gt; &lt;dx&gt; &lt;dy&gt;  the finger held on the object moved by that many pixels
+///   tap &lt;x&gt; &lt;z&gt;         a tap on the island or the sea at that point of the ground
+///   back                 the device's back key
 ///   wait &lt;seconds&gt;        lets the game run
 ///   show                 the top panel's name and its labels, then the other panels on screen
 ///   quit                 ends (so does the end of the input)
@@ -67,16 +72,61 @@ public static class Program
 					}
 					Scene.run(seconds);
 					break;
+				case "type":
+				case "press":
+				case "release":
+				case "drag":
+				case "tap":
+					if (!input(words[0], arg))
+					{
+						Console.WriteLine("no active object or bad numbers: " + line.Trim());
+					}
+					Scene.run(0.2f);
+					break;
+				case "back":
+					Scene.back();
+					Scene.run(0.2f);
+					break;
 				case "show":
 					Console.WriteLine(Scene.show());
 					break;
 				case "quit":
 					return 0;
 				default:
-					Console.WriteLine("commands: click <object path>, wait <seconds>, show, quit");
+					Console.WriteLine("commands: click <object path>, type <object path> <text>, press <object path>, release <object path>,"
+						+ " drag <object path> <dx> <dy>, tap <x> <z>, back, wait <seconds>, show, quit");
 					break;
 			}
 		}
 		return 0;
+	}
+
+	/// <summary>
+	/// The other input of a finger or the keyboard, to the object at the path that begins arg.
+	/// </summary>
+	static bool input(string command, string arg)
+	{
+		string[] words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float[] n = Array.ConvertAll(words, w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN);
+		switch (command)
+		{
+			case "type":
+				int space = arg.IndexOf(' ');
+				return space > 0 && Scene.type(arg.Substring(0, space), arg.Substring(space + 1));
+			case "press":
+				return Scene.press(arg);
+			case "release":
+				return Scene.release(arg);
+			case "drag":
+				return words.Length >= 3 && !float.IsNaN(n[^1] + n[^2])
+					&& Scene.drag(string.Join(" ", words, 0, words.Length - 2), n[^2], n[^1]);
+			default:
+				if (words.Length != 2 || float.IsNaN(n[0] + n[1]))
+				{
+					return false;
+				}
+				Scene.tap(n[0], n[1]);
+				return true;
+		}
 	}
 }

@@ -607,6 +607,101 @@ public static class Scene
 		return true;
 	}
 
+	// The finger has moved since it was put down: its release is no click.
+	static bool dragged;
+
+	/// <summary>
+	/// Text typed into the UIInput at that path (or under it), as the keyboard gives it.
+	/// </summary>
+	public static bool type(string path, string text)
+	{
+		UIInput input = GameObject.Find(path)?.GetComponentInChildren<UIInput>();
+		if (input == null)
+		{
+			return false;
+		}
+		input.text = text;
+		return true;
+	}
+
+	/// <summary>
+	/// The finger put down on the object at that path: the main camera's ray hits where the object
+	/// stands (MyMainCamera.lastHit) and NGUI sends OnPress(true).
+	/// </summary>
+	public static bool press(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+		{
+			return false;
+		}
+		dragged = false;
+		MyMainCamera.lastHit = new RaycastHit() { point = Vector3.Scale(go.transform.position, new Vector3(1, 0, 1)) };
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	/// <summary>
+	/// The finger moved by (dx, dy) pixels: the ray hits the ground under it, and NGUI sends
+	/// OnDrag with the move to the object at that path.
+	/// </summary>
+	public static bool drag(string path, float dx, float dy)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+		{
+			return false;
+		}
+		dragged = true;
+		Camera camera = Cfg.self.s_MainCamera.GetComponent<Camera>();
+		Vector3 finger = Vector3.Scale(camera.WorldToViewportPoint(MyMainCamera.lastHit.point), new Vector3(camera.pixelWidth, camera.pixelHeight, 0));
+		Ray ray = camera.ScreenPointToRay(finger + new Vector3(dx, dy, 0));
+		MyMainCamera.lastHit = new RaycastHit() { point = ray.origin - ray.direction * (ray.origin.y / ray.direction.y) };
+		go.SendMessage("OnDrag", new Vector2(dx, dy), SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	/// <summary>
+	/// The finger lifted from the object at that path: OnPress(false), then OnClick unless it was
+	/// dragged, as NGUI sends them.
+	/// </summary>
+	public static bool release(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+		{
+			return false;
+		}
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		if (!dragged)
+		{
+			go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// A tap on the island or the sea at (x, z): the main camera's ray hits the ground there
+	/// (MyMainCamera.lastHit), and NGUI sends OnClick to the unit whose collider is there, else to
+	/// the island's background.
+	/// </summary>
+	public static void tap(float x, float z)
+	{
+		Vector3 point = new Vector3(x, 0, z);
+		MyMainCamera.lastHit = new RaycastHit() { point = point };
+		SUnitScene unit = Array.Find(GameObject.Find("Island").GetComponentsInChildren<SUnitScene>(), u => u.boxCollider.enabled
+			&& Math.Abs(u.boxCollider.bounds.center.x - x) <= u.boxCollider.bounds.extents.x && Math.Abs(u.boxCollider.bounds.center.z - z) <= u.boxCollider.bounds.extents.z);
+		(unit == null ? GameObject.Find("Island/BackGround") : unit.gameObject).SendMessage("OnClick");
+	}
+
+	/// <summary>
+	/// The device's back key: down for the next frame.
+	/// </summary>
+	public static void back()
+	{
+		StandIn.pressKey(KeyCode.Escape);
+	}
+
 	/// <summary>
 	/// What the screen shows: the top panel's name and the text of the active labels under it, then
 	/// the other panels on screen (one kept under the top one, the guide's mask, an alert) the same way.

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The main scene's start. It shows the publisher's logo, which leads to the login screen, runs
-/// the server's replies on the main thread every frame, and keeps the session: its heartbeat and
+/// the server's replies and the back key on the main thread every frame, and keeps the session: its heartbeat and
 /// polls run while isCheckAnybody is set (the login sets it, a kick clears it).
 /// </summary>
 public class Main : MonoBehaviour
@@ -45,6 +45,10 @@ public class Main : MonoBehaviour
 	void Update()
 	{
 		Net.update();
+		// The back key closes what the panel on top lets it close.
+		if (Input.GetKeyDown(KeyCode.Escape) && NPanelManager.topPanel != null) {
+			NPanelManager.topPanel.hideSelfOnKeyBack();
+		}
 	}
 
 	/// <summary>

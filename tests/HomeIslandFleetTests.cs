@@ -57,6 +57,24 @@ public class HomeIslandFleetTests : IDisposable
 		Assert.Equal("2/20", NPanelArsenalTotal.currPage.LabelCurSpace.text);
 	}
 
+	/// <summary>
+	/// A ship cell held down orders ship after ship, faster and faster, until let go; the release
+	/// orders no more.
+	/// </summary>
+	[Fact]
+	public void aLongPressInTheArsenalOrdersShipAfterShip()
+	{
+		Play.offline(island => Play.cell(island, 1, DBGIDS.Arsenal, 1773));
+		SBuildingArsenal arsenal = (SBuildingArsenal)Play.unit(DBGIDS.Arsenal);
+		string marine = Play.path(shipCell(1008));
+
+		Assert.True(Scene.press(marine));
+		Scene.run(1.5f);
+		Assert.True(Scene.release(marine));
+		Scene.run(0.5f);
+		Assert.Equal(1000 - 5 * 25, GlVar.islandInfor.oil);
+	}
+
 	[Fact]
 	public void aGuestsShipsAreFinishedWithGemsAndTheServerAgrees()
 	{

@@ -33,15 +33,17 @@ public class HomeIslandTests : IDisposable
 	}
 
 	/// <summary>
-	/// The selected unit pressed, dragged over the ground to a cell and let go, as NGUI sends it.
+	/// The selected unit pressed, dragged over the ground to a cell and let go, by the start's input.
 	/// </summary>
 	static void drag(SUnitScene unit, int gIndex)
 	{
-		SGrid grid = SIsland.self.gridRoot;
-		unit.gameObject.SendMessage("OnPress", true);
-		MyMainCamera.lastHit = new RaycastHit() { point = unit.size % 2 == 0 ? grid.grid.GetCellPosition(gIndex) : grid.grid.GetCellCenter(gIndex) };
-		unit.gameObject.SendMessage("OnDrag", Vector2.one);
-		unit.gameObject.SendMessage("OnPress", false);
+		Camera camera = Cfg.self.s_MainCamera.GetComponent<Camera>();
+		Vector3 from = unit.transform.position, to = SIsland.self.gridRoot.grid.GetCellCenter(gIndex);
+		Vector3 d = camera.WorldToViewportPoint(to) - camera.WorldToViewportPoint(new Vector3(from.x, 0, from.z));
+		string path = Play.path(unit);
+		Assert.True(Scene.press(path));
+		Assert.True(Scene.drag(path, d.x * camera.pixelWidth, d.y * camera.pixelHeight));
+		Assert.True(Scene.release(path));
 	}
 
 	[Fact]
@@ -125,6 +127,20 @@ public class HomeIslandTests : IDisposable
 		Assert.Equal(to, hq.data.gIndex);
 		Assert.Same(hq.data, SIsland.self.data.layoutOfDock[to]);
 		Assert.Equal(DBGIDS.Headquarters, ((DBIslandGridCell)DBUtl.getIsland().layoutOfDock[to]).gid);
+	}
+
+	[Fact]
+	public void aGuestsBuildingMovedIsThereAtTheNextLogin()
+	{
+		Play.online();
+		SBuilding hq = SIsland.self.headquarters;
+		Play.tap(hq);
+		int to = hq.data.gIndex + 2 * SIsland.self.gridRoot.numCols + 2;
+
+		drag(hq, to);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_MoveBuild));
+		Play.login();
+		Assert.Equal(to, SIsland.self.headquarters.data.gIndex);
 	}
 
 	[Fact]

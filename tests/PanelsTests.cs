@@ -43,6 +43,24 @@ public class PanelsTests : IDisposable
 		Assert.False(shop.isActive);
 	}
 
+	/// <summary>
+	/// The back key closes the panel on top, but not while an alert is up.
+	/// </summary>
+	[Fact]
+	public void theBackKeyClosesThePanelOnTopUnlessAnAlertIsUp()
+	{
+		Play.offline();
+		Play.tap("PanelMain/ButtonDefense");
+		NPanelAlert.show(AlertSize.SmallAlert, "?", null, false);
+		Scene.back();
+		Scene.run(0.5f);
+		Assert.True(Play.onTop<NPanelShop>());
+
+		Play.answer(true);
+		Scene.back();
+		Assert.True(Play.until(Play.onTop<NPanelMain>, 1f));
+	}
+
 	// The active cells of a list, checked to be named by their place: 00000, 00001, ...
 	static int cells(UIGrid grid)
 	{

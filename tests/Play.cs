@@ -286,29 +286,34 @@ static class Play
 	}
 
 	/// <summary>
-	/// A tap on the island at point: the main camera's ray hits it there (MyMainCamera.lastHit) and
-	/// NGUI sends OnClick to the background.
+	/// A tap on the island at point, as the start gives it (Scene.tap): on the unit whose collider is
+	/// there, else on the background.
 	/// </summary>
 	public static void tapAt(Vector3 point)
 	{
-		MyMainCamera.lastHit = new RaycastHit() { point = point };
-		tap("Island/BackGround");
+		Scene.tap(point.x, point.z);
+		Scene.run(0.2f);
 	}
 
 	/// <summary>
-	/// A tap on the island where the unit stands: NGUI gives it to the unit's collider, or, while
-	/// the island has turned that off (another unit is selected), to the background under it.
+	/// A tap on the island where the unit stands.
 	/// </summary>
 	public static void tap(SUnitScene unit)
 	{
-		if (!unit.boxCollider.enabled)
+		tapAt(unit.transform.position);
+	}
+
+	/// <summary>
+	/// The path of the object as GameObject.Find takes it.
+	/// </summary>
+	public static string path(Component c)
+	{
+		string p = c.name;
+		for (Transform t = c.transform.parent; t != null; t = t.parent)
 		{
-			tapAt(unit.transform.position);
-			return;
+			p = t.name + "/" + p;
 		}
-		MyMainCamera.lastHit = new RaycastHit() { point = unit.transform.position };
-		unit.gameObject.SendMessage("OnClick");
-		Scene.run(0.2f);
+		return p;
 	}
 
 	/// <summary>

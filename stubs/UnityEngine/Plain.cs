@@ -241,13 +241,24 @@ namespace UnityEngine
 		public Vector2 deltaPosition { get; }
 	}
 
-	/// <summary>No input device: nothing is pressed, there are no touches.</summary>
+	/// <summary>The keys the game reads (Unity's values).</summary>
+	public enum KeyCode
+	{
+		None = 0,
+		Escape = 27
+	}
+
+	/// <summary>No pointing device: there are no touches and no button is held. A key the host
+	/// presses (StandIn.pressKey) is down for the next frame.</summary>
 	public static class Input
 	{
+		internal static KeyCode keyDown;
+
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds: there are no touches."); }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && key == keyDown; }
 	}
 
 	/// <summary>A fixed screen of 960 x 640 pixels.</summary>

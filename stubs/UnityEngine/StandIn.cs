@@ -105,7 +105,11 @@ namespace UnityEngine
 			Object[] due = pendingDestroy.ToArray();
 			pendingDestroy.Clear();
 			foreach (Object o in due) destroyNow(o);
+			Input.keyDown = KeyCode.None;
 		}
+
+		/// <summary>A key pressed: Input reports it down in the next frame.</summary>
+		public static void pressKey(KeyCode key) { Input.keyDown = key; }
 
 		// A coroutine that waits for another goes on in the frame that one ends, hence the repeat.
 		static void runCoroutines()
