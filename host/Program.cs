@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using UnityEngine;
 
 /// <summary>
 /// Starts the game: builds the main scene, runs it to the main panel (or the login panel) and then
@@ -112,14 +113,14 @@ public static class Program
 		{
 			case "type":
 				int space = arg.IndexOf(' ');
-				return space > 0 && Scene.type(arg.Substring(0, space), arg.Substring(space + 1));
+				return space > 0 && Scene.type(GameObject.Find(arg.Substring(0, space)), arg.Substring(space + 1));
 			case "press":
-				return Scene.press(arg);
+				return Scene.press(GameObject.Find(arg));
 			case "release":
-				return Scene.release(arg);
+				return Scene.release(GameObject.Find(arg));
 			case "drag":
 				return words.Length >= 3 && !float.IsNaN(n[^1] + n[^2])
-					&& Scene.drag(string.Join(" ", words, 0, words.Length - 2), n[^2], n[^1]);
+					&& Scene.drag(GameObject.Find(string.Join(" ", words, 0, words.Length - 2)), n[^2], n[^1]);
 			default:
 				if (words.Length != 2 || float.IsNaN(n[0] + n[1]))
 				{

@@ -611,11 +611,11 @@ public static class Scene
 	static bool dragged;
 
 	/// <summary>
-	/// Text typed into the UIInput at that path (or under it), as the keyboard gives it.
+	/// Text typed into the UIInput of the object (or under it), as the keyboard gives it.
 	/// </summary>
-	public static bool type(string path, string text)
+	public static bool type(GameObject go, string text)
 	{
-		UIInput input = GameObject.Find(path)?.GetComponentInChildren<UIInput>();
+		UIInput input = go?.GetComponentInChildren<UIInput>();
 		if (input == null)
 		{
 			return false;
@@ -625,12 +625,11 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// The finger put down on the object at that path: the main camera's ray hits where the object
+	/// The finger put down on the object (GameObject.Find of the typed path): the main camera's ray hits where the object
 	/// stands (MyMainCamera.lastHit) and NGUI sends OnPress(true).
 	/// </summary>
-	public static bool press(string path)
+	public static bool press(GameObject go)
 	{
-		GameObject go = GameObject.Find(path);
 		if (go == null)
 		{
 			return false;
@@ -643,11 +642,10 @@ public static class Scene
 
 	/// <summary>
 	/// The finger moved by (dx, dy) pixels: the ray hits the ground under it, and NGUI sends
-	/// OnDrag with the move to the object at that path.
+	/// OnDrag with the move to the object.
 	/// </summary>
-	public static bool drag(string path, float dx, float dy)
+	public static bool drag(GameObject go, float dx, float dy)
 	{
-		GameObject go = GameObject.Find(path);
 		if (go == null)
 		{
 			return false;
@@ -662,12 +660,11 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// The finger lifted from the object at that path: OnPress(false), then OnClick unless it was
+	/// The finger lifted from the object: OnPress(false), then OnClick unless it was
 	/// dragged, as NGUI sends them.
 	/// </summary>
-	public static bool release(string path)
+	public static bool release(GameObject go)
 	{
-		GameObject go = GameObject.Find(path);
 		if (go == null)
 		{
 			return false;

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -65,8 +66,7 @@ public class HomeIslandFleetTests : IDisposable
 	public void aLongPressInTheArsenalOrdersShipAfterShip()
 	{
 		Play.offline(island => Play.cell(island, 1, DBGIDS.Arsenal, 1773));
-		SBuildingArsenal arsenal = (SBuildingArsenal)Play.unit(DBGIDS.Arsenal);
-		string marine = Play.path(shipCell(1008));
+		GameObject marine = shipCell(1008).gameObject;
 
 		Assert.True(Scene.press(marine));
 		Scene.run(1.5f);

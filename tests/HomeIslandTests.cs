@@ -40,10 +40,9 @@ public class HomeIslandTests : IDisposable
 		Camera camera = Cfg.self.s_MainCamera.GetComponent<Camera>();
 		Vector3 from = unit.transform.position, to = SIsland.self.gridRoot.grid.GetCellCenter(gIndex);
 		Vector3 d = camera.WorldToViewportPoint(to) - camera.WorldToViewportPoint(new Vector3(from.x, 0, from.z));
-		string path = Play.path(unit);
-		Assert.True(Scene.press(path));
-		Assert.True(Scene.drag(path, d.x * camera.pixelWidth, d.y * camera.pixelHeight));
-		Assert.True(Scene.release(path));
+		Assert.True(Scene.press(unit.gameObject));
+		Assert.True(Scene.drag(unit.gameObject, d.x * camera.pixelWidth, d.y * camera.pixelHeight));
+		Assert.True(Scene.release(unit.gameObject));
 	}
 
 	[Fact]

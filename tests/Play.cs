@@ -304,19 +304,6 @@ static class Play
 	}
 
 	/// <summary>
-	/// The path of the object as GameObject.Find takes it.
-	/// </summary>
-	public static string path(Component c)
-	{
-		string p = c.name;
-		for (Transform t = c.transform.parent; t != null; t = t.parent)
-		{
-			p = t.name + "/" + p;
-		}
-		return p;
-	}
-
-	/// <summary>
 	/// A tap on the selected building's action button whose label has that text (a language key),
 	/// and the frames the screen takes to follow (none where the test reads the server's reply
 	/// before the panels take it).

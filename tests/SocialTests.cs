@@ -35,7 +35,7 @@ public class SocialTests : IDisposable
 	static void say(string tab, string text)
 	{
 		Assert.True(Scene.click("PanelChat/tabRoot/tabRoot/" + tab));
-		NPanelChat.self()._inputLabel.text = text;
+		Assert.True(Scene.type(NPanelChat.self()._inputLabel.gameObject, text));
 		Play.tap("PanelChat/Send", 0.5f);
 	}
 
