@@ -625,8 +625,8 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// The finger put down on the object (GameObject.Find of the typed path): the main camera's ray hits where the object
-	/// stands (MyMainCamera.lastHit) and NGUI sends OnPress(true).
+	/// The finger put down on the object (GameObject.Find of the typed path): the main camera's ray
+	/// hits where the object stands (MyMainCamera.lastHit) and NGUI sends OnPress(true).
 	/// </summary>
 	public static bool press(GameObject go)
 	{
@@ -687,7 +687,8 @@ public static class Scene
 		Vector3 point = new Vector3(x, 0, z);
 		MyMainCamera.lastHit = new RaycastHit() { point = point };
 		SUnitScene unit = Array.Find(GameObject.Find("Island").GetComponentsInChildren<SUnitScene>(), u => u.boxCollider.enabled
-			&& Math.Abs(u.boxCollider.bounds.center.x - x) <= u.boxCollider.bounds.extents.x && Math.Abs(u.boxCollider.bounds.center.z - z) <= u.boxCollider.bounds.extents.z);
+			&& Math.Abs(u.boxCollider.bounds.center.x - x) <= u.boxCollider.bounds.extents.x
+			&& Math.Abs(u.boxCollider.bounds.center.z - z) <= u.boxCollider.bounds.extents.z);
 		(unit == null ? GameObject.Find("Island/BackGround") : unit.gameObject).SendMessage("OnClick");
 	}
 

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The main scene's start. It shows the publisher's logo, which leads to the login screen, runs
-/// the server's replies and the back key on the main thread every frame, and keeps the session: its heartbeat and
-/// polls run while isCheckAnybody is set (the login sets it, a kick clears it).
+/// the server's replies and the back key on the main thread every frame, and keeps the session:
+/// its heartbeat and polls run while isCheckAnybody is set (the login sets it, a kick clears it).
 /// </summary>
 public class Main : MonoBehaviour
 {

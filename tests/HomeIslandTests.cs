@@ -134,7 +134,12 @@ public class HomeIslandTests : IDisposable
 		Play.online();
 		SBuilding hq = SIsland.self.headquarters;
 		Play.tap(hq);
-		int to = hq.data.gIndex + 2 * SIsland.self.gridRoot.numCols + 2;
+		// Free cells beside it (the obstacles the server grew lie anywhere).
+		int to = hq.data.gIndex + hq.size;
+		while (!SIsland.self.isSizeInFreeCell(SIsland.self.gridRoot.getOwnGrids(to, hq.size), hq.attr, false))
+		{
+			to++;
+		}
 
 		drag(hq, to);
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_MoveBuild));
