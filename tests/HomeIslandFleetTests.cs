@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -55,6 +56,23 @@ public class HomeIslandFleetTests : IDisposable
 		Play.run(2 * 20 + 2);
 		Assert.Equal(2, ships(1008));
 		Assert.Equal("2/20", NPanelArsenalTotal.currPage.LabelCurSpace.text);
+	}
+
+	/// <summary>
+	/// A ship cell held down orders ship after ship, faster and faster, until let go; the release
+	/// orders no more.
+	/// </summary>
+	[Fact]
+	public void aLongPressInTheArsenalOrdersShipAfterShip()
+	{
+		Play.offline(island => Play.cell(island, 1, DBGIDS.Arsenal, 1773));
+		GameObject marine = shipCell(1008).gameObject;
+
+		Assert.True(Scene.press(marine));
+		Scene.run(1.5f);
+		Assert.True(Scene.release(marine));
+		Scene.run(0.5f);
+		Assert.Equal(1000 - 5 * 25, GlVar.islandInfor.oil);
 	}
 
 	[Fact]

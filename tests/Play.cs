@@ -345,29 +345,21 @@ static class Play
 	}
 
 	/// <summary>
-	/// A tap on the island at point: the main camera's ray hits it there (MyMainCamera.lastHit) and
-	/// NGUI sends OnClick to the background.
+	/// A tap on the island at point, as the start gives it (Scene.tap): on the unit whose collider is
+	/// there, else on the background.
 	/// </summary>
 	public static void tapAt(Vector3 point)
 	{
-		MyMainCamera.lastHit = new RaycastHit() { point = point };
-		tap("Island/BackGround");
+		Scene.tap(point.x, point.z);
+		Scene.run(0.2f);
 	}
 
 	/// <summary>
-	/// A tap on the island where the unit stands: NGUI gives it to the unit's collider, or, while
-	/// the island has turned that off (another unit is selected), to the background under it.
+	/// A tap on the island where the unit stands.
 	/// </summary>
 	public static void tap(SUnitScene unit)
 	{
-		if (!unit.boxCollider.enabled)
-		{
-			tapAt(unit.transform.position);
-			return;
-		}
-		MyMainCamera.lastHit = new RaycastHit() { point = unit.transform.position };
-		unit.gameObject.SendMessage("OnClick");
-		run(0.2f);
+		tapAt(unit.transform.position);
 	}
 
 	/// <summary>
