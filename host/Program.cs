@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using UnityEngine;
 
 /// <summary>
 /// Starts the game: builds the main scene, runs it to the main panel (or the login panel) and then
@@ -71,12 +72,14 @@ public static class Program
 					Console.WriteLine(Scene.show());
 					break;
 				case "quit":
+					StandIn.quit();
 					return 0;
 				default:
 					Console.WriteLine("commands: click <object path>, wait <seconds>, show, quit");
 					break;
 			}
 		}
+		StandIn.quit();
 		return 0;
 	}
 }

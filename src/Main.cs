@@ -48,6 +48,22 @@ public class Main : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Taste mode keeps the player and the island on the device when the game is left.
+	/// </summary>
+	void OnApplicationPause(bool paused)
+	{
+		if (GlVar.isTasteMode && GlVar.islandInfor != null) {
+			DBUtl.saveUser(GlVar.userInfor);
+			DBUtl.saveIsland(GlVar.islandInfor);
+		}
+	}
+
+	void OnApplicationQuit()
+	{
+		OnApplicationPause(true);
+	}
+
+	/// <summary>
 	/// Asks for the mails and fight reports newer than the newest one held.
 	/// </summary>
 	private void checkAnybody()

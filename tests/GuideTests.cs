@@ -64,6 +64,29 @@ public class GuideTests : IDisposable
 		Assert.Contains(Play.loc(DBCFTalking.getbyID(4).ContentKey), Scene.show());
 	}
 
+	// Taste mode keeps what the guide did when the game is left: the next start has the crystals the
+	// instant build took and the experience it gave, past the guide.
+	[Fact]
+	public void tasteModeKeepsTheGuideOnQuit()
+	{
+		string saved = Play.fresh(false);
+		Assert.True(Scene.start());
+		talk();
+		talk();
+		for (int i = 0; i < 5; i++)
+		{
+			Play.tap("PanelGuidMask/Leakage", 2f);
+		}
+		(long, int) kept = (GlVar.userInfor.crystal, GlVar.userInfor.lev);
+		Assert.True(kept.Item1 < 2000 && kept.Item2 > 0);
+		StandIn.quit();
+
+		Play.fresh(false, saved: saved);
+		Assert.True(Scene.start());
+		Assert.Equal(kept, (GlVar.userInfor.crystal, GlVar.userInfor.lev));
+		Assert.IsType<NPanelMain>(NPanelManager.topPanel);
+	}
+
 	// The advisor's "collect" mini-guide points at a mine with output to collect, and a tap through
 	// its hole collects it.
 	[Fact]

@@ -134,6 +134,12 @@ namespace UnityEngine
 			for (float left = seconds; left > 1e-6f; left -= step) frame(Math.Min(step, left));
 		}
 
+		/// <summary>The player quits: OnApplicationQuit to every behaviour on.</summary>
+		public static void quit()
+		{
+			foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.live && !mb.destroyed) callMessage(mb, "OnApplicationQuit");
+		}
+
 		/// <summary>Clears the scene, the clock, pending calls, the loaded assets and the host's prefab hooks.</summary>
 		public static void reset()
 		{
