@@ -8,8 +8,10 @@ using UnityEngine;
 ///   click &lt;object path&gt;   a tap on the object (e.g. click PanelMain/ButtonBuild)
 ///   wait &lt;seconds&gt;        lets the game run
 ///   show                 the top panel's name and its labels, then the other panels on screen
+///   send &lt;object&gt; &lt;message&gt; [text]   a platform SDK's message (UnitySendMessage)
 ///   quit                 ends (so does the end of the input)
-/// Offline (taste mode) by default; --online [--host H] [--port N] plays against the game server.
+/// Offline (taste mode) by default; --online [--host H] [--port N] plays against the game server;
+/// --channel C sets the build's channel (Cfg.chlType).
 /// </summary>
 public static class Program
 {
@@ -18,6 +20,7 @@ public static class Program
 		bool online = false;
 		string host = "127.0.0.1";
 		int port = 7301;
+		string channel = ChlType.DEMO;
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -31,13 +34,17 @@ public static class Program
 				case "--port" when i + 1 < args.Length && int.TryParse(args[i + 1], out port):
 					i++;
 					break;
+				case "--channel" when i + 1 < args.Length:
+					channel = args[++i];
+					break;
 				default:
-					Console.Error.WriteLine("usage: Host [--online] [--host H] [--port N]");
+					Console.Error.WriteLine("usage: Host [--online] [--host H] [--port N] [--channel C]");
 					return 2;
 			}
 		}
 
 		Scene.build(online, host, port);
+		Cfg.self.chlType = channel;
 		Scene.start();
 		Console.WriteLine(Scene.show());
 
@@ -68,6 +75,11 @@ public static class Program
 					}
 					Scene.run(seconds);
 					break;
+				case "send" when arg.Contains(' '):
+					string[] message = arg.Split(' ', 3);
+					GameObject.Find(message[0])?.SendMessage(message[1], message.Length > 2 ? message[2] : string.Empty);
+					Scene.run(0.2f);
+					break;
 				case "show":
 					Console.WriteLine(Scene.show());
 					break;
@@ -75,7 +87,7 @@ public static class Program
 					StandIn.quit();
 					return 0;
 				default:
-					Console.WriteLine("commands: click <object path>, wait <seconds>, show, quit");
+					Console.WriteLine("commands: click <object path>, wait <seconds>, show, send <object> <message> [text], quit");
 					break;
 			}
 		}

@@ -574,7 +574,8 @@ public static class Scene
 
 	/// <summary>
 	/// Runs frames until the player has something to do: the main panel, or the login panel, is on
-	/// top (at most maxSeconds of the clock), and a little more for what opens over it (the guide).
+	/// top, or the platform SDK's screen is open (at most maxSeconds of the clock), and a little more
+	/// for what opens over it (the guide).
 	/// True when the main panel is on screen.
 	/// </summary>
 	public static bool start(float maxSeconds = 120f)
@@ -582,7 +583,7 @@ public static class Scene
 		for (float t = 0; t < maxSeconds; t += 0.5f)
 		{
 			NAbsPanel top = NPanelManager.topPanel;
-			if (top is NPanelMain || top is NPanelLogin4FA)
+			if (top is NPanelMain || top is NPanelLogin4FA || !PlfND91And.self.isGoToHome)
 			{
 				break;
 			}

@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// The login and loading screen, where the game starts and every relogin comes back. Offline
 /// (Cfg.isNetwork false) it starts taste mode from the saved or starter island. Online it connects,
-/// logs in the account in GlVar.platformUid (asking for one on NPanelLogin4FA when there is none),
-/// waits in the server's queue on NPanelWaiting4Login, then loads the island and opens the main
-/// screen; a new player first sees the prologue, which leads into the guide.
+/// logs in the account in GlVar.platformUid (asking for one on NPanelLogin4FA, or the channel's SDK,
+/// when there is none), waits in the server's queue on NPanelWaiting4Login, then loads the island
+/// and opens the main screen; a new player first sees the prologue, which leads into the guide.
 /// </summary>
 public class NPanelLoading : NAbsPanel
 {
@@ -45,10 +45,16 @@ public class NPanelLoading : NAbsPanel
 	}
 
 	/// <summary>
-	/// The login panel stays above this one until the player picks an account.
+	/// The login panel stays above this one until the player picks an account. The 91 channel logs
+	/// in through its SDK instead, which answers with PlfND91And.OnLoginSuccess or OnLoginFail.
 	/// </summary>
 	private void showLoginPanel()
 	{
+		if (Cfg.self.chlType == ChlType.ND91AND)
+		{
+			PlfND91And.self.login(onLoginUid);
+			return;
+		}
 		isWaitLoginPanel = true;
 		NPanelLogin4FA panel = NPanelManager.getPanel(NPanelLogin4FA.pName) as NPanelLogin4FA;
 		panel.init(onLoginUid);

@@ -67,6 +67,23 @@ public class SessionTests : IDisposable
 		Assert.Equal(GlVar.userInfor.crystal.ToString(), NPanelMain._self.LabelCrystal.text);
 	}
 
+	// The 91 channel's loading screen opens its SDK's login, whose answer, a message to the SDK's
+	// object, logs the SDK's player in.
+	[Fact]
+	public void theSdkChannelLogsInWithTheSdksUid()
+	{
+		Play.fresh(true, Play.serve());
+		Cfg.self.chlType = ChlType.ND91AND;
+		Assert.False(Scene.start());
+		Assert.True(Play.onTop<NPanelLoading>());
+		Assert.False(PlfND91And.self.isGoToHome);
+
+		GameObject.Find("PlfND91And").SendMessage("OnLoginSuccess", "sdk-1");
+		Assert.True(Play.until(() => Main.self.isCheckAnybody && NPanelMain._self != null, 20f));
+		Assert.Equal("sdk-1", GlVar.platformUid);
+		Assert.NotEqual(0, CallSeaWarServiceI.__uid);
+	}
+
 	[Fact]
 	public void aQueuedLoginWaitsItsTurnThenLogsInAgain()
 	{

@@ -296,17 +296,18 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A Java object on Android; there is no Java here, so calls do nothing and answer default.</summary>
+	/// <summary>A Java object on Android; there is no Java here, so calls are printed, do nothing and answer default.</summary>
 	public class AndroidJavaObject
 	{
-		public void CallStatic(string methodName, params object[] args) { }
+		protected string className;
+		public void CallStatic(string methodName, params object[] args) { Console.WriteLine("Java: " + className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
 		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) { }
+		public AndroidJavaClass(string className) { this.className = className; }
 	}
 
 	/// <summary>The social platform; nobody is signed in and signing in fails.</summary>
