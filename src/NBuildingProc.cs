@@ -175,6 +175,22 @@ public class NBuildingProc : MonoBehaviour
                    
                     procList.Add(infor);
                 }
+                if (GlVar.isEditNPC)
+                {
+                    infor = new BProcInfor();
+                    infor.name = Utl.getLocString("Delete");
+                    infor.icon = "iocn_jianzhao";
+                    infor.onClickProc = new DelegateWithNoneParam(procDelete);
+                    procList.Add(infor);
+                    if (building.candownlevel())
+                    {
+                        infor = new BProcInfor();
+                        infor.name = Utl.getLocString("Downgrade");
+                        infor.icon = "build";
+                        infor.onClickProc = new DelegateWithNoneParam(dodownlevel);
+                        procList.Add(infor);
+                    }
+                }
 
                 //普通图标
                 long dis = building.data.endCooldownMS - Utl.nowMS();
@@ -241,6 +257,15 @@ public class NBuildingProc : MonoBehaviour
                         infor.onClickProc = new DelegateWithNoneParam(procStudy);
                         procList.Add(infor);
                     }
+                }
+                // The ships on hand are parked at the dockyards (the arsenals are ones).
+                if (building is SBuildingDockyard && !GlVar.isEditNPC)
+                {
+                    infor = new BProcInfor();
+                    infor.name = Utl.getLocString("Ships");
+                    infor.icon = "icon_renkou";
+                    infor.onClickProc = new DelegateWithNoneParam(showStorehouse);
+                    procList.Add(infor);
                 }
                 //排名
                 if (building.attr.GID == 6)

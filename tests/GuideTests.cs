@@ -207,6 +207,13 @@ public class GuideTests : IDisposable
 		Assert.True(GlVar.isEditNPC);
 		Assert.Equal("Npc1", SIsland.self.data.name);
 		Assert.Equal(new[] { 2, 2 }, SIsland.self.defenses.Cast<SBuilding>().Select(b => b.data.lev));
+		// The editor's actions: a level down and a delete.
+		SBuilding defense = (SBuilding)SIsland.self.defenses[0];
+		Play.tap(defense);
+		Play.action("Downgrade");
+		Assert.Equal(1, defense.data.lev);
+		Play.action("Delete");
+		Assert.Equal(new[] { 2 }, SIsland.self.defenses.Cast<SBuilding>().Select(b => b.data.lev));
 
 		setting.InputNpcNo.text = "99";
 		setting.inputGold.text = "12345";

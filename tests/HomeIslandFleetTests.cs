@@ -198,10 +198,14 @@ public class HomeIslandFleetTests : IDisposable
 	[Fact]
 	public void theStorageOverviewListsTheShipsInStock()
 	{
-		// Not wired: NBuildingProc.showStorehouse, which no action calls, shows it so.
-		Play.offline(island => island.ships.Add(new DBIslandUnit() { type = 1000, gid = 1008, lev = 1, num = 7, bid = 1 }));
-		NPanelManager.showTopPanel(NPanelStorage.self(), true);
-		Scene.run(0.2f);
+		Play.offline(island =>
+		{
+			Play.cell(island, 2, DBGIDS.Arsenal, 1773);
+			island.ships.Add(new DBIslandUnit() { type = 1000, gid = 1008, lev = 1, num = 7, bid = 2 });
+		});
+		Play.tap(Play.unit(DBGIDS.Arsenal));
+		Play.action("Ships");
+		Assert.True(Play.onTop<NPanelStorage>());
 		NCellUnit cell = NPanelStorage.self().gridShips.GetComponentsInChildren<NCellUnit>()[0];
 		Assert.Equal(1008, ((SubUnitSimple)cell.data).gid);
 		Assert.Equal("7", ((SubUnitSimple)cell.data).text1);
