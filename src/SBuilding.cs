@@ -272,7 +272,7 @@ public class SBuilding : SUnitScene
 		// with the gems used. In guide mode the cost check is skipped.
 		if (d < 0 && !GlVar.newGuidMode){	// res not enough
 			NPanelCrystalExchange.self().init(attr.BuildRscType, d, _startUpgrade);
-			NPanelManager.showTopPanel(NPanelCrystalExchange.self());
+			NPanelManager.showTopPanel(NPanelCrystalExchange.self(), true, true);
 		} else {
 			_startUpgrade(null, 0);
 		}

@@ -172,6 +172,7 @@ public class HomeIslandTests : IDisposable
 		Assert.Equal(0, GlVar.islandInfor.gold);
 		Assert.Equal(2000 - DBUtl.resToGems(600), GlVar.userInfor.crystal);
 		Assert.Equal(BState.Upgrading, hq.data.state);
+		Assert.True(Play.onTop<NPanelMain>());
 	}
 
 	[Fact]
