@@ -433,6 +433,7 @@ public class SBuilding : SUnitScene
 		// A finished obstacle is removed rather than given a level.
 		if (isObstruct && !GlVar.isEditNPC) {
 			removeSelf();
+			NPanelMain._self.refreshBuilder();
 			if (attr.BuildTimeM > 0) {
 				Net.finishRmObs(data.bid, cryastal);
 			}

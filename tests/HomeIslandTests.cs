@@ -225,6 +225,7 @@ public class HomeIslandTests : IDisposable
 		Assert.True(first.toWall().isSelectGroup);
 		Assert.Equal(2, SSelectedWalls.self.transform.childCount);
 		Play.action("UpSelectedWalls");
+		Assert.Equal("Upgrade the walls for 2000 gold?", Play.alert());
 		Play.tap("panelAlert/Ok", 1.5f);
 
 		Assert.Equal(600, GlVar.islandInfor.gold);
@@ -246,6 +247,7 @@ public class HomeIslandTests : IDisposable
 		Scene.run(61);
 		Assert.False(SIsland.self.obstructs.Contains(tree));
 		Assert.True(((DBIslandGridCell)GlVar.islandInfor.layoutOfDock[place]).isFree);
+		Assert.Equal("2/2", NPanelMain._self.lbBuilder.text);
 	}
 
 	[Fact]
