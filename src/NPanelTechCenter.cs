@@ -80,8 +80,9 @@ public class NPanelTechCenter : NAbsPanel {
 
     private void doUpgradeTech(){
         if(techFeateure.currUpTechGid > 0){
-            // Shows the target level: stored level + 1, or 1 if none is stored.
-            int tempLev = techFeateure.techMapShip[techFeateure.currUpTechGid] == null ? 1 : (int)techFeateure.techMapShip[techFeateure.currUpTechGid] + 1;
+            // Shows the target level: stored level + 1, a level missing or at zero counting as 1, as
+            // NPanelUnitInfor and finishUpgradeTech take it.
+            int tempLev = Mathf.Max(1, MapEx.getInt(techFeateure.techMapShip, techFeateure.currUpTechGid)) + 1;
             DBWarUnit cfg = DBCFWarUnit.getbyGIDAndLev(techFeateure.currUpTechGid,1);
             Utl.setSpriteFit(spSelectedUnit,"ShipIcon_" + cfg.Icon);
             spSelectedUnit.transform.localEulerAngles = Vector3.zero;

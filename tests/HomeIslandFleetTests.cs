@@ -105,6 +105,7 @@ public class HomeIslandFleetTests : IDisposable
 		DBBuildingFeatureTech tech = GlVar.islandInfor.TechCenterFeature;
 		Assert.Equal(1000, GlVar.islandInfor.oil);
 		Assert.Equal(1008, tech.currUpTechGid);
+		Assert.Equal("Researching Marine level 2", NPanelTechCenter.self().label1.text);
 
 		// The centre is busy: another ship waits.
 		research(1016);
