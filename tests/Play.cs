@@ -100,12 +100,13 @@ static class Play
 	}
 
 	/// <summary>
-	/// The game server stand-in started (again) on a free loopback port; its port.
+	/// The game server stand-in started (again) on a free loopback port, its new accounts past the
+	/// guide unless they are to start it; its port.
 	/// </summary>
-	public static int serve()
+	public static int serve(bool guide = false)
 	{
 		server?.stop();
-		server = GameServer.start(0);
+		server = GameServer.start(0, !guide);
 		return server.port;
 	}
 

@@ -67,6 +67,34 @@ public class SessionTests : IDisposable
 		Assert.Equal(GlVar.userInfor.crystal.ToString(), NPanelMain._self.LabelCrystal.text);
 	}
 
+	// A new account starts the guide with the prologue; the guide's set-name step takes the name the
+	// server gives, which the server keeps, and ends the guide: the next login has no guide.
+	[Fact]
+	public void aNewGuestStartsTheGuideAndNamesItself()
+	{
+		Play.fresh(true, Play.serve(guide: true));
+		Assert.False(Scene.start());
+		Play.tap("PanelLogin4FA/ButtonLogin");
+		Assert.True(Play.until(Play.onTop<NPanelPrologue>, 20f));
+		Assert.True(GlVar.newGuidMode);
+		Assert.True(Scene.start());
+
+		// The guide's step opens the panel so.
+		NPanelManager.showTopPanel(NPanelSetName.self(), true, true);
+		Assert.True(Play.until(() => NPanelSetName.self()._InputName.text != "", 5f));
+		string name = NPanelSetName.self()._InputName.text;
+		Play.tap("PanelSetName/ButtonOK", 0);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_SetPlayerName));
+		// Then the guide's end.
+		Scene.run(1);
+
+		string account = GlVar.platformUid;
+		Play.fresh(true, Play.server.port);
+		Play.login(account);
+		Assert.Equal((name, 100), (GlVar.islandInfor.name, GlVar.userInfor.guid_step));
+		Assert.False(GlVar.newGuidMode);
+	}
+
 	// The 91 channel's loading screen opens its SDK's login, whose answer, a message to the SDK's
 	// object, logs the SDK's player in.
 	[Fact]

@@ -40,11 +40,13 @@ namespace Server
 		}
 
 		/// <summary>
-		/// Starts listening on 127.0.0.1:port (0: a free port, see port) with no players yet.
+		/// Starts listening on 127.0.0.1:port (0: a free port, see port) with no players yet; new
+		/// accounts start the guide, or past it (veterans).
 		/// </summary>
-		public static GameServer start(int port)
+		public static GameServer start(int port, bool veterans = false)
 		{
 			GameServer server = new GameServer(port);
+			server.service.veterans = veterans;
 			Thread accepting = new Thread(server.accept);
 			accepting.IsBackground = true;
 			accepting.Start();

@@ -37,6 +37,11 @@ namespace Server
 		int clanSeq;
 		int orderSeq;
 
+		/// <summary>
+		/// Set, new accounts start past the guide with a built island, to try the later jobs at once.
+		/// </summary>
+		public bool veterans;
+
 		public Service()
 		{
 			// The tables are filled here, once, before a client in the same process reads them too.
@@ -102,9 +107,10 @@ namespace Server
 		}
 
 		/// <summary>
-		/// A new player: the game's own starter profile (DBUser.instance), past the guide, which
-		/// is taste mode's; the headquarters at level 1, full, and one of each building its level-1
-		/// row allows (the shop sells the defences, traps and decorations).
+		/// A new player: the game's own starter profile (DBUser.instance), the headquarters at level
+		/// 1, full. A new account starts the guide (the step below 100), which builds the rest, with
+		/// nothing grown yet; a veteran is past it, with one of each building the level-1 row allows
+		/// (the shop sells the defences, traps and decorations).
 		/// </summary>
 		Player newPlayer(string account)
 		{
@@ -118,9 +124,9 @@ namespace Server
 			i.crystal = starter.crystal;
 			i.cur_npc_local_id = starter.currNpc;
 			i.maxOrderNum = starter.maxOrderNum;
-			// transUser turns any step below 100 into the guide's first.
-			i.guid_step = 100;
+			i.guid_step = veterans ? 100 : starter.guid_step;
 			long t = now();
+			i.lastAddObst = veterans ? 0 : t;
 			start(p.add(++i.maxBuidId, DBGIDS.Headquarters, gridCentre, t), 0);
 			DBHeadquartersLevs hq = DBCFHeadquartersLevs.getbyGIDAndLev(1, 1);
 			int[,] allowed = {
@@ -131,7 +137,7 @@ namespace Server
 			};
 			int slot = 0;
 			for (int k = 0; k < allowed.GetLength(0); k++) {
-				if (allowed[k, 1] > 0)
+				if (veterans && allowed[k, 1] > 0)
 					start(p.add(++i.maxBuidId, allowed[k, 0], gridCentre + ring[slot++], t), 0);
 			}
 			DBBuilding headquarters = DBCFBuilding.getbyGIDAndLev(DBGIDS.Headquarters, 1);
