@@ -13,8 +13,10 @@ using UnityEngine;
 ///   back                 the device's back key
 ///   wait &lt;seconds&gt;        lets the game run
 ///   show                 the top panel's name and its labels, then the other panels on screen
+///   send &lt;object&gt; &lt;message&gt; [text]   a platform SDK's message (UnitySendMessage)
 ///   quit                 ends (so does the end of the input)
-/// Offline (taste mode) by default; --online [--host H] [--port N] plays against the game server.
+/// Offline (taste mode) by default; --online [--host H] [--port N] plays against the game server;
+/// --channel C sets the build's channel (Cfg.chlType).
 /// </summary>
 public static class Program
 {
@@ -23,6 +25,7 @@ public static class Program
 		bool online = false;
 		string host = "127.0.0.1";
 		int port = 7301;
+		string channel = ChlType.DEMO;
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -36,13 +39,16 @@ public static class Program
 				case "--port" when i + 1 < args.Length && int.TryParse(args[i + 1], out port):
 					i++;
 					break;
+				case "--channel" when i + 1 < args.Length:
+					channel = args[++i];
+					break;
 				default:
-					Console.Error.WriteLine("usage: Host [--online] [--host H] [--port N]");
+					Console.Error.WriteLine("usage: Host [--online] [--host H] [--port N] [--channel C]");
 					return 2;
 			}
 		}
 
-		Scene.splash(online, host, port);
+		Scene.splash(online, host, port, channel);
 		Scene.start();
 		Console.WriteLine(Scene.show());
 
@@ -88,17 +94,24 @@ public static class Program
 					Scene.back();
 					Scene.run(0.2f);
 					break;
+				case "send" when arg.Contains(' '):
+					string[] message = arg.Split(' ', 3);
+					GameObject.Find(message[0])?.SendMessage(message[1], message.Length > 2 ? message[2] : string.Empty);
+					Scene.run(0.2f);
+					break;
 				case "show":
 					Console.WriteLine(Scene.show());
 					break;
 				case "quit":
+					StandIn.quit();
 					return 0;
 				default:
 					Console.WriteLine("commands: click <object path>, type <object path> <text>, press <object path>, release <object path>,"
-						+ " drag <object path> <dx> <dy>, tap <x> <z>, back, wait <seconds>, show, quit");
+						+ " drag <object path> <dx> <dy>, tap <x> <z>, back, send <object> <message> [text], wait <seconds>, show, quit");
 					break;
 			}
 		}
+		StandIn.quit();
 		return 0;
 	}
 

@@ -479,7 +479,7 @@ public static class Scene
 	/// Builds the first scene, the splash: the scene's settings and the panel root with the splash
 	/// panel, whose load of "main" builds the main scene with the same settings.
 	/// </summary>
-	public static void splash(bool online, string host = "127.0.0.1", int port = 7301)
+	public static void splash(bool online, string host = "127.0.0.1", int port = 7301, string channel = ChlType.DEMO)
 	{
 		StandIn.reset();
 		realTime = online;
@@ -490,7 +490,7 @@ public static class Scene
 		// Unity unloads the splash's objects; the statics stay.
 		StandIn.levelLoader = level => {
 			StandIn.reset();
-			build(online, host, port);
+			build(online, host, port, channel);
 		};
 		Cfg cfg = new GameObject("Cfg").AddComponent<Cfg>();
 		cfg.isNetwork = online;
@@ -501,9 +501,10 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// Builds the main scene: offline (taste mode) or against the game server at host:port.
+	/// Builds the main scene: offline (taste mode) or against the game server at host:port, in the
+	/// build of that channel.
 	/// </summary>
-	public static void build(bool online, string host = "127.0.0.1", int port = 7301)
+	public static void build(bool online, string host = "127.0.0.1", int port = 7301, string channel = ChlType.DEMO)
 	{
 		realTime = online;
 		panels = panels ?? findPanels();
@@ -516,6 +517,7 @@ public static class Scene
 		cfg.isNetwork = online;
 		cfg.gateHost = host;
 		cfg.gatePort = port;
+		cfg.chlType = channel;
 
 		// The UI: its camera, the panel root with the scene's own panels, the shared alerts, the
 		// HUD and the screen's touch area.
@@ -644,8 +646,9 @@ public static class Scene
 
 	/// <summary>
 	/// Runs frames until the player has something to do: the main panel, or the login panel, is on
-	/// top (at most maxSeconds of the clock), and a little more for what opens over it (the guide).
-	/// True when the main panel is on screen. Prints each panel that comes on top on the way.
+	/// top, or the platform SDK's screen is open (at most maxSeconds of the clock), and a little more
+	/// for what opens over it (the guide). True when the main panel is on screen. Prints each panel
+	/// that comes on top on the way.
 	/// </summary>
 	public static bool start(float maxSeconds = 120f)
 	{
@@ -657,7 +660,7 @@ public static class Scene
 			{
 				Console.WriteLine("on top: " + (last = top.name));
 			}
-			if (top is NPanelMain || top is NPanelLogin4FA)
+			if (top is NPanelMain || top is NPanelLogin4FA || !PlfND91And.self.isGoToHome)
 			{
 				break;
 			}

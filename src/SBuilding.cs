@@ -272,7 +272,7 @@ public class SBuilding : SUnitScene
 		// with the gems used. In guide mode the cost check is skipped.
 		if (d < 0 && !GlVar.newGuidMode){	// res not enough
 			NPanelCrystalExchange.self().init(attr.BuildRscType, d, _startUpgrade);
-			NPanelManager.showTopPanel(NPanelCrystalExchange.self());
+			NPanelManager.showTopPanel(NPanelCrystalExchange.self(), true, true);
 		} else {
 			_startUpgrade(null, 0);
 		}
@@ -433,6 +433,7 @@ public class SBuilding : SUnitScene
 		// A finished obstacle is removed rather than given a level.
 		if (isObstruct && !GlVar.isEditNPC) {
 			removeSelf();
+			NPanelMain._self.refreshBuilder();
 			if (attr.BuildTimeM > 0) {
 				Net.finishRmObs(data.bid, cryastal);
 			}

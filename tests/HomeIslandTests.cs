@@ -192,6 +192,7 @@ public class HomeIslandTests : IDisposable
 		Assert.Equal(0, GlVar.islandInfor.gold);
 		Assert.Equal(2000 - DBUtl.resToGems(600), GlVar.userInfor.crystal);
 		Assert.Equal(BState.Upgrading, hq.data.state);
+		Assert.True(Play.onTop<NPanelMain>());
 	}
 
 	[Fact]
@@ -244,6 +245,7 @@ public class HomeIslandTests : IDisposable
 		Assert.True(first.toWall().isSelectGroup);
 		Assert.Equal(2, SSelectedWalls.self.transform.childCount);
 		Play.action("UpSelectedWalls");
+		Assert.Equal("Upgrade the walls for 2000 gold?", Play.alert());
 		Play.tap("panelAlert/Ok", 1.5f);
 
 		Assert.Equal(600, GlVar.islandInfor.gold);
@@ -265,6 +267,7 @@ public class HomeIslandTests : IDisposable
 		Play.run(61);
 		Assert.False(SIsland.self.obstructs.Contains(tree));
 		Assert.True(((DBIslandGridCell)GlVar.islandInfor.layoutOfDock[place]).isFree);
+		Assert.Equal("2/2", NPanelMain._self.lbBuilder.text);
 	}
 
 	[Fact]
