@@ -660,7 +660,7 @@ public static class Scene
 			{
 				Console.WriteLine("on top: " + (last = top.name));
 			}
-			if (top is NPanelMain || top is NPanelLogin4FA || !PlfND91And.self.isGoToHome)
+			if (top is NPanelMain || top is NPanelLogin4FA || (PlfND91And.self != null && !PlfND91And.self.isGoToHome))
 			{
 				break;
 			}
