@@ -69,9 +69,9 @@ public class HomeIslandFleetTests : IDisposable
 		GameObject marine = shipCell(1008).gameObject;
 
 		Assert.True(Scene.press(marine));
-		Scene.run(1.5f);
+		Play.run(1.5f);
 		Assert.True(Scene.release(marine));
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Assert.Equal(1000 - 5 * 25, GlVar.islandInfor.oil);
 	}
 

@@ -53,7 +53,7 @@ public class PanelsTests : IDisposable
 		Play.tap("PanelMain/ButtonDefense");
 		NPanelAlert.show(AlertSize.SmallAlert, "?", null, false);
 		Scene.back();
-		Scene.run(0.5f);
+		Play.run(0.5f);
 		Assert.True(Play.onTop<NPanelShop>());
 
 		Play.answer(true);

@@ -352,7 +352,7 @@ static class Play
 	public static void tapAt(Vector3 point)
 	{
 		Scene.tap(point.x, point.z);
-		Scene.run(0.2f);
+		run(0.2f);
 	}
 
 	/// <summary>

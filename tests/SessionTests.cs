@@ -72,20 +72,21 @@ public class SessionTests : IDisposable
 	public void aNewGuestStartsTheGuideAndNamesItself()
 	{
 		Play.fresh(true, Play.serve(guide: true));
-		Assert.False(Scene.start());
+		Assert.False(Play.start());
 		Play.tap("PanelLogin4FA/ButtonLogin");
 		Assert.True(Play.until(Play.onTop<NPanelPrologue>, 20f));
 		Assert.True(GlVar.newGuidMode);
-		Assert.True(Scene.start());
+		Assert.True(Play.start());
 
 		// The guide's step opens the panel so.
 		NPanelManager.showTopPanel(NPanelSetName.self(), true, true);
 		Assert.True(Play.until(() => NPanelSetName.self()._InputName.text != "", 5f));
 		string name = NPanelSetName.self()._InputName.text;
+		Assert.False(NPanelSetName.self().closeButton.activeSelf);
 		Play.tap("PanelSetName/ButtonOK", 0);
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_SetPlayerName));
 		// Then the guide's end.
-		Scene.run(1);
+		Play.run(1);
 
 		string account = GlVar.platformUid;
 		Play.fresh(true, Play.server.port);

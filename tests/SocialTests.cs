@@ -563,30 +563,6 @@ public class SocialTests : IDisposable
 	}
 
 	/// <summary>
-	/// In the guide the name screen offers a name the server made up; taking it names the player
-	/// and ends the guide (step 100), and the island is loaded again.
-	/// </summary>
-	[Fact]
-	public void theGuidesNameScreenNamesThePlayerAndEndsTheGuide()
-	{
-		Play.online();
-		// The guide's step that asks for the name (the server's players are past the guide).
-		GlVar.userInfor.guid_step = 1;
-		NPanelManager.showTopPanel(NPanelSetName.self(), true, true);
-		Assert.True(Play.until(() => NPanelSetName.self()._InputName.text.Length > 0));
-		string offered = NPanelSetName.self()._InputName.text;
-		Assert.False(NPanelSetName.self().closeButton.activeSelf);
-
-		Assert.True(Scene.click("PanelSetName/ButtonOK"));
-		Assert.True(Play.until(() => SIsland.self.data != null && SIsland.self.data.name == offered, 10));
-
-		Assert.Equal(100, GlVar.userInfor.guid_step);
-		Assert.Equal(offered, GlVar.islandInfor.name);
-		Play.login();
-		Assert.Equal(offered, GlVar.islandInfor.name);
-	}
-
-	/// <summary>
 	/// A name must be there, of up to ten (a wide letter counts two) and lawful; the screen
 	/// sends none otherwise.
 	/// </summary>
