@@ -160,6 +160,15 @@ public static class Scene
 	};
 
 	/// <summary>
+	/// The buttons that sit in a part the script shows and hides with them: the guide's hole is its
+	/// leak root's.
+	/// </summary>
+	static readonly (Type owner, string handler, string part)[] partButtons =
+	{
+		(typeof(NPanelGuidMask), "OnClickLeakage", "leakRoot"),
+	};
+
+	/// <summary>
 	/// What moves a unit, on the unit itself: ships and figures go by paths and straight moves, some
 	/// traps fly or swim to their target.
 	/// </summary>
@@ -361,8 +370,9 @@ public static class Scene
 				Transform child = button.Length == 0 ? mb.transform : buttonOf(mb, button) ?? mb.transform.Find(button);
 				if (child == null)
 				{
+					var inPart = Array.Find(partButtons, row => row.owner.IsInstanceOfType(mb) && row.handler == m.Name);
 					child = new GameObject(button).transform;
-					child.parent = mb.transform;
+					child.parent = inPart.owner == null ? mb.transform : ((Component)inPart.owner.GetField(inPart.part).GetValue(mb)).transform;
 				}
 				if (child.GetComponent<UIButtonMessage>() == null)
 				{

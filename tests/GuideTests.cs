@@ -48,7 +48,7 @@ public class GuideTests : IDisposable
 		for (int i = 0; i < 5; i++)
 		{
 			// The shop, its defence tab, the cannon, OK, and "finish now".
-			Play.tap("PanelGuidMask/Leakage", 2f);
+			Play.tap("PanelGuidMask/leakRoot/leakRoot/Leakage", 2f);
 		}
 		SBuilding cannon = (SBuilding)Assert.Single(SIsland.self.defenses);
 		Assert.Equal((DBGIDS.Cannon, 1, BState.Idle), (cannon.gid, cannon.data.lev, cannon.data.state));
@@ -75,7 +75,7 @@ public class GuideTests : IDisposable
 		talk();
 		for (int i = 0; i < 5; i++)
 		{
-			Play.tap("PanelGuidMask/Leakage", 2f);
+			Play.tap("PanelGuidMask/leakRoot/leakRoot/Leakage", 2f);
 		}
 		(long, int) kept = (GlVar.userInfor.crystal, GlVar.userInfor.lev);
 		Assert.True(kept.Item1 < 2000 && kept.Item2 > 0);
@@ -104,7 +104,7 @@ public class GuideTests : IDisposable
 		NPanelManager.showPanel(NPanelGuidMask.self);
 		Play.run(0.5f);
 		Assert.Same(mine.transform, NPanelGuidMask.self.leakRoot.target);
-		Play.tap("PanelGuidMask/Leakage", 2f);
+		Play.tap("PanelGuidMask/leakRoot/leakRoot/Leakage", 2f);
 
 		Assert.Equal(BState.Idle, mine.data.state);
 		Assert.Equal(100 + 200, GlVar.islandInfor.gold);

@@ -66,8 +66,8 @@ public class SessionTests : IDisposable
 		Assert.Equal(GlVar.userInfor.crystal.ToString(), NPanelMain._self.LabelCrystal.text);
 	}
 
-	// A new account starts the guide with the prologue; the guide's set-name step takes the name the
-	// server gives, which the server keeps, and ends the guide: the next login has no guide.
+	// A new account starts the guide with the prologue, played to its set-name step, which takes the
+	// name the server gives, which the server keeps, and ends the guide: the next login has no guide.
 	[Fact]
 	public void aNewGuestStartsTheGuideAndNamesItself()
 	{
@@ -78,8 +78,16 @@ public class SessionTests : IDisposable
 		Assert.True(GlVar.newGuidMode);
 		Assert.True(Play.start());
 
-		// The guide's step opens the panel so.
-		NPanelManager.showTopPanel(NPanelSetName.self(), true, true);
+		// The dialogue moved on, else a tap through the guide's hole where it shows, to the name step.
+		for (int i = 0; i < 300 && !Play.onTop<NPanelSetName>(); i++)
+		{
+			if (!Scene.click("PanelRoleTalking"))
+			{
+				Scene.click("leakRoot/Leakage");
+			}
+			Play.run(1f);
+		}
+		Assert.True(Play.onTop<NPanelSetName>());
 		Assert.True(Play.until(() => NPanelSetName.self()._InputName.text != "", 5f));
 		string name = NPanelSetName.self()._InputName.text;
 		Assert.False(NPanelSetName.self().closeButton.activeSelf);
