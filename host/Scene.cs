@@ -486,17 +486,25 @@ public static class Scene
 	}
 
 	/// <summary>
+	/// Unity's asset database for the scene's placeholders, and the clock its frames keep to.
+	/// </summary>
+	static void assets(bool online)
+	{
+		realTime = online;
+		panels = panels ?? findPanels();
+		StandIn.prefabResolver = resolve;
+		StandIn.placeholderBuilt = completePrefab;
+		StandIn.fillFilter = isPart;
+	}
+
+	/// <summary>
 	/// Builds the first scene, the splash: the scene's settings and the panel root with the splash
 	/// panel, whose load of "main" builds the main scene with the same settings.
 	/// </summary>
 	public static void splash(bool online, string host = "127.0.0.1", int port = 7301, string channel = ChlType.DEMO)
 	{
 		StandIn.reset();
-		realTime = online;
-		panels = panels ?? findPanels();
-		StandIn.prefabResolver = resolve;
-		StandIn.placeholderBuilt = completePrefab;
-		StandIn.fillFilter = isPart;
+		assets(online);
 		// Unity unloads the splash's objects; the statics stay.
 		StandIn.levelLoader = level => {
 			StandIn.reset();
@@ -516,11 +524,7 @@ public static class Scene
 	/// </summary>
 	public static void build(bool online, string host = "127.0.0.1", int port = 7301, string channel = ChlType.DEMO)
 	{
-		realTime = online;
-		panels = panels ?? findPanels();
-		StandIn.prefabResolver = resolve;
-		StandIn.placeholderBuilt = completePrefab;
-		StandIn.fillFilter = isPart;
+		assets(online);
 
 		GameObject main = new GameObject("Main");
 		Cfg cfg = main.AddComponent<Cfg>();

@@ -1,6 +1,7 @@
 // Stands in for the plain parts of the Unity engine: rendering, audio, animation, physics, input,
 // screen and cameras, Android and social platform calls, attributes and platform values. They hold
-// their state and draw, play, hit and press nothing (a key is down only when the host presses it).
+// their state and draw, play, hit and press nothing (an Animator's motions run on the clock; a key
+// is down only when the host presses it).
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
