@@ -118,7 +118,7 @@ public static class DBUtl
 	/// <summary>
 	/// The player is at home: the island shown, if any, is the player's own.
 	/// </summary>
-	static bool isHome()
+	public static bool isHome()
 	{
 		return GlVar.gameMode == GameMode.normal
 			&& (SIsland.self == null || SIsland.self.data == null || SIsland.self.data.uid == GlVar.islandInfor.uid);
@@ -302,6 +302,11 @@ public static class DBUtl
 	/// </summary>
 	public static void DistributRes()
 	{
+		// In a fight or its replay the storages hold the loot that DistributResBattle spread.
+		if (GlVar.gameMode == GameMode.fight || GlVar.gameMode == GameMode.playback)
+		{
+			return;
+		}
 		distribute(SIsland.self.data.gold, SIsland.self.data.oil);
 	}
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using ServiceClientBuilder;
 using UnityEngine;
 
@@ -27,7 +28,6 @@ public class Main : MonoBehaviour
 			// A new session first fetches what only changes on the server's side, and polls at once.
 			if (starting) {
 				Net.service.getAchievements();
-				Net.service.refreshHeros();
 				Net.service.getOwnClan();
 				checkAnybody();
 			}
@@ -59,6 +59,16 @@ public class Main : MonoBehaviour
 	void OnApplicationPause(bool paused)
 	{
 		if (GlVar.isTasteMode && GlVar.islandInfor != null) {
+			// At home the scene's buildings hold their running state (an upgrade's state and end).
+			if (SIsland.self != null) {
+				foreach (ArrayList units in new ArrayList[] { SIsland.self.buildings, SIsland.self.defenses, SIsland.self.traps, SIsland.self.obstructs }) {
+					foreach (SUnitScene unit in units) {
+						if (unit.data.state != BState.Temp) {
+							DBUtl.refreshIslandInfor(unit.data);
+						}
+					}
+				}
+			}
 			DBUtl.saveUser(GlVar.userInfor);
 			DBUtl.saveIsland(GlVar.islandInfor);
 		}
@@ -78,7 +88,10 @@ public class Main : MonoBehaviour
 			return;
 		}
 		Net.service.heart();
-		Net.service.getPInfo();
+		// Away from home the island shown is another's, which the player's own stores would overwrite.
+		if (DBUtl.isHome()) {
+			Net.service.getPInfo();
+		}
 		Net.service.getNChats();
 		Net.service.getNMails(GlVar.mails.Count > 0 ? ((NMail)GlVar.mails[0]).mid : 0);
 		Net.service.getAttMails(GlVar.fightReports.Count > 0 ? ((NAttMail)GlVar.fightReports[0]).mid : 0);

@@ -155,6 +155,11 @@ public class NPanelLoading : NAbsPanel
 	private void showMain()
 	{
 		sliderLoading.sliderValue = 1;
+		// Online the heroes are asked for once the island's load has revived those whose time is up.
+		if (!GlVar.isTasteMode)
+		{
+			Net.service.refreshHeros();
+		}
 		NPanelManager.showTopPanel(NPanelMain.self());
 	}
 

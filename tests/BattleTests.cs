@@ -40,6 +40,28 @@ public class BattleTests : IDisposable
 		Assert.Equal(FBattle.self.result.gold, GlVar.userInfor.npcsGoldRes.getInt(1));
 	}
 
+	// Online the session's poll, in a fight, leaves the island fought alone: the first pirate island
+	// pays its 500 gold and 500 oil to an attacker holding 250 gold.
+	[Fact]
+	public void aPirateIslandPaysWhatItHoldsWhateverTheAttackerHolds()
+	{
+		Play.online();
+		Play.tap(SIsland.self.headquarters);
+		Play.action("Upgrade");
+		Play.tap("PanelBuildingInfor/buttonUpgrade");
+		Play.buy("ButtonDefense", DBGIDS.Cannon);
+		Assert.Equal(250, GlVar.islandInfor.gold);
+		Assert.True(Play.attackNpc(1));
+		for (int i = 0; i < 5; i++)
+		{
+			Play.tapAt(Play.sea);
+		}
+		// The blows are timed by the game's clock, which the tests' fast frames leave behind online.
+		Assert.True(Play.until(() => { Utl.adjustTime(Utl.nowMS() + 100); return Play.onTop<NPanelFightResult>(); }, 180));
+
+		Assert.Equal((3, 500L, 500L), (FBattle.self.result.stars, FBattle.self.result.gold, FBattle.self.result.oil));
+	}
+
 	[Fact]
 	public void aLostFightEndsOnItsResultAndThePlayerGoesHomeWithoutTheShipsPutDown()
 	{

@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Server;
+using ServiceClientBuilder;
 using UnityEngine;
 using Xunit;
 
@@ -184,6 +188,32 @@ public class HomeIslandFleetTests : IDisposable
 		Assert.Equal(1, ((DBHero)GlVar.islandInfor.heros[1020]).state);
 		Assert.Equal(crystal - 380, GlVar.userInfor.crystal);
 		Assert.IsType<SHeroDragon>(SIsland.self.ships[SIsland.self.ships.Count - 1]);
+	}
+
+	// Online, a fallen hero whose downtime is over at the next login comes back once: the altar
+	// shows it ready, and no second revive is refused.
+	[Fact]
+	public void aFallenHerosTimeOverItIsReadyAtTheNextLogin()
+	{
+		Play.online();
+		summon(1020);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_BuyHero));
+		Net.deadHero(1020);
+		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_DeadHero));
+		// The server's clock can't be moved on: its record of the fall goes back by the downtime.
+		object service = typeof(GameServer).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Play.server);
+		Player player = ((List<Player>)service.GetType().GetField("players", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service))[0];
+		((NHero)player.heros[1020]).deadTime -= 1800 * 1000L;
+
+		Play.login();
+		Play.run(1);
+		Assert.Equal(DBHero.Living, ((DBHero)GlVar.islandInfor.heros[1020]).state);
+		Play.tap(Play.unit(DBGIDS.CallHeroDoor));
+		Play.action("Pet");
+		Play.run(0.5f);
+
+		NCellHero cell = Array.Find(NPanelHero.self().grid.GetComponentsInChildren<NCellHero>(), c => c.data.gid == 1020);
+		Assert.Equal((Utl.getLocString("HeroEnergyOK"), ""), (cell.LabelPublic.text, Play.toasts()));
 	}
 
 	[Fact]

@@ -169,6 +169,27 @@ public class HomeIslandTests : IDisposable
 		Assert.Equal("2/2", NPanelMain._self.lbBuilder.text);
 	}
 
+	// Taste mode keeps an upgrade that runs when the game is left: the next start shows it running,
+	// and it ends.
+	[Fact]
+	public void tasteModeKeepsARunningUpgradeOnQuit()
+	{
+		Play.offline();
+		string saved = StandIn.persistentDataPath;
+		Play.tap(SIsland.self.headquarters);
+		Play.action("Upgrade");
+		Play.tap("PanelBuildingInfor/buttonUpgrade");
+		Play.run(20);
+		StandIn.quit();
+
+		Play.fresh(false, saved: saved);
+		Assert.True(Scene.start());
+		SBuilding hq = SIsland.self.headquarters;
+		Assert.Equal((BState.Upgrading, 0L, "1/2"), (hq.data.state, GlVar.islandInfor.gold, NPanelMain._self.lbBuilder.text));
+		Play.run(5 * 60 + 2);
+		Assert.Equal(2, hq.data.lev);
+	}
+
 	[Fact]
 	public void aLevelTheHeadquartersDoesNotAllowYetOffersNoUpgrade()
 	{
