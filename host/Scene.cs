@@ -107,8 +107,8 @@ public static class Scene
 
 	/// <summary>
 	/// Components that parts carry in prefabs with the owner script (path: the part's group, then
-	/// the part): a defense's cannon turns with its body, an NPC's stars are sprites, the mail's
-	/// writing page is a panel.
+	/// the part, added when missing): a defense's cannon turns with its body, an NPC's stars are
+	/// sprites, the mail's writing page is a panel, an alliance flag cell shows its flag.
 	/// </summary>
 	static readonly (Type owner, string path, Type component)[] partComponents =
 	{
@@ -117,6 +117,7 @@ public static class Scene
 		(typeof(NCellNpc), "start2/start2", typeof(UISprite)),
 		(typeof(NCellNpc), "start3/start3", typeof(UISprite)),
 		(typeof(NPanelMail), "PanelContent02/PanelContent02", typeof(UIPanel)),
+		(typeof(NCellAllianceFlag), "flag", typeof(UISprite)),
 	};
 
 	/// <summary>
@@ -347,7 +348,7 @@ public static class Scene
 		{
 			if (go.GetComponent(row.owner) != null)
 			{
-				go.transform.Find(row.path).gameObject.AddComponent(row.component);
+				(go.transform.Find(row.path) ?? add(row.path, go.transform).transform).gameObject.AddComponent(row.component);
 			}
 		}
 		// The looks a script picks from a material array: a wall's five levels, the five flags.

@@ -298,7 +298,8 @@ public class SocialTests : IDisposable
 
 	/// <summary>
 	/// Founding an alliance costs 100 000 gold; crystal makes up what the island lacks. The new
-	/// alliance shows on the members tab with its founder as leader, and the server keeps it.
+	/// alliance, under the flag picked of the 28, shows on the members tab with its founder as
+	/// leader, and the server keeps it.
 	/// </summary>
 	[Fact]
 	public void anAllianceIsFoundedWithCrystalMakingUpTheGold()
@@ -311,6 +312,12 @@ public class SocialTests : IDisposable
 		allianceTab("3");
 		alliance.panelNew.InputName.text = "Corsairs";
 		alliance.panelNew.InputDesc.text = "Free sailors";
+		Play.tap(alliance.panelNew, "ButtonShowFlags");
+		Assert.Equal(28, NPanelAllianceFlags.self().grid.GetComponentsInChildren<NCellAllianceFlag>().Length);
+		Play.tap("PanelAllianceFlags/grid/grid/00006");
+		Scene.back();
+		Play.run(0.2f);
+		Assert.Equal("iconAlliance_7", alliance.panelNew.SpriteFlag.spriteName);
 
 		Play.tap(alliance.panelNew, "NewAlliance");
 		Assert.IsType<NPanelCrystalExchange>(NPanelManager.topPanel);
@@ -325,6 +332,7 @@ public class SocialTests : IDisposable
 		Assert.StartsWith("Corsairs", alliance.panelMembers.LabelName.text);
 		Play.login();
 		Assert.Equal("Corsairs", GlVar.getAlliance().name);
+		Assert.Equal(7, GlVar.getAlliance().flag);
 		Assert.Equal(0, GlVar.getAlliance().post);
 		Assert.Equal(crystal - gems, GlVar.userInfor.crystal);
 	}
