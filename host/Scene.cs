@@ -170,6 +170,15 @@ public static class Scene
 	};
 
 	/// <summary>
+	/// The buttons that prefabs with the owner script hold in a field named after no handler of
+	/// theirs, and the owner's method each calls: the ranking's "more" asks the tab's next page.
+	/// </summary>
+	static readonly (Type owner, string field, string handler)[] fieldButtons =
+	{
+		(typeof(NPanelRanking), "buttonNextPage", "getRanks"),
+	};
+
+	/// <summary>
 	/// What moves a unit, on the unit itself: ships and figures go by paths and straight moves, some
 	/// traps fly or swim to their target.
 	/// </summary>
@@ -319,6 +328,16 @@ public static class Scene
 		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
 		{
 			buttons.UnionWith(handlers(mb.GetType()).Select(m => buttonOf(mb, m.Name.Substring(7))).Where(b => b != null));
+		}
+		foreach (var row in fieldButtons)
+		{
+			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
+			{
+				UIButtonMessage message = ((GameObject)row.owner.GetField(row.field).GetValue(owner)).AddComponent<UIButtonMessage>();
+				message.target = owner.gameObject;
+				message.functionName = row.handler;
+				buttons.Add(message.transform);
+			}
 		}
 		foreach (Transform part in parts)
 		{

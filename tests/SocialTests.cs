@@ -228,6 +228,23 @@ public class SocialTests : IDisposable
 	}
 
 	/// <summary>
+	/// The "more" button under the last row asks the tab's next page, which past the last player
+	/// is empty.
+	/// </summary>
+	[Fact]
+	public void theRankingsMoreButtonAsksTheNextPage()
+	{
+		Play.online();
+		Assert.True(Scene.click("PanelMain/Ranking"));
+		Assert.True(Play.until(() => GlVar.ranks.Count == 1));
+
+		Assert.True(Scene.click("PanelRanking/grid/grid/00000/buttonNextPage"));
+		Assert.Equal(0, Play.reply("onGetNRankUse"));
+		Assert.True(Play.until(() => Play.toasts().Contains(Play.loc("NoMoreContent"))));
+		Assert.Equal(2, NPanelRanking.curPage);
+	}
+
+	/// <summary>
 	/// From a ranked player's row the player visits that island, read-only, and goes home again.
 	/// </summary>
 	[Fact]
