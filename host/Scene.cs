@@ -171,11 +171,17 @@ public static class Scene
 
 	/// <summary>
 	/// The buttons that prefabs with the owner script hold in a field named after no handler of
-	/// theirs, and the owner's method each calls: the ranking's "more" asks the tab's next page.
+	/// theirs, and the owner's method each calls (no other button calls it): the ranking's "more"
+	/// asks the tab's next page, the fight's "Next" searches on, the result's two exits go back,
+	/// the tech centre's speed-up.
 	/// </summary>
 	static readonly (Type owner, string field, string handler)[] fieldButtons =
 	{
 		(typeof(NPanelRanking), "buttonNextPage", "getRanks"),
+		(typeof(NPanelFightBattle), "ButtonNext", "OnClickSearch"),
+		(typeof(NPanelFightResult), "buttonExit", "OnClickGoback"),
+		(typeof(NPanelFightResult), "buttonExit2", "OnClickGoback"),
+		(typeof(NPanelTechCenter), "ButtonImmed", "OnClickButtonProc"),
 	};
 
 	/// <summary>
@@ -383,7 +389,7 @@ public static class Scene
 		}
 		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
 		{
-			foreach (MethodInfo m in handlers(mb.GetType()))
+			foreach (MethodInfo m in handlers(mb.GetType()).Where(m => !Array.Exists(fieldButtons, row => row.owner.IsInstanceOfType(mb) && row.handler == m.Name)))
 			{
 				// A plain onClick takes taps on the object itself.
 				string button = m.Name.Substring(7);

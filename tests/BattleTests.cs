@@ -51,7 +51,7 @@ public class BattleTests : IDisposable
 		Assert.True(Scene.click("PanelFightBattle/Exit"));
 		Assert.True(Play.until(() => NPanelFightResult.self().buttonExit.activeInHierarchy, 5));
 		Assert.Equal(Utl.getLocString("FightLost"), Play.label("PanelFightResult", "lbTitle"));
-		Assert.True(Scene.click("PanelFightResult/Goback"));
+		Assert.True(Scene.click("PanelFightResult/buttonExit"));
 		Assert.True(Play.until(Play.onTop<NPanelMain>, 10));
 
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
@@ -85,7 +85,7 @@ public class BattleTests : IDisposable
 		// No stars: the exit button shows at once.
 		Assert.True(Play.until(() => NPanelFightResult.self().buttonExit.activeInHierarchy, 5));
 		Assert.Equal(0, FBattle.self.result.stars);
-		Assert.True(Scene.click("PanelFightResult/Goback"));
+		Assert.True(Scene.click("PanelFightResult/buttonExit"));
 		Assert.True(Play.until(Play.onTop<NPanelMain>, 10));
 
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
@@ -93,6 +93,25 @@ public class BattleTests : IDisposable
 		// The island the server sends back: without the ships put down.
 		Assert.Equal(ships - 2, DBUtl.totalShip());
 		Assert.Equal(1, GlVar.userInfor.maxAttMailId);
+	}
+
+	/// <summary>
+	/// "Next" pays for another search while no ship is put down; then it is gone.
+	/// </summary>
+	[Fact]
+	public void nextSearchesAgainUntilTheFirstShipIsPutDown()
+	{
+		Play.online("rival");
+		Play.login("raider");
+		long gold = GlVar.islandInfor.gold;
+		int cost = DBCFHeadquartersLevs.getbyGIDAndLev(1, 1).AttackCost;
+		Assert.True(Scene.click("PanelMain/ButtonPVP"));
+		Assert.True(Play.until(Play.onTop<NPanelFightBattle>, 10));
+
+		Assert.True(Scene.click("PanelFightBattle/ButtonNext"));
+		Assert.True(Play.until(() => Play.onTop<NPanelFightBattle>() && GlVar.islandInfor.gold == gold - 2 * cost, 10));
+		Play.tapAt(Play.sea);
+		Assert.False(Scene.click("PanelFightBattle/ButtonNext"));
 	}
 
 	[Fact]

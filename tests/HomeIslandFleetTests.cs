@@ -130,7 +130,7 @@ public class HomeIslandFleetTests : IDisposable
 		Assert.Equal(1008, tech.currUpTechGid);
 		Play.tap("panelAlert/Ok");
 
-		Play.tap("PanelTechCenter/ButtonProc");
+		Play.tap("PanelTechCenter/ButtonImmed");
 		Assert.Equal(2, (int)tech.techMapShip[1008]);
 		Assert.Equal(0, tech.currUpTechGid);
 		Assert.Equal(2000 - DBUtl.timeToGems(6 * 3600), GlVar.userInfor.crystal);
