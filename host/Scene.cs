@@ -31,6 +31,8 @@ public static class Scene
 		{ "prefab/ui/other/resCollect1", new[] { typeof(SResCollect1), typeof(TweenPosition) } },
 		{ "prefab/ui/other/prefHUDText", new[] { typeof(SBHUDText) } },
 		{ "prefab/ui/cell/cellNpc", new[] { typeof(NCellNpc), typeof(TweenScale) } },
+		// The loading screen covers the screen: it takes the taps.
+		{ panelPath + "PanelWaiting", new[] { typeof(NPanelWaiting), typeof(BoxCollider) } },
 		{ "prefab/scene/plane", new[] { typeof(UISprite) } },
 		{ "prefab/scene/other/Worker", new[] { typeof(SWorker) } },
 		{ "prefab/scene/other/Woman", new[] { typeof(SWoman) } },
@@ -798,10 +800,14 @@ public static class Scene
 	/// <summary>
 	/// A tap on the island or the sea at (x, z): the main camera's ray hits the ground there
 	/// (MyMainCamera.lastHit), and NGUI sends OnClick to the unit whose collider is there, else to
-	/// the island's background.
+	/// the island's background; none while the panel on top has a collider over the screen.
 	/// </summary>
 	public static void tap(float x, float z)
 	{
+		if (NPanelManager.topPanel?.GetComponent<Collider>() != null)
+		{
+			return;
+		}
 		Vector3 point = new Vector3(x, 0, z);
 		MyMainCamera.lastHit = new RaycastHit() { point = point };
 		SUnitScene unit = Array.Find(GameObject.Find("Island").GetComponentsInChildren<SUnitScene>(), u => u.boxCollider.enabled

@@ -114,6 +114,25 @@ public class BattleTests : IDisposable
 		Assert.False(Scene.click("PanelFightBattle/ButtonNext"));
 	}
 
+	/// <summary>
+	/// The loading screen of the next search takes the taps: no ship is put down, and lost, under it.
+	/// </summary>
+	[Fact]
+	public void theLoadingScreenOfTheNextSearchTakesTheTaps()
+	{
+		Play.online("rival");
+		Play.login("raider");
+		int ships = DBUtl.totalShip();
+		Assert.True(Scene.click("PanelMain/ButtonPVP"));
+		Assert.True(Play.until(Play.onTop<NPanelFightBattle>, 10));
+		Play.tap("PanelFightBattle/ButtonNext");
+		Assert.True(Play.onTop<NPanelWaiting>());
+
+		Play.tapAt(Play.sea);
+		Assert.True(Play.until(Play.onTop<NPanelFightBattle>, 10));
+		Assert.Equal(ships, DBUtl.totalShip());
+	}
+
 	[Fact]
 	public void aRaidedPlayerReplaysTheReportAndTakesRevenge()
 	{
