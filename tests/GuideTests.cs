@@ -210,12 +210,14 @@ public class GuideTests : IDisposable
 		Assert.True(GlVar.isEditNPC);
 		Assert.Equal("Npc1", SIsland.self.data.name);
 		Assert.Equal(new[] { 2, 2 }, SIsland.self.defenses.Cast<SBuilding>().Select(b => b.data.lev));
-		// The editor's actions: a level down and a delete.
+		// The editor's actions, named in the language chosen: a level down and a delete.
+		setting.gameObject.SendMessage("OnClickChinese");
 		SBuilding defense = (SBuilding)SIsland.self.defenses[0];
 		Play.tap(defense);
-		Play.action("Downgrade");
+		Play.action("降级");
 		Assert.Equal(1, defense.data.lev);
-		Play.action("Delete");
+		Play.action("删除");
+		setting.gameObject.SendMessage("OnClickEnglish");
 		Assert.Equal(new[] { 2 }, SIsland.self.defenses.Cast<SBuilding>().Select(b => b.data.lev));
 
 		setting.InputNpcNo.text = "99";
