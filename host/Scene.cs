@@ -282,7 +282,7 @@ public static class Scene
 	/// collider, a bullet's and an air raid's progress curve, art for its blank parts (a Renderer, which draws nothing here), sprites under its
 	/// fading tweens, a collider on its input fields, a group around each part (as widgets sit in buttons and groups), the parts'
 	/// components, a button for each click handler of its scripts (a UIButtonMessage calling
-	/// OnClickXxx on the script's object, on a child named Xxx), the materials its arrays pick
+	/// OnClickXxx on the script's object, on a child named Xxx or the field fieldButtons names), the materials its arrays pick
 	/// from, its panels saved inactive until NPanelManager shows them (with the backplate only where
 	/// the back key may close them), and the pages of its page
 	/// grid with their cells.
