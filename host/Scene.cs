@@ -31,6 +31,8 @@ public static class Scene
 		{ "prefab/ui/other/resCollect1", new[] { typeof(SResCollect1), typeof(TweenPosition) } },
 		{ "prefab/ui/other/prefHUDText", new[] { typeof(SBHUDText) } },
 		{ "prefab/ui/cell/cellNpc", new[] { typeof(NCellNpc), typeof(TweenScale) } },
+		// The loading screen covers the screen: it takes the taps.
+		{ panelPath + "PanelWaiting", new[] { typeof(NPanelWaiting), typeof(BoxCollider) } },
 		{ "prefab/scene/plane", new[] { typeof(UISprite) } },
 		{ "prefab/scene/other/Worker", new[] { typeof(SWorker) } },
 		{ "prefab/scene/other/Woman", new[] { typeof(SWoman) } },
@@ -107,8 +109,8 @@ public static class Scene
 
 	/// <summary>
 	/// Components that parts carry in prefabs with the owner script (path: the part's group, then
-	/// the part): a defense's cannon turns with its body, an NPC's stars are sprites, the mail's
-	/// writing page is a panel.
+	/// the part, added when missing): a defense's cannon turns with its body, an NPC's stars are
+	/// sprites, the mail's writing page is a panel, an alliance flag cell shows its flag.
 	/// </summary>
 	static readonly (Type owner, string path, Type component)[] partComponents =
 	{
@@ -117,6 +119,7 @@ public static class Scene
 		(typeof(NCellNpc), "start2/start2", typeof(UISprite)),
 		(typeof(NCellNpc), "start3/start3", typeof(UISprite)),
 		(typeof(NPanelMail), "PanelContent02/PanelContent02", typeof(UIPanel)),
+		(typeof(NCellAllianceFlag), "flag", typeof(UISprite)),
 	};
 
 	/// <summary>
@@ -166,6 +169,21 @@ public static class Scene
 	static readonly (Type owner, string handler, string part)[] partButtons =
 	{
 		(typeof(NPanelGuidMask), "OnClickLeakage", "leakRoot"),
+	};
+
+	/// <summary>
+	/// The buttons that prefabs with the owner script hold in a field named after no handler of
+	/// theirs, and the owner's method each calls (no other button calls it): the ranking's "more"
+	/// asks the tab's next page, the fight's "Next" searches on, the result's two exits go back,
+	/// the tech centre's speed-up.
+	/// </summary>
+	static readonly (Type owner, string field, string handler)[] fieldButtons =
+	{
+		(typeof(NPanelRanking), "buttonNextPage", "getRanks"),
+		(typeof(NPanelFightBattle), "ButtonNext", "OnClickSearch"),
+		(typeof(NPanelFightResult), "buttonExit", "OnClickGoback"),
+		(typeof(NPanelFightResult), "buttonExit2", "OnClickGoback"),
+		(typeof(NPanelTechCenter), "ButtonImmed", "OnClickButtonProc"),
 	};
 
 	/// <summary>
@@ -264,7 +282,7 @@ public static class Scene
 	/// collider, a bullet's and an air raid's progress curve, art for its blank parts (a Renderer, which draws nothing here), sprites under its
 	/// fading tweens, a collider on its input fields, a group around each part (as widgets sit in buttons and groups), the parts'
 	/// components, a button for each click handler of its scripts (a UIButtonMessage calling
-	/// OnClickXxx on the script's object, on a child named Xxx), the materials its arrays pick
+	/// OnClickXxx on the script's object, on a child named Xxx or the field fieldButtons names), the materials its arrays pick
 	/// from, its panels saved inactive until NPanelManager shows them (with the backplate only where
 	/// the back key may close them), and the pages of its page
 	/// grid with their cells.
@@ -319,6 +337,16 @@ public static class Scene
 		{
 			buttons.UnionWith(handlers(mb.GetType()).Select(m => buttonOf(mb, m.Name.Substring(7))).Where(b => b != null));
 		}
+		foreach (var row in fieldButtons)
+		{
+			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
+			{
+				UIButtonMessage message = ((GameObject)row.owner.GetField(row.field).GetValue(owner)).AddComponent<UIButtonMessage>();
+				message.target = owner.gameObject;
+				message.functionName = row.handler;
+				buttons.Add(message.transform);
+			}
+		}
 		foreach (Transform part in parts)
 		{
 			if (part != go.transform && part.GetComponents<Component>().Length == 1)
@@ -347,7 +375,7 @@ public static class Scene
 		{
 			if (go.GetComponent(row.owner) != null)
 			{
-				go.transform.Find(row.path).gameObject.AddComponent(row.component);
+				(go.transform.Find(row.path) ?? add(row.path, go.transform).transform).gameObject.AddComponent(row.component);
 			}
 		}
 		// The looks a script picks from a material array: a wall's five levels, the five flags.
@@ -363,7 +391,7 @@ public static class Scene
 		}
 		foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
 		{
-			foreach (MethodInfo m in handlers(mb.GetType()))
+			foreach (MethodInfo m in handlers(mb.GetType()).Where(m => !Array.Exists(fieldButtons, row => row.owner.IsInstanceOfType(mb) && row.handler == m.Name)))
 			{
 				// A plain onClick takes taps on the object itself.
 				string button = m.Name.Substring(7);
@@ -772,10 +800,14 @@ public static class Scene
 	/// <summary>
 	/// A tap on the island or the sea at (x, z): the main camera's ray hits the ground there
 	/// (MyMainCamera.lastHit), and NGUI sends OnClick to the unit whose collider is there, else to
-	/// the island's background.
+	/// the island's background; none while the panel on top has a collider over the screen.
 	/// </summary>
 	public static void tap(float x, float z)
 	{
+		if (NPanelManager.topPanel?.GetComponent<Collider>() != null)
+		{
+			return;
+		}
 		Vector3 point = new Vector3(x, 0, z);
 		MyMainCamera.lastHit = new RaycastHit() { point = point };
 		SUnitScene unit = Array.Find(GameObject.Find("Island").GetComponentsInChildren<SUnitScene>(), u => u.boxCollider.enabled

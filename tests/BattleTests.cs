@@ -73,7 +73,7 @@ public class BattleTests : IDisposable
 		Assert.True(Scene.click("PanelFightBattle/Exit"));
 		Assert.True(Play.until(() => NPanelFightResult.self().buttonExit.activeInHierarchy, 5));
 		Assert.Equal(Utl.getLocString("FightLost"), Play.label("PanelFightResult", "lbTitle"));
-		Assert.True(Scene.click("PanelFightResult/Goback"));
+		Assert.True(Scene.click("PanelFightResult/buttonExit"));
 		Assert.True(Play.until(Play.onTop<NPanelMain>, 10));
 
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
@@ -107,7 +107,7 @@ public class BattleTests : IDisposable
 		// No stars: the exit button shows at once.
 		Assert.True(Play.until(() => NPanelFightResult.self().buttonExit.activeInHierarchy, 5));
 		Assert.Equal(0, FBattle.self.result.stars);
-		Assert.True(Scene.click("PanelFightResult/Goback"));
+		Assert.True(Scene.click("PanelFightResult/buttonExit"));
 		Assert.True(Play.until(Play.onTop<NPanelMain>, 10));
 
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
@@ -115,6 +115,44 @@ public class BattleTests : IDisposable
 		// The island the server sends back: without the ships put down.
 		Assert.Equal(ships - 2, DBUtl.totalShip());
 		Assert.Equal(1, GlVar.userInfor.maxAttMailId);
+	}
+
+	/// <summary>
+	/// "Next" pays for another search while no ship is put down; then it is gone.
+	/// </summary>
+	[Fact]
+	public void nextSearchesAgainUntilTheFirstShipIsPutDown()
+	{
+		Play.online("rival");
+		Play.login("raider");
+		long gold = GlVar.islandInfor.gold;
+		int cost = DBCFHeadquartersLevs.getbyGIDAndLev(1, 1).AttackCost;
+		Assert.True(Scene.click("PanelMain/ButtonPVP"));
+		Assert.True(Play.until(Play.onTop<NPanelFightBattle>, 10));
+
+		Assert.True(Scene.click("PanelFightBattle/ButtonNext"));
+		Assert.True(Play.until(() => Play.onTop<NPanelFightBattle>() && GlVar.islandInfor.gold == gold - 2 * cost, 10));
+		Play.tapAt(Play.sea);
+		Assert.False(Scene.click("PanelFightBattle/ButtonNext"));
+	}
+
+	/// <summary>
+	/// The loading screen of the next search takes the taps: no ship is put down, and lost, under it.
+	/// </summary>
+	[Fact]
+	public void theLoadingScreenOfTheNextSearchTakesTheTaps()
+	{
+		Play.online("rival");
+		Play.login("raider");
+		int ships = DBUtl.totalShip();
+		Assert.True(Scene.click("PanelMain/ButtonPVP"));
+		Assert.True(Play.until(Play.onTop<NPanelFightBattle>, 10));
+		Play.tap("PanelFightBattle/ButtonNext");
+		Assert.True(Play.onTop<NPanelWaiting>());
+
+		Play.tapAt(Play.sea);
+		Assert.True(Play.until(Play.onTop<NPanelFightBattle>, 10));
+		Assert.Equal(ships, DBUtl.totalShip());
 	}
 
 	[Fact]
