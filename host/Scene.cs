@@ -293,7 +293,7 @@ public static class Scene
 		foreach (var row in numberedParts)
 		{
 			// The owner script may also sit in a part (a hero patch's unit cell).
-			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
+			foreach (Component owner in owners(go, row.owner))
 			{
 				for (int i = row.first; i <= row.last; i++)
 				{
@@ -339,7 +339,7 @@ public static class Scene
 		}
 		foreach (var row in fieldButtons)
 		{
-			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
+			foreach (Component owner in owners(go, row.owner))
 			{
 				UIButtonMessage message = ((GameObject)row.owner.GetField(row.field).GetValue(owner)).AddComponent<UIButtonMessage>();
 				message.target = owner.gameObject;
@@ -412,7 +412,7 @@ public static class Scene
 		}
 		foreach (var row in checkboxes)
 		{
-			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
+			foreach (Component owner in owners(go, row.owner))
 			{
 				UICheckbox box = Array.Find(owner.GetComponentsInChildren<UICheckbox>(), b => b.name == row.box) ?? add(row.box, owner.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
 				box.eventReceiver = owner.gameObject;
@@ -421,7 +421,7 @@ public static class Scene
 		}
 		foreach (var row in unitParts)
 		{
-			foreach (Component owner in Array.FindAll(go.GetComponentsInChildren<Component>(), c => row.owner.IsInstanceOfType(c)))
+			foreach (Component owner in owners(go, row.owner))
 			{
 				FieldInfo f = row.owner.GetField(row.field);
 				f.SetValue(owner, add(row.field, owner.transform, resolve(row.prefab)).GetComponent(f.FieldType));
@@ -456,6 +456,14 @@ public static class Scene
 				page.transform.parent = go.transform.Find(row.path);
 			}
 		}
+	}
+
+	/// <summary>
+	/// The components of that type on the object and under it.
+	/// </summary>
+	static Component[] owners(GameObject go, Type owner)
+	{
+		return Array.FindAll(go.GetComponentsInChildren<Component>(), owner.IsInstanceOfType);
 	}
 
 	/// <summary>
