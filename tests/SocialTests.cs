@@ -579,9 +579,9 @@ public class SocialTests : IDisposable
 
 		NPanelSetName.self()._InputName.text = " Blackbeard ";
 		Assert.True(Scene.click("PanelSetName/ButtonOK"));
-		Assert.True(Play.until(() => GlVar.islandInfor.name == "Blackbeard"));
+		Assert.True(Play.until(() => !(NPanelManager.topPanel is NPanelSetName)));
 
-		Assert.IsNotType<NPanelSetName>(NPanelManager.topPanel);
+		Assert.Equal("Blackbeard", GlVar.islandInfor.name);
 		Assert.Equal("Blackbeard", GlVar.userInfor.uname);
 		Play.login();
 		Assert.Equal("Blackbeard", GlVar.islandInfor.name);
