@@ -495,7 +495,7 @@ namespace BIO2
                 case 84:
                     int bytearraylen = readLength(s);
                     byte[] bytearray1 = new byte[bytearraylen];
-                    s.Read(bytearray1, 0, bytearraylen);
+                    readFully(s, bytearray1, bytearraylen);
                     return bytearray1;
 
                 //list
@@ -686,9 +686,23 @@ namespace BIO2
         private static string readStringImpl(Stream s, int length)
         {
             byte[] bytes = new byte[length];
-            s.Read(bytes, 0, length);
+            readFully(s, bytes, length);
             string result = Encoding.UTF8.GetString(bytes);
             return result;
+        }
+
+        private static void readFully(Stream s, byte[] buf, int len)
+        {
+            int off = 0;
+            while (off < len)
+            {
+                int n = s.Read(buf, off, len - off);
+                if (n <= 0)
+                {
+                    throw new EndOfStreamException();
+                }
+                off += n;
+            }
         }
 
         private static int readLength(Stream s)
