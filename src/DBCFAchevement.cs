@@ -39,8 +39,8 @@ public class DBCFAchevement
         for (int i = 0; i < count; i++)
         {
             data = (DBAchevement)DBCFAchevementData.datas[i];
-            // With this filter, any type other than 1 returns an empty list.
-            if (data.Type != 1) continue;
+            // Entries whose Type differs from the requested one are skipped.
+            if (data.Type != type) continue;
             if (data.Type == type)
             {
                 temps.Add(data);
