@@ -200,7 +200,7 @@ public DBCFAchevementData ()
 		data.Diamond				=	20;
 		data.BuildingGID			=	0;
 		data.BuildingLevel		=	0;
-		data.Star					=	150;
+		data.Star					=	100;
 		data.Gold					=	0;
 		data.Wood					=	0;
 		data.Oil					=	0;
@@ -428,7 +428,7 @@ public DBCFAchevementData ()
 		data.Star					=	0;
 		data.Gold					=	0;
 		data.Wood					=	0;
-		data.Oil					=	1000000;
+		data.Oil					=	250000;
 		data.Cup					=	0;
 		data.DBuildingID			=	0;
 		data.DBuildingNum			=	0;
@@ -455,7 +455,7 @@ public DBCFAchevementData ()
 		data.Star					=	0;
 		data.Gold					=	0;
 		data.Wood					=	0;
-		data.Oil					=	100000000;
+		data.Oil					=	1000000;
 		data.Cup					=	0;
 		data.DBuildingID			=	0;
 		data.DBuildingNum			=	0;
@@ -909,7 +909,7 @@ public DBCFAchevementData ()
 		// The mortar group uses DBuildingID 1003, following the comment above that names building
 		// type 3 for mortars.
 		data.DBuildingID			=	1003;
-		data.DBuildingNum			=	500;
+		data.DBuildingNum			=	25;
 		data.AttackWinNum			=	0;
 		data.DefenseWinNum		=	0;
 		data.NeedBuildingGid		=	0;
@@ -936,7 +936,7 @@ public DBCFAchevementData ()
 		data.Oil					=	0;
 		data.Cup					=	0;
 		data.DBuildingID			=	1003;
-		data.DBuildingNum			=	5000;
+		data.DBuildingNum			=	500;
 		data.AttackWinNum			=	0;
 		data.DefenseWinNum		=	0;
 		data.NeedBuildingGid		=	0;
@@ -962,8 +962,8 @@ public DBCFAchevementData ()
 		data.Wood					=	0;
 		data.Oil					=	0;
 		data.Cup					=	0;
-		data.DBuildingID			=	0;
-		data.DBuildingNum			=	0;
+		data.DBuildingID			=	1003;
+		data.DBuildingNum			=	5000;
 		data.AttackWinNum			=	0;
 		data.DefenseWinNum		=	0;
 		data.NeedBuildingGid		=	0;
