@@ -100,12 +100,12 @@ public class AllianceMemSort : IComparer
         // 10 and 40, r = 30 and the result is 1, so 40 leads.
         if (isDesc)
         {
-            return src.post == 0 ? 1 : (target.post == 0 ? -1 : (r == 0 ? 0 : (r > 0 ? 1 : -1)));
+            return src.post == 0 ? (target.post == 0 ? 0 : 1) : (target.post == 0 ? -1 : (r == 0 ? 0 : (r > 0 ? 1 : -1)));
         }
         else
         {
             // Ascending puts a post-0 member before the other, and lower renownWeek first.
-            return src.post == 0 ? -1 : (target.post == 0 ? 1 : (r == 0 ? 0 : (r > 0 ? -1 : 1)));
+            return src.post == 0 ? (target.post == 0 ? 0 : -1) : (target.post == 0 ? 1 : (r == 0 ? 0 : (r > 0 ? -1 : 1)));
         }
     }
 }
@@ -186,7 +186,7 @@ public class DBGIDS
     /// obstacles, decorations and the hero gate.
     /// </summary>
     public static int[] buildingGrids = new int[] {
-        Headquarters, TechnologicalCenter, Arsenal, OilWell, GoldMine, GoldMine, Colonial, Wall, Dockyard, GoldStorage, OilStorage,
+        Headquarters, TechnologicalCenter, Arsenal, OilWell, GoldMine, Alliance, Colonial, Wall, Dockyard, GoldStorage, OilStorage,
         Cannon, ArrowTower, HeavyGun, Rocket, Mortar, Thunderbolt, DestroyerRocket,
 
         Landmine, AirBomb, Mine, FrozenMine, IceStorm, Monster, Swirl,
