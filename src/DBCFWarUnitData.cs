@@ -1545,7 +1545,7 @@ public class DBCFWarUnitData
         one.IsFlying = true;
         one.SolderNum = 0;
         one.MoveSpeed = 320;
-        // SelfExplode is true only in IDs 31–35. These rows set AttackRange and DamageRadius to
+        // SelfExplode is true only in IDs 31–36. These rows set AttackRange and DamageRadius to
         // the same value, 100. The unit is also IsFlying true while using the same effect path as
         // Balloon.
         one.SelfExplode = true;
@@ -1785,7 +1785,7 @@ public class DBCFWarUnitData
         one.IsFlying = true;
         one.SolderNum = 0;
         one.MoveSpeed = 320;
-        one.SelfExplode = false;
+        one.SelfExplode = true;
         one.DeployEffect = string.Empty;
         one.Projectile = string.Empty;
         one.AttackRange = 100;
