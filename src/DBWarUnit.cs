@@ -212,10 +212,9 @@ public class DBWarUnit
 		map["Lev"] = Lev;
 		map["BuildTimeS"] = BuildTimeS;
 		map["BuildRscType1"] = BuildRscType1;
-		// This writes the getter's value, so while the event is active the map holds the reduced
-		// cost. Parsing that map stores the reduced number as the new base, and the event then
-		// reduces it again.
-		map["BuildCost"] = BuildCost;
+		// This writes the stored base cost rather than the getter's value, so parsing the map
+		// gives back the same base whether or not the event is active.
+		map["BuildCost"] = Utl.bio2Int(_BuildCost);
 		map["BuildTimeM"] = BuildTimeM;
 		map["BuildRscType2"] = BuildRscType2;
 		map["UpCost"] = UpCost;
