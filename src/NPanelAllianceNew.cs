@@ -13,6 +13,7 @@ public class NPanelAllianceNew : NAbsPanel
     private const int CreateClanCost = 100000;
     
     private int clanIcon = 1;
+    private int pendingClanGold = 0;
 
     public NPanelAllianceNew() : base()
     {
@@ -62,7 +63,14 @@ public class NPanelAllianceNew : NAbsPanel
                     NHotWheel.hide();
                 break;
             }
-        }   
+        }
+        else if (data.interfaceName == "onCreatClan")
+        {
+            NHotWheel.hide();
+            SIsland.self.headquarters.storageRes("g", pendingClanGold);
+            pendingClanGold = 0;
+            NPanelMain._self.refreshRes();
+        }
     }
     
     private void OnClickButtonShowFlags()
@@ -126,6 +134,7 @@ public class NPanelAllianceNew : NAbsPanel
 		}
 
 		GlVar.userInfor.crystal -= gem;
+		pendingClanGold = goldNum;
 		SIsland.self.headquarters.storageRes ("g", -goldNum);
 		NPanelMain._self.refreshRes ();
 		Net.createClan(clanIcon, InputName.text.Trim(), InputDesc.text.Trim(), "g", goldNum,gem);
