@@ -167,7 +167,7 @@ public class NPanelArsenal : NAbsPanel {
 				// of 180 s; the multiply by 1000 turns seconds into the milliseconds ToTime takes.
 				LabelCooldown.text = DateEx.ToTime((timeSum - total)*1000);
 				
-				int Cost = DBUtl.timeToGems((int)timeSum);
+				int Cost = DBUtl.timeToGems((int)(timeSum - total));
 				// While the event config is active, any nonzero cost is replaced by its flat
 				// armyBoosting price; a zero cost stays zero.
 				if (Cost > 0 && MapEx.getBool(GlVar.FAEventCfg,"isActive")){

@@ -217,7 +217,7 @@ public class SBuildingArsenal : SBuildingDockyard
 
     /// <summary>
     /// Instant training for gems: takes queued ships one at a time until the next one would exceed
-    /// attr.Space, then prices the total build time.
+    /// attr.Space, then prices the build time that is left of them.
     /// </summary>
     public void creatingShipImm()
     {
@@ -247,7 +247,7 @@ public class SBuildingArsenal : SBuildingDockyard
                 newShips.Add(ship);
             }
         }
-        int gem = DBUtl.timeToGems((int)timeS);
+        int gem = DBUtl.timeToGems((int)(timeS - allCostTime));
         // While the event config is active, any nonzero price is replaced by its flat armyBoosting
         // price.
         if (gem > 0 && MapEx.getBool(GlVar.FAEventCfg, "isActive"))

@@ -97,6 +97,32 @@ public class HomeIslandFleetTests : IDisposable
 	}
 
 	/// <summary>
+	/// Finishing the queue with gems pays for the time still to run, as the button shows: five
+	/// ships of 240 s, 200 s into the first, leave 1000 s (1 gem), not the whole 1200 s (2 gems).
+	/// </summary>
+	[Fact]
+	public void shipsFinishedWithGemsCostOnlyTheTimeLeft()
+	{
+		Play.offline(island =>
+		{
+			DBIslandUnit training = DBIslandUnit.instance(1013);
+			training.num = 5;
+			training.bid = 1;
+			DBBuildingFeatureArsenal queue = new DBBuildingFeatureArsenal() { creatingShips = new System.Collections.ArrayList { training } };
+			queue.startCooldownTime = Utl.nowMS() - 200 * 1000;
+			Play.cell(island, 1, DBGIDS.Arsenal, 1773, 6).buildingFeatures = queue;
+		});
+		long crystal = GlVar.userInfor.crystal;
+		shipCell(1013);
+		Play.run(1.5f);
+		Assert.Equal("1", NPanelArsenalTotal.currPage.lbButtonProc.text);
+
+		Assert.True(Scene.click("panelArsenal/ButtonProc"));
+		Assert.Equal(crystal - 1, GlVar.userInfor.crystal);
+		Assert.Equal(5, ships(1013));
+	}
+
+	/// <summary>
 	/// A headquarters at level 4 (spells, research), a tech centre and an oil storage with 6000 oil.
 	/// </summary>
 	static void researchIsland(DBIsland island)
