@@ -175,7 +175,11 @@ public class NPanelFightResult : NAbsPanel
 	{
 		// Only a successful reply (succ == 0) moves on to loading the island.
 		if(data.succ != 0)
+		{
+			if (data.interfaceName == "onGoHome")
+				NHotWheel.hide();
 			return;
+		}
 		
 		switch (data.interfaceName)
 		{
