@@ -151,7 +151,7 @@ public class NPanelHeroStrengthen : NAbsPanel {
         if (data.succ == 0) {
             switch(data.interfaceName) {
             case "onAddHeroEnergy":
-                    ArrayList argLst1 = (ArrayList)data.obj;
+                    ArrayList argLst1 = data.obj as ArrayList;
                     // The reply list is read as gid at 0, stat index at 1 and gain at 3; shorter
                     // replies show no gain message.
                     if (argLst1 != null && argLst1.Count >= 4) {
@@ -196,8 +196,8 @@ public class NPanelHeroStrengthen : NAbsPanel {
                         Utl.playSound("aif/xp_gain_06");
                     }
                 
-                    // Clear runs outside the null check, so a null reply list throws here.
-                    argLst1.Clear();
+                    // Clear runs only when a reply list is present.
+                    if (argLst1 != null) argLst1.Clear();
                     argLst1 = null;
                     
                     refreshPanel();
