@@ -104,10 +104,7 @@ public class NPanelManager : MonoBehaviour {
 			isHidePanel = true;
 		}
 		
-		if (panelRetainLayer.Count>0)
-		{
-			isShowTopPanel =true;
-		}
+		isShowTopPanel =true;
 		oldPanel = oldoldPanel;
 		oldoldPanel = null;
 	}
@@ -262,7 +259,7 @@ public class NPanelManager : MonoBehaviour {
 			self.Start();	
 		}
 		// A null entry, such as one left by a destroyed panel, causes a reload.
-		if (panelBuff[pName] != null){
+		if ((panelBuff[pName] as NAbsPanel) != null){
 			return (NAbsPanel)panelBuff[pName];	
 		}
 		// Loaded from panelPath plus the name and placed under uiPanelRoot with an identity
