@@ -78,6 +78,7 @@ public class NPanelPlayerLevUp : NAbsPanel
     /// </summary>
     public override void hidePanel()
     {
+        CancelInvoke("finishPlay");
         SCelebrateEffect.hide();
         base.hidePanel();
     }
