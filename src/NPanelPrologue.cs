@@ -45,8 +45,8 @@ public class NPanelPrologue : NAbsPanel {
         cf.distance = 90f;
         cf.height = 90f;
 
-        // If the camera does not need moving, no spin is started, so isFinishRotate stays false
-        // and the replay never begins.
+        // If the camera does not need moving, no spin is started, so isFinishRotate is set at
+        // once.
         if (SIsland.self.isNeedMoveCamera)
         {
             SIsland.self.isNeedMoveCamera = false;
@@ -66,6 +66,14 @@ public class NPanelPrologue : NAbsPanel {
                 tweenPosition.Reset();
                 tweenPosition.Play(true);
             }
+            else
+            {
+                isFinishRotate = true;
+            }
+        }
+        else
+        {
+            isFinishRotate = true;
         }
 
         string filename = Application.streamingAssetsPath + "/npc/guidFightRecord.fr";
@@ -94,9 +102,8 @@ public class NPanelPrologue : NAbsPanel {
 
     private void finishTypewriter(object obj)
     {
-        isFinishTypewriter = true;
         // The caption stays on screen for one second before it is hidden and the start check is
-        // run again.
+        // run.
         Invoke("hideLable", 1f);
     }
 
@@ -104,6 +111,7 @@ public class NPanelPrologue : NAbsPanel {
     {
         NGUITools.SetActive(twLabel.gameObject, false);
         NGUITools.SetActive(buttomBackGround, false);
+        isFinishTypewriter = true;
         doPlayFight();
     }
 
