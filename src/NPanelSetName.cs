@@ -141,9 +141,8 @@ public class NPanelSetName : NAbsPanel
     {
         string channel = "nd91and";
 
-        string url = string.Format("http://signup.example/register.aspx?userid={0}&username={1}&pass={2}&games={3}&email={4}&channel_id={5}", 0, userName, "", "cuop-bien-caribe", "", channel);
-        // The name goes into the query string, so the whole URL is escaped before the request.
-        url = System.Uri.EscapeUriString(url);
+        // The name goes into the query string, so it is escaped as a single value before the request.
+        string url = string.Format("http://signup.example/register.aspx?userid={0}&username={1}&pass={2}&games={3}&email={4}&channel_id={5}", 0, System.Uri.EscapeDataString(userName), "", "cuop-bien-caribe", "", channel);
         Debug.Log("url==" + url);
         WWW www = new WWW(url);
         yield return www;
