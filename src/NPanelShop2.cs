@@ -29,6 +29,7 @@ public class NPanelShop2 : NAbsPanel {
     private string currTab = "1";
     private NCellGoods selectedProtectGoods;
     private NCellResGoods selectedResGoods;
+    private int pendingOrderCost;
     private bool isGettingProductData;
     private bool canMakePayments;
     private string _ip;
@@ -81,8 +82,8 @@ public class NPanelShop2 : NAbsPanel {
     }
     
     /// <summary>
-    /// Nonzero succ only hides the busy wheel, so a failed request leaves local state as it was
-    /// before the request.
+    /// Nonzero succ hides the busy wheel and returns crystal taken before a worker request, so a
+    /// failed request leaves local state as it was before the request.
     /// </summary>
     public override void procNetwork(OnNetWorkData data){
         if(data.succ == 0){
@@ -166,6 +167,11 @@ public class NPanelShop2 : NAbsPanel {
                 break;
             }            
         }else{
+            if(data.interfaceName == "onBuyOrder"){
+                GlVar.userInfor.crystal += pendingOrderCost;
+                pendingOrderCost = 0;
+                DBUtl.saveUser(GlVar.userInfor);
+            }
             NHotWheel.hide();
         }
     }
@@ -316,6 +322,7 @@ public class NPanelShop2 : NAbsPanel {
             if(Cfg.self.isNetwork){
                 // Crystal is deducted and saved before the server replies; onBuyOrder then adds
                 // the worker.
+                pendingOrderCost = (int)tPCell.data.CostResValue;
                 GlVar.userInfor.crystal -= (int)tPCell.data.CostResValue;
                 Net.buyOrder((int)tPCell.data.CostResValue);
                 DBUtl.saveUser(GlVar.userInfor);
