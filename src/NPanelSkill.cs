@@ -13,6 +13,8 @@ public class NPanelSkill : NAbsPanel {
     public UILabel lbBuilder;
 
     private NCellSkill selectedSkill;
+    private int pendingCost;
+    private int pendingGem;
 
     public static NPanelSkill self(){
         return NPanelManager.getPanel(pName) as NPanelSkill;
@@ -41,6 +43,13 @@ public class NPanelSkill : NAbsPanel {
                 DBUtl.saveUser(GlVar.userInfor);
                 break;
             }
+        }else if(data.interfaceName == "onBuySpell" && selectedSkill != null){
+            GlVar.userInfor.crystal += pendingGem;
+            SIsland.self.headquarters.storageRes(selectedSkill.attr.BuildRscType, pendingCost);
+            pendingGem = 0;
+            pendingCost = 0;
+            DBUtl.saveUser(GlVar.userInfor);
+            refreshRes();
         }
     }
 
@@ -83,11 +92,13 @@ public class NPanelSkill : NAbsPanel {
                     cost = (int)GlVar.islandInfor.gold;
                 }
             }
-            // Resources and gems are taken before the request; a failed reply does not give them
+            // Resources and gems are taken before the request; a failed reply gives them
             // back.
             SIsland.self.headquarters.storageRes(selectedSkill.attr.BuildRscType, -cost);
             DBUtl.saveUser(GlVar.userInfor);
             refreshRes();
+            pendingCost = cost;
+            pendingGem = gem;
             Net.buySkill(selectedSkill.attr.BuildRscType,cost,gem,selectedSkill.attr.GID);
         }else{
             int skillLev = Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills,selectedSkill.data.GID));
