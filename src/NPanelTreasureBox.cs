@@ -146,6 +146,7 @@ public class NPanelTreasureBox : NAbsPanel
 		else
 		{
 			//ultimatly open box
+			isClicked = true;
 			int rdIndex = NumEx.NextInt(0, 3);
 			playOpenBox(rdIndex);
 		}

@@ -524,7 +524,7 @@ public class EconomyTests : IDisposable
 
 	/// <summary>
 	/// The box a three-star battle brings (one kind of patch): left alone for its twenty seconds
-	/// it opens a chest by itself and gives the patches.
+	/// it opens a chest by itself and gives the patches, once: a tap on a chest after it gives none.
 	/// </summary>
 	[Fact]
 	public void aTreasureBoxLeftAloneOpensAChestAfterTwentySeconds()
@@ -541,6 +541,8 @@ public class EconomyTests : IDisposable
 
 		Assert.Equal(had + 2, pieces());
 		Assert.True(NPanelTreasureBox.self().buttonClose.activeSelf);
+		Play.tap("PanelTreasureBox/Box", 1.5f);
+		Assert.Equal(had + 2, pieces());
 	}
 
 	/// <summary>
