@@ -331,9 +331,10 @@ public class PathFindingByRaycast : MonoBehaviour {
 			float alpha = 1f;
 			float beta = 0 ;
 			
-			// (1, 0, -x/z) is perpendicular to the direction in the XZ plane, and y is ignored.
-			// Example: (3, 0, 4) gives (1, 0, -0.75), which normalizes to (0.8, 0, -0.6).
-			beta = -(normalV3.x)/(normalV3.z);
+			// (z, 0, -x) is perpendicular to the direction in the XZ plane, and y is ignored.
+			// Example: (3, 0, 4) gives (4, 0, -3), which normalizes to (0.8, 0, -0.6).
+			alpha = normalV3.z;
+			beta = -(normalV3.x);
 
 			Vector3 diffusionV3 = new Vector3(alpha,0,beta) ;
 			diffusionV3 = diffusionV3.normalized * gridSize ;
