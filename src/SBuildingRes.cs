@@ -177,9 +177,10 @@ public class SBuildingRes : SBuilding {
 
 			int p =(int) ( (featureData.resProc-attr.ResourceIconLimit)/((attr.ResourceMax-attr.ResourceIconLimit)/4.0f) + 0.5f);
 			Utl.playSound(attr.CollectEffect,10,2);
-			// If this collect filled the store, the grey bubble returns and the reset below is
-			// skipped.
+			// If this collect filled the store, production is reset here and the grey bubble
+			// returns.
 			if(SIsland.self.isOilFullStorage){
+				resetProduct();
 				showCollectRes(Utl.newColor(200,200,200),OnClickCollect);					
 				return;
 			}
@@ -213,6 +214,7 @@ public class SBuildingRes : SBuilding {
 			int p =(int) ( (featureData.resProc-attr.ResourceIconLimit)/((attr.ResourceMax-attr.ResourceIconLimit)/4.0f) + 0.5f);
 			Utl.playSound(attr.CollectEffect,10,2);
 			if(SIsland.self.isGoldFullStorage){
+				resetProduct();
 				showCollectRes(Utl.newColor(200,200,200),OnClickCollect);				
 				return;
 			}

@@ -378,6 +378,28 @@ public class HomeIslandTests : IDisposable
 		Assert.Equal(collected.ToString(), NPanelMain._self.LabelGold.text);
 	}
 
+	/// <summary>
+	/// A collect that fills the storages starts the mine over, as the server does: what it had
+	/// made is not paid a second time once gold is spent.
+	/// </summary>
+	[Fact]
+	public void aMineThatFillsTheStoragesStartsOver()
+	{
+		Play.offline(island =>
+		{
+			Play.mine(island, 1773);
+			island.gold = 900;
+		});
+		SBuildingRes mine = (SBuildingRes)Play.unit(DBGIDS.GoldMine);
+		mine.resCollectPoc.gameObject.SendMessage("OnClick");
+		Play.run(0.2f);
+		SIsland.self.headquarters.storageRes(-500, 0);
+
+		mine.resCollectPoc.gameObject.SendMessage("OnClick");
+		Play.run(0.2f);
+		Assert.Equal(500, GlVar.islandInfor.gold);
+	}
+
 	[Fact]
 	public void eachTimedJobTakesABuilderAndTheShopWaitsForAFreeOne()
 	{
