@@ -65,7 +65,7 @@ public class SCannon : MonoBehaviour
 		this.isOffense = isOffense;
 		if(isOffense)
 		{
-			if(this.left != null || this.right != null)
+			if(this.left != null && this.right != null)
 			{
 				// Only the attacking side picks a random fire point; otherwise the assigned
 				// firePoint is used.
@@ -172,6 +172,8 @@ public class SCannon : MonoBehaviour
 			if(GlVar.gameMode == GameMode.normal)
 			{
 				SEffectPool.returnBullet(this.bulletData.Resouce, fb);
+				int simCount = MapEx.getInt(bulletMap, fb.callbackPara);
+				bulletMap[fb.callbackPara] = simCount > 0 ? simCount - 1 : 0;
 				return;
 			}
 
