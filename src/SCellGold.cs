@@ -37,7 +37,7 @@ public class SCellGold : SCell
         if (SExplorePlayer.self.data.gold >= SExplorePlayer.self.mAttr.NeedGold)
         {
             SExplorePlayer.self.upgrade();
-            isCllected = false;
+            isCllected = true;
         }
         else
         {

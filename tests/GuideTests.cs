@@ -257,6 +257,14 @@ public class GuideTests : IDisposable
 		Assert.Equal(DBCFLevCfg.getbyLev(1).ObsNum, hunt.hillsRoot.transform.childCount);
 		Assert.Equal("240s", panel.labelTime.text);
 
+		// The coin that brings the gold up to the next level goes back to its pool like the others.
+		SCellGold coin = coins[0].GetComponent<SCellGold>();
+		ship.data.gold = ship.mAttr.NeedGold - GLExpvar.goldRate;
+		ship.transform.position = coin.transform.position;
+		Play.run(2);
+		Assert.Equal(2, ship.data.lev);
+		Assert.False(coin.gameObject.activeSelf);
+
 		Play.run(250);
 		Assert.DoesNotContain(coins, c => c.gameObject.activeSelf);
 		Play.tap("PanelExploreMain/Exit", 3);
