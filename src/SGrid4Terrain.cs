@@ -319,6 +319,18 @@ public class SGrid4Terrain : MonoBehaviour
         {
             unitMap[unitPass] = null;
         }
+        list = grid.getOwnGrids(index, size + 4);
+        foreach (int near in list)
+        {
+            SUnitScene other = unitMap[near] as SUnitScene;
+            if (other != null && other != unit)
+            {
+                foreach (int blocked in grid.getOwnGrids(grid.grid.GetCellIndex(other.transform.position), other.size + 2))
+                {
+                    deployMap[blocked] = false;
+                }
+            }
+        }
     }
 
     public SUnit getUnit(Vector3 pos)
