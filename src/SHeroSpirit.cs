@@ -26,8 +26,8 @@ public class SHeroSpirit : SHero
 				bool canHurt = true;
 				if (target.isShip || target.isHero)
 				{
-					// Measured before the repair: a target that was below maximum is dropped after
-					// one repair and a new search begins.
+					// Measured before the repair: a target that was already at maximum is dropped
+					// after this repair and a new search begins.
 					canHurt = target.currHP < ((SShip)target).Hitpoints();
 				}
 				else if(target.isBuilding || target.isDefenseBuilding)
@@ -39,7 +39,7 @@ public class SHeroSpirit : SHero
 				SEffect.play("EffectRepair", pos);
 				_doTargetHurt();
 				
-				if (canHurt)
+				if (!canHurt)
 				{
 					target = null;
 					state = State.idle;
