@@ -868,7 +868,8 @@ public class SIsland : UIEventListener
 		
 		_techCenter = null;
 		_headquarters = null;
-		// _petsCenter is not reset here, unlike the other cached lookups.
+		// _petsCenter is reset here, like the other cached lookups.
+		_petsCenter = null;
 		_dockYard = null;
 		alliance = null;
 		
