@@ -118,7 +118,7 @@ public class SDefense : SBuilding{
 		
 		StopCoroutine("_doAttack");		
 				
-		StartCoroutine(_doSearchTarget());
+		StartCoroutine("_doSearchTarget");
 	}
 	IEnumerator _doSearchTarget()
 	{	
@@ -155,14 +155,14 @@ public class SDefense : SBuilding{
 		
 		yield return new WaitForSeconds(attr.AttackSpeedMS/1000.0f);
 		// With no target found, it scans again after one attack interval.
-		if(target==null || target.isDead) StartCoroutine(_doSearchTarget());
+		if(target==null || target.isDead) StartCoroutine("_doSearchTarget");
 				
 	}
 
 	
 	override public void doAttack	()	
 	{		
-		StartCoroutine(_doAttack());		
+		StartCoroutine("_doAttack");		
 	}
 	public virtual IEnumerator _doAttack()
 	{
@@ -183,7 +183,7 @@ public class SDefense : SBuilding{
 		{
 			//等待攻击时间			
 			yield return new WaitForSeconds((nextAttackTime - Utl.nowMS())/1000.0f);
-			StartCoroutine(_doAttack());
+			StartCoroutine("_doAttack");
 		}
 		else if(attr!=null && target != null && !target.isDead)
 		{
@@ -199,7 +199,7 @@ public class SDefense : SBuilding{
 			Utl.playSound(attr.AttackEffect,1,3);
 			yield return new WaitForSeconds(attr.AttackSpeedMS/1000.0f);
 
-			StartCoroutine(_doAttack());
+			StartCoroutine("_doAttack");
 			
 		}else{
 			doSearchTarget();		

@@ -61,7 +61,7 @@ public class SDefenseThunderbolt : SDefense
 		else if (nextAttackTime - Utl.nowMS () > 0) {
 			//等待攻击时间			
 			yield return new WaitForSeconds ((nextAttackTime - Utl.nowMS ()) / 1000.0f);
-			StartCoroutine (_doAttack ());
+			StartCoroutine ("_doAttack");
 		}
 		else if (attr != null && target != null && !target.isDead) {
 
@@ -79,7 +79,7 @@ public class SDefenseThunderbolt : SDefense
 			Utl.playSound (attr.AttackEffect, 1, 3);
 			yield return new WaitForSeconds (attr.AttackSpeedMS / 1000.0f);
 
-			StartCoroutine (_doAttack ());
+			StartCoroutine ("_doAttack");
 			
 		}
 		else {

@@ -83,7 +83,7 @@ public class SSailor : SShip
 
 	public override void doAttack()
 	{
-		StartCoroutine(_doAttack());
+		StartCoroutine("_doAttack");
 	}
 
 	public IEnumerator _doAttack()
@@ -104,7 +104,7 @@ public class SSailor : SShip
 			
 			// Starts a fresh coroutine after waiting for the cooldown instead of looping in this
 			// one.
-			StartCoroutine(_doAttack());
+			StartCoroutine("_doAttack");
 		}
 		else if (this.attr != null)
 		{
@@ -119,7 +119,7 @@ public class SSailor : SShip
 			
 			yield return new WaitForSeconds(AttackSpeed());
 			
-			StartCoroutine(_doAttack());
+			StartCoroutine("_doAttack");
 		}
 		else
 		{

@@ -794,7 +794,8 @@ public class SShip : SUnit {
     }
 
     public override void doAttack() {
-        this.StartCoroutine(_doAttack());
+        StopCoroutine("_doAttack");
+        this.StartCoroutine("_doAttack");
     }
 
     public IEnumerator _doAttack() {
@@ -812,7 +813,7 @@ public class SShip : SUnit {
             // is in milliseconds.
             if (nextAttackTime - Utl.nowMS() > 0) {
                 yield return new WaitForSeconds((nextAttackTime - Utl.nowMS()) / 1000.0f);
-                StartCoroutine(_doAttack());
+                StartCoroutine("_doAttack");
             }
             else {
                 if (attr != null) {
@@ -827,7 +828,7 @@ public class SShip : SUnit {
                     // Each attack starts a fresh coroutine after the cooldown instead of looping,
                     // so StopCoroutine("_doAttack") ends the chain.
                     yield return new WaitForSeconds(AttackSpeed());
-                    StartCoroutine(_doAttack());
+                    StartCoroutine("_doAttack");
                 }
                 else {
                     yield return null;
@@ -913,10 +914,9 @@ public class SShip : SUnit {
         // Clamps HP to its maximum, so negative hurt values, used as healing, cannot overheal.
         currHP = (currHP > Hitpoints()) ? Hitpoints() : currHP;
         if (GlVar.gameMode != GameMode.arena) {
-            // Outside arena mode, a missing life bar returns early, before the death check.
-            if (lifeBar == null)
-                return;
-            lifeBar.show(currHP / (float)Hitpoints(), null);
+            // Outside arena mode, the life bar is updated only if it exists.
+            if (lifeBar != null)
+                lifeBar.show(currHP / (float)Hitpoints(), null);
         }
         if (currHP <= 0) {
             onDead();

@@ -65,7 +65,7 @@ public class SShipWallBreaker : SShipBallon
             return;
         }
 
-        StartCoroutine(_doAttack());
+        StartCoroutine("_doAttack");
     }
 
     public IEnumerator _doAttack()

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -74,12 +75,23 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName) { return StandIn.invokes.Exists(i => i.owner == this && i.name == methodName); }
 
 		/// <summary>Runs the iterator up to its first yield now, and on from there frame by frame.</summary>
-		public Coroutine StartCoroutine(IEnumerator routine)
+		public Coroutine StartCoroutine(IEnumerator routine) { return startCoroutine(routine, null); }
+		/// <summary>Starts the named iterator method of this behaviour; StopCoroutine(methodName) stops it.</summary>
+		public Coroutine StartCoroutine(string methodName)
 		{
-			string name = Coroutine.nameOf(routine);
+			MethodInfo m = StandIn.findMethod(GetType(), methodName, null);
+			if (m == null || !(StandIn.call(this, m, null) is IEnumerator routine))
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			return startCoroutine(routine, methodName);
+		}
+		Coroutine startCoroutine(IEnumerator routine, string name)
+		{
 			if (mGameObject == null || !mGameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + Coroutine.nameOf(routine) + "' is inactive!");
 				return null;
 			}
 			Coroutine co = new Coroutine(this, routine, name);
@@ -88,8 +100,8 @@ namespace UnityEngine
 			return co;
 		}
 
-		/// <summary>Stops this behaviour's coroutines made from that iterator method (the callers stop by name
-		/// chains they started from the iterator).</summary>
+		/// <summary>Stops this behaviour's coroutines started by that method name (not those started from an
+		/// iterator, as in Unity).</summary>
 		public void StopCoroutine(string methodName)
 		{
 			foreach (Coroutine co in StandIn.coroutines) if (co.owner == this && co.name == methodName) co.done = true;
