@@ -66,6 +66,7 @@ public class SShipBallon : SShip
 				MyReposition.RepsositionType.move, 
 				true);
 			isClimb = false;
+			rayCastDis = 5;
 			return;
 		}
 
