@@ -41,6 +41,7 @@ public class STrapSwirl : STrap {
 				attackEffect = SEffect.play("BombSwirl",mbody.position,null,null,false);
 			}
 			playRotate();
+			doTargetHurt();
 			onDead();
 		}
 		Utl.playSound(attr.AttackEffect,1);
@@ -123,7 +124,7 @@ public class STrapSwirl : STrap {
 				unit.transform.parent = targetsRoot;
 			}
 		}
-		else
+		else if(target != null)
 		{
 			// target is the unit that triggered the trap, set before the attack.
 			target.isDead = true;
