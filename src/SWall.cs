@@ -238,5 +238,6 @@ public class SWall : SBuilding {
 	public override void doFinishUpgrade() {
 		base.doFinishUpgrade();
 		setWallGo( lev );
+		resetWall();
 	}
 }
