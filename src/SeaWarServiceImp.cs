@@ -453,8 +453,11 @@ public class SeaWarServiceImp : CallSeaWarServiceI {
 				hero.AttackSpeedMS += addval.val;
 				break;
 			}
-			// The changed hero is written into the displayed island's table under the same hgid.
-			SIsland.self.data.heros[outHgid.val] = hero;
+			// The changed hero is written into the displayed island's table under the same hgid,
+			// when an island scene is loaded.
+			if(SIsland.self.data != null) {
+				SIsland.self.data.heros[outHgid.val] = hero;
+			}
 			// Payload order: hgid, energy gid, current count, added amount. The screen reads these
 			// by position.
 			ArrayList arrDt = new ArrayList();
