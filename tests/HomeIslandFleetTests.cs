@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs B.2 21-26 of the home island: ships trained in an arsenal, ship research, spells, heroes
+/// The home island's fleet: ships trained in an arsenal, ship research, spells, heroes
 /// and their strengthening, the storage overview.
 /// </summary>
 [Collection("Game")]

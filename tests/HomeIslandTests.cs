@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs B.2 8-20 of the home island: the main panel's numbers, a building selected and its
+/// The home island: the main panel's numbers, a building selected and its
 /// actions, placing, moving, upgrading and speeding up, walls, obstacles, decorations, traps,
 /// resources and builders.
 /// </summary>

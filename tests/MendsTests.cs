@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The mends of the first commit's own lines that change a result (issue 4), each through the job
+/// The mends of the first commit's own lines that change a result, each through the job
 /// it serves: the home-island modes, the building states, a restored default, the fight-mail flag,
 /// a new hero patch, the grid cell a building leaves, the obstacle's crystal exchange, the tech
 /// research time and the ships-built count. (The monthly pack's end date is HelpersTests'.)
