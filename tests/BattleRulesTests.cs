@@ -159,12 +159,12 @@ public class BattleRulesTests : IDisposable
 	}
 
 	/// <summary>
-	/// A ship goes for the nearest building, unless it prefers a kind (1011: defences), which it
+	/// A ship goes for the nearest building, unless it prefers a kind (DBGIDS.Giant: defences), which it
 	/// goes for even when it is farther.
 	/// </summary>
 	[Theory]
-	[InlineData(1009, DBGIDS.GoldStorage)]
-	[InlineData(1011, DBGIDS.Cannon)]
+	[InlineData(DBGIDS.Archer, DBGIDS.GoldStorage)]
+	[InlineData(DBGIDS.Giant, DBGIDS.Cannon)]
 	public void aShipTargetsTheNearestBuildingOrTheNearestOfTheKindItPrefers(int gid, int targetGid)
 	{
 		fight();

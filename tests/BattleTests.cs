@@ -166,7 +166,7 @@ public class BattleTests : IDisposable
 		Net.findBeAttactPlayer("g", DBCFHeadquartersLevs.getbyGIDAndLev(1, 1).AttackCost, 0);
 		Net.beginAttact(new NHeros() { lists = new ArrayList() }, false);
 		NAttackInfos deployed = new NAttackInfos() { infos = new ArrayList() };
-		deployed.infos.Add(new NAttackInfo() { type = 1, gid = 1009, lvl = 1, num = 1, x = Play.sea.x, y = Play.sea.z, diffTime = 500 });
+		deployed.infos.Add(new NAttackInfo() { type = 1, gid = DBGIDS.Archer, lvl = 1, num = 1, x = Play.sea.x, y = Play.sea.z, diffTime = 500 });
 		Net.attackInfor(1, deployed, new NAttackInfos() { infos = new ArrayList() }, new NAttackInfos() { infos = new ArrayList() });
 		// The server times the fight on its own clock.
 		Play.run(0.5f);
@@ -245,8 +245,8 @@ public class BattleTests : IDisposable
 	public void anArenaFightRunsUntilOneFleetIsGone()
 	{
 		Play.offline();
-		ArrayList ours = new ArrayList { new DBIslandUnit() { type = 1000, gid = 1009, lev = 1, num = 3 } };
-		ArrayList theirs = new ArrayList { new DBIslandUnit() { type = 1000, gid = 1009, lev = 1, num = 2 } };
+		ArrayList ours = new ArrayList { new DBIslandUnit() { type = SType.TShip, gid = DBGIDS.Archer, lev = 1, num = 3 } };
+		ArrayList theirs = new ArrayList { new DBIslandUnit() { type = SType.TShip, gid = DBGIDS.Archer, lev = 1, num = 2 } };
 		GlVar.gameMode = GameMode.arena;
 		// Both fleets are on the water from the start: no ships wait to be put down.
 		FBattle.self.begain(0, FBattle.Type.arena, 0, 0, 0);

@@ -34,9 +34,9 @@ public class HelpersTests : IDisposable
 	public void skillCountsKeepTheirSavedBytes()
 	{
 		Hashtable skills = new Hashtable();
-		skills[3000] = Utl.int2Bio(Utl.bio2Int(MapEx.getBytes(skills, 3000)) + 32);
-		Assert.Equal(Convert.FromHexString("2C"), skills[3000]);
-		Assert.Equal(32, Utl.bio2Int(MapEx.getBytes(skills, 3000)));
+		skills[DBGIDS.AirRaidMagic] = Utl.int2Bio(Utl.bio2Int(MapEx.getBytes(skills, DBGIDS.AirRaidMagic)) + 32);
+		Assert.Equal(Convert.FromHexString("2C"), skills[DBGIDS.AirRaidMagic]);
+		Assert.Equal(32, Utl.bio2Int(MapEx.getBytes(skills, DBGIDS.AirRaidMagic)));
 	}
 
 	// The player's live numbers are scrambled in memory; ToMap and parse see the plain values, and

@@ -45,20 +45,20 @@ public class HomeIslandFleetTests : IDisposable
 		SBuildingArsenal arsenal = (SBuildingArsenal)Play.unit(DBGIDS.Arsenal);
 
 		// A kind the arsenal's level does not make yet is refused.
-		NCellArsenal locked = shipCell(1009);
+		NCellArsenal locked = shipCell(DBGIDS.Archer);
 		locked.gameObject.SendMessage("OnClick");
 		Assert.Empty(arsenal.featureData.creatingShips);
 
-		NCellArsenal marine = Array.Find(NPanelArsenalTotal.currPage.gridShip.GetComponentsInChildren<NCellArsenal>(), c => c.data.gid == 1008);
+		NCellArsenal marine = Array.Find(NPanelArsenalTotal.currPage.gridShip.GetComponentsInChildren<NCellArsenal>(), c => c.data.gid == DBGIDS.Barbarian);
 		marine.gameObject.SendMessage("OnClick");
 		marine.gameObject.SendMessage("OnClick");
 		Play.run(0.2f);
 		Assert.Equal(1000 - 2 * 25, GlVar.islandInfor.oil);
-		Assert.Equal(0, ships(1008));
+		Assert.Equal(0, ships(DBGIDS.Barbarian));
 
 		// 20 seconds each.
 		Play.run(2 * 20 + 2);
-		Assert.Equal(2, ships(1008));
+		Assert.Equal(2, ships(DBGIDS.Barbarian));
 		Assert.Equal("2/20", NPanelArsenalTotal.currPage.LabelCurSpace.text);
 	}
 
@@ -70,7 +70,7 @@ public class HomeIslandFleetTests : IDisposable
 	public void aLongPressInTheArsenalOrdersShipAfterShip()
 	{
 		Play.offline(island => Play.cell(island, 1, DBGIDS.Arsenal, 1773));
-		GameObject marine = shipCell(1008).gameObject;
+		GameObject marine = shipCell(DBGIDS.Barbarian).gameObject;
 
 		Assert.True(Scene.press(marine));
 		Play.run(1.5f);
@@ -84,15 +84,15 @@ public class HomeIslandFleetTests : IDisposable
 	{
 		Play.online();
 		long crystal = GlVar.userInfor.crystal;
-		int before = ships(1008);
-		shipCell(1008).gameObject.SendMessage("OnClick");
+		int before = ships(DBGIDS.Barbarian);
+		shipCell(DBGIDS.Barbarian).gameObject.SendMessage("OnClick");
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_ProduceArmy));
 		Play.run(0.2f);
 		Assert.True(Scene.click("panelArsenal/ButtonProc"));
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_FastFinishProduceArmy));
 		Play.run(0.2f);
 
-		Assert.Equal(before + 1, ships(1008));
+		Assert.Equal(before + 1, ships(DBGIDS.Barbarian));
 		Assert.True(GlVar.userInfor.crystal < crystal);
 	}
 
@@ -105,7 +105,7 @@ public class HomeIslandFleetTests : IDisposable
 	{
 		Play.offline(island =>
 		{
-			DBIslandUnit training = DBIslandUnit.instance(1013);
+			DBIslandUnit training = DBIslandUnit.instance(DBGIDS.Balloon);
 			training.num = 5;
 			training.bid = 1;
 			DBBuildingFeatureArsenal queue = new DBBuildingFeatureArsenal() { creatingShips = new System.Collections.ArrayList { training } };
@@ -113,13 +113,13 @@ public class HomeIslandFleetTests : IDisposable
 			Play.cell(island, 1, DBGIDS.Arsenal, 1773, 6).buildingFeatures = queue;
 		});
 		long crystal = GlVar.userInfor.crystal;
-		shipCell(1013);
+		shipCell(DBGIDS.Balloon);
 		Play.run(1.5f);
 		Assert.Equal("1", NPanelArsenalTotal.currPage.lbButtonProc.text);
 
 		Assert.True(Scene.click("panelArsenal/ButtonProc"));
 		Assert.Equal(crystal - 1, GlVar.userInfor.crystal);
-		Assert.Equal(5, ships(1013));
+		Assert.Equal(5, ships(DBGIDS.Balloon));
 	}
 
 	/// <summary>
@@ -149,19 +149,19 @@ public class HomeIslandFleetTests : IDisposable
 		Play.action("Study");
 
 		// Marines to level 2: 5000 oil and 6 hours.
-		research(1008);
+		research(DBGIDS.Barbarian);
 		DBBuildingFeatureTech tech = GlVar.islandInfor.TechCenterFeature;
 		Assert.Equal(1000, GlVar.islandInfor.oil);
-		Assert.Equal(1008, tech.currUpTechGid);
+		Assert.Equal(DBGIDS.Barbarian, tech.currUpTechGid);
 		Assert.Equal("Researching Marine level 2", NPanelTechCenter.self().label1.text);
 
 		// The centre is busy: another ship waits.
 		research(1016);
-		Assert.Equal(1008, tech.currUpTechGid);
+		Assert.Equal(DBGIDS.Barbarian, tech.currUpTechGid);
 		Play.tap("panelAlert/Ok");
 
 		Play.tap("PanelTechCenter/ButtonImmed");
-		Assert.Equal(2, (int)tech.techMapShip[1008]);
+		Assert.Equal(2, (int)tech.techMapShip[DBGIDS.Barbarian]);
 		Assert.Equal(0, tech.currUpTechGid);
 		Assert.Equal(2000 - DBUtl.timeToGems(6 * 3600), GlVar.userInfor.crystal);
 	}
@@ -171,14 +171,14 @@ public class HomeIslandFleetTests : IDisposable
 	{
 		Play.offline(researchIsland);
 		Play.tap("PanelMain/Skill");
-		NCellSkill airRaid = Array.Find(NPanelSkill.self().grid.GetComponentsInChildren<NCellSkill>(), c => c.data.GID == 3000);
-		NCellSkill cure = Array.Find(NPanelSkill.self().grid.GetComponentsInChildren<NCellSkill>(), c => c.data.GID == 3001);
+		NCellSkill airRaid = Array.Find(NPanelSkill.self().grid.GetComponentsInChildren<NCellSkill>(), c => c.data.GID == DBGIDS.AirRaidMagic);
+		NCellSkill cure = Array.Find(NPanelSkill.self().grid.GetComponentsInChildren<NCellSkill>(), c => c.data.GID == DBGIDS.CureMagic);
 
 		// 7500 oil: the island has 6000, gems make up the rest; taste mode adds the spell at once.
 		airRaid.gameObject.SendMessage("OnClick");
 		Play.run(0.2f);
 		Assert.True(Scene.click("PanelCrystalExchange/OK"));
-		Assert.Equal(1, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3000)));
+		Assert.Equal(1, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, DBGIDS.AirRaidMagic)));
 		Assert.Equal(2000 - DBUtl.resToGems(1500), GlVar.userInfor.crystal);
 
 		// The headquarters at level 4 allows one air raid and no cure.
@@ -186,8 +186,8 @@ public class HomeIslandFleetTests : IDisposable
 		cure.gameObject.SendMessage("OnClick");
 		Play.run(0.2f);
 		Assert.IsType<NPanelSkill>(NPanelManager.topPanel);
-		Assert.Equal(1, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3000)));
-		Assert.Equal(0, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, 3001)));
+		Assert.Equal(1, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, DBGIDS.AirRaidMagic)));
+		Assert.Equal(0, Utl.bio2Int(MapEx.getBytes(GlVar.islandInfor.skills, DBGIDS.CureMagic)));
 	}
 
 	/// <summary>
@@ -207,11 +207,11 @@ public class HomeIslandFleetTests : IDisposable
 	{
 		Play.online();
 		long crystal = GlVar.userInfor.crystal;
-		summon(1020);
+		summon(DBGIDS.LandDragon);
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_BuyHero));
 		Play.run(0.2f);
 
-		Assert.Equal(1, ((DBHero)GlVar.islandInfor.heros[1020]).state);
+		Assert.Equal(1, ((DBHero)GlVar.islandInfor.heros[DBGIDS.LandDragon]).state);
 		Assert.Equal(crystal - 380, GlVar.userInfor.crystal);
 		Assert.IsType<SHeroDragon>(SIsland.self.ships[SIsland.self.ships.Count - 1]);
 	}
@@ -222,23 +222,23 @@ public class HomeIslandFleetTests : IDisposable
 	public void aFallenHerosTimeOverItIsReadyAtTheNextLogin()
 	{
 		Play.online();
-		summon(1020);
+		summon(DBGIDS.LandDragon);
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_BuyHero));
-		Net.deadHero(1020);
+		Net.deadHero(DBGIDS.LandDragon);
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_DeadHero));
 		// The server's clock can't be moved on: its record of the fall goes back by the downtime.
 		object service = typeof(GameServer).GetField("service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Play.server);
 		Player player = ((List<Player>)service.GetType().GetField("players", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service))[0];
-		((NHero)player.heros[1020]).deadTime -= 1800 * 1000L;
+		((NHero)player.heros[DBGIDS.LandDragon]).deadTime -= 1800 * 1000L;
 
 		Play.login();
 		Play.run(1);
-		Assert.Equal(DBHero.Living, ((DBHero)GlVar.islandInfor.heros[1020]).state);
+		Assert.Equal(DBHero.Living, ((DBHero)GlVar.islandInfor.heros[DBGIDS.LandDragon]).state);
 		Play.tap(Play.unit(DBGIDS.CallHeroDoor));
 		Play.action("Pet");
 		Play.run(0.5f);
 
-		NCellHero cell = Array.Find(NPanelHero.self().grid.GetComponentsInChildren<NCellHero>(), c => c.data.gid == 1020);
+		NCellHero cell = Array.Find(NPanelHero.self().grid.GetComponentsInChildren<NCellHero>(), c => c.data.gid == DBGIDS.LandDragon);
 		Assert.Equal((Utl.getLocString("HeroEnergyOK"), ""), (cell.LabelPublic.text, Play.toasts()));
 	}
 
@@ -246,7 +246,7 @@ public class HomeIslandFleetTests : IDisposable
 	public void nineLifePatchesStrengthenAGuestsHeroPayingTheGoldShortWithGems()
 	{
 		Play.online();
-		summon(1020);
+		summon(DBGIDS.LandDragon);
 		Assert.Equal(0, Play.reply(CallSeaWarServiceI.const_BuyHero));
 		// A box of 90 patches from the gem shop (a third or so of each kind), which the player's
 		// record shows from the next login.
@@ -255,7 +255,7 @@ public class HomeIslandFleetTests : IDisposable
 		Play.login();
 		DBHeroPatch life = (DBHeroPatch)GlVar.userInfor.heroPatchs[1];
 		int patches = life.num;
-		DBHero dragon = (DBHero)GlVar.islandInfor.heros[1020];
+		DBHero dragon = (DBHero)GlVar.islandInfor.heros[DBGIDS.LandDragon];
 		int hitpoints = dragon.Hitpoints;
 
 		Play.tap(Play.unit(DBGIDS.CallHeroDoor));
@@ -276,13 +276,13 @@ public class HomeIslandFleetTests : IDisposable
 		Play.offline(island =>
 		{
 			Play.cell(island, 2, DBGIDS.Arsenal, 1773);
-			island.ships.Add(new DBIslandUnit() { type = 1000, gid = 1008, lev = 1, num = 7, bid = 2 });
+			island.ships.Add(new DBIslandUnit() { type = SType.TShip, gid = DBGIDS.Barbarian, lev = 1, num = 7, bid = 2 });
 		});
 		Play.tap(Play.unit(DBGIDS.Arsenal));
 		Play.action("Ships");
 		Assert.True(Play.onTop<NPanelStorage>());
 		NCellUnit cell = NPanelStorage.self().gridShips.GetComponentsInChildren<NCellUnit>()[0];
-		Assert.Equal(1008, ((SubUnitSimple)cell.data).gid);
+		Assert.Equal(DBGIDS.Barbarian, ((SubUnitSimple)cell.data).gid);
 		Assert.Equal("7", ((SubUnitSimple)cell.data).text1);
 	}
 }

@@ -122,11 +122,11 @@ static class Play
 	}
 
 	/// <summary>
-	/// That many ships (gid 1009) added to the player's fleet.
+	/// That many ships (DBGIDS.Archer) added to the player's fleet.
 	/// </summary>
 	public static void addShips(int num)
 	{
-		GlVar.islandInfor.ships.Add(new DBIslandUnit() { type = 1000, gid = 1009, lev = 1, num = num });
+		GlVar.islandInfor.ships.Add(new DBIslandUnit() { type = SType.TShip, gid = DBGIDS.Archer, lev = 1, num = num });
 	}
 
 	/// <summary>
