@@ -159,8 +159,8 @@ public class BattleRulesTests : IDisposable
 	}
 
 	/// <summary>
-	/// A ship goes for the nearest building, unless it prefers a kind (DBGIDS.Giant: defences), which it
-	/// goes for even when it is farther.
+	/// A ship goes for the nearest building, unless it prefers a kind (DBGIDS.Giant: defences),
+	/// which it goes for even when it is farther.
 	/// </summary>
 	[Theory]
 	[InlineData(DBGIDS.Archer, DBGIDS.GoldStorage)]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using Server;
@@ -7,8 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The home island's fleet: ships trained in an arsenal, ship research, spells, heroes
-/// and their strengthening, the storage overview.
+/// The home island's fleet: ships trained in an arsenal, ship research, spells, heroes and their
+/// strengthening, the storage overview.
 /// </summary>
 [Collection("Game")]
 public class HomeIslandFleetTests : IDisposable
@@ -108,7 +109,7 @@ public class HomeIslandFleetTests : IDisposable
 			DBIslandUnit training = DBIslandUnit.instance(DBGIDS.Balloon);
 			training.num = 5;
 			training.bid = 1;
-			DBBuildingFeatureArsenal queue = new DBBuildingFeatureArsenal() { creatingShips = new System.Collections.ArrayList { training } };
+			DBBuildingFeatureArsenal queue = new DBBuildingFeatureArsenal() { creatingShips = new ArrayList { training } };
 			queue.startCooldownTime = Utl.nowMS() - 200 * 1000;
 			Play.cell(island, 1, DBGIDS.Arsenal, 1773, 6).buildingFeatures = queue;
 		});

@@ -6,9 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The home island: the main panel's numbers, a building selected and its
-/// actions, placing, moving, upgrading and speeding up, walls, obstacles, decorations, traps,
-/// resources and builders.
+/// The home island: the main panel's numbers, a building selected and its actions, placing,
+/// moving, upgrading and speeding up, walls, obstacles, decorations, traps, resources and builders.
 /// </summary>
 [Collection("Game")]
 public class HomeIslandTests : IDisposable

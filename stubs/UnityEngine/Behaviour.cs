@@ -87,14 +87,14 @@ namespace UnityEngine
 			}
 			return startCoroutine(routine, methodName);
 		}
-		Coroutine startCoroutine(IEnumerator routine, string name)
+		Coroutine startCoroutine(IEnumerator routine, string methodName)
 		{
 			if (mGameObject == null || !mGameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + Coroutine.nameOf(routine) + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine(this, routine, name);
+			Coroutine co = new Coroutine(this, routine, methodName);
 			StandIn.coroutines.Add(co);
 			co.step();
 			return co;
@@ -136,14 +136,6 @@ namespace UnityEngine
 			this.owner = owner;
 			this.name = name;
 			stack.Push(routine);
-		}
-
-		/// <summary>The method an iterator was made from ("&lt;_doAttack&gt;d__12" -> "_doAttack").</summary>
-		internal static string nameOf(IEnumerator routine)
-		{
-			string n = routine.GetType().Name;
-			int a = n.IndexOf('<'), b = n.IndexOf('>');
-			return a >= 0 && b > a ? n.Substring(a + 1, b - a - 1) : n;
 		}
 
 		/// <summary>True when what it waits for is over (never in the frame it yielded).</summary>
