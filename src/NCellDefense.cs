@@ -49,10 +49,10 @@ public class NCellDefense : NAbsCell
 			totalNum = levsAttr.HeavyGun;
 			break;
 		case 1004:
-			totalNum = levsAttr.Cannon;
+			totalNum = levsAttr.Mortar;
 			break;
 		case 1005:
-			totalNum = levsAttr.Mortar;
+			totalNum = levsAttr.Cannon;
 			break;
 		case 1006:
 			totalNum = levsAttr.Thunderbolt;

@@ -596,10 +596,10 @@ public class SBuilding : SUnitScene
 		}
 		Jump(new Vector3(1.1f, 1.1f, 1.1f), 0.7f);
 		currHP -= hurt;
-		// HP is capped at the base Hitpoints, so a negative hurt heals only up to that cap, not up
-		// to the alliance-raised value.
-		currHP = currHP > attr.Hitpoints ? attr.Hitpoints : currHP;
-		float change = (float)currHP / (float)attr.Hitpoints;
+		// HP is capped at the alliance-raised maximum init gives, so a negative hurt heals up to it.
+		int maxHP = attr.Hitpoints + Mathf.CeilToInt(attr.Hitpoints * GlVar.allianceHPAddTarget);
+		currHP = currHP > maxHP ? maxHP : currHP;
+		float change = (float)currHP / (float)maxHP;
 		
 		
 		lifeBar.show(change);

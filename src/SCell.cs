@@ -48,10 +48,11 @@ public class SCell : MonoBehaviour
             //如果是黄岩石，则将他放置在身边，循环使用
             if (isHill)
             {
-                // A hill far behind the ship is returned, then placed 70 to 90 units away in a
-                // random direction, so the ship always has obstacles nearby.
+                // A hill far behind the ship is returned, then borrowed back (the pool's top) and
+                // placed 70 to 90 units away in a random direction, so the ship always has
+                // obstacles nearby and the pool never lends a hill in use.
                 int dis = NumEx.NextInt(70, 90);
-                init(ExpUtl.getArondPos(SExplorePlayer.self.transform, dis));
+                GLExpvar.cellHillPool.borrowObject().init(ExpUtl.getArondPos(SExplorePlayer.self.transform, dis));
             }
         }
         else

@@ -116,7 +116,7 @@ public class TcpChannel
 				int length = B2InputStream.readInt(readFully(s, 1), rf);
 				if (rf.val > 0)
 					length = B2InputStream.byte2Int(readFully(s, rf.val), rf);
-				if (length < 0)
+				if (length < 0 || length > B2InputStream.maxLength)
 					throw new IOException("bad frame length " + length);
 				object reply = B2InputStream.readObject(new MemoryStream(readFully(s, length)));
 				lock (received) {

@@ -11,6 +11,11 @@ namespace BIO2
 
     public class B2InputStream
     {
+        /// <summary>
+        /// The longest length a stream that can't tell its own size, such as a socket, may declare.
+        /// </summary>
+        public const int maxLength = 1 << 24;
+
         static public int ReadByte(Stream s)
         {
             return s.ReadByte();
@@ -708,7 +713,7 @@ namespace BIO2
         private static int readLength(Stream s)
         {
             int len = readInt(s);
-            if (len < 0 || (s.CanSeek && len > s.Length - s.Position))
+            if (len < 0 || len > (s.CanSeek ? s.Length - s.Position : maxLength))
             {
                 throw new IOException("Invalid length in stream: " + len);
             }
