@@ -672,11 +672,16 @@ public static class Scene
 		if (!realTime && !Cfg.self.isNetwork)
 		{
 			// The frames run ahead of the wall clock, so the game's own clock (Utl.nowMS: building
-			// times, a defence's shots) is moved on with them, as the two go together on a device.
+			// times, a defence's shots) is moved on with them, as the two go together on a device;
+			// the part of a millisecond a frame leaves over is carried to the next.
+			double carry = 0;
 			for (float left = seconds; left > 1e-6f; left -= 1f / 30f)
 			{
 				float dt = Math.Min(1f / 30f, left);
-				Utl.adjustTime(Utl.nowMS() + (long)Math.Round(dt * 1000));
+				carry += dt * 1000.0;
+				long ms = (long)carry;
+				carry -= ms;
+				Utl.adjustTime(Utl.nowMS() + ms);
 				StandIn.frame(dt);
 			}
 			return;
