@@ -267,6 +267,8 @@ public class GuideTests : IDisposable
 
 		Play.run(250);
 		Assert.DoesNotContain(coins, c => c.gameObject.activeSelf);
+		// The hills the ship left behind were laid round it again: none waits in the pool.
+		Assert.NotSame(hunt.hillsRoot.transform, GLExpvar.cellHillPool.borrowObject().transform.parent);
 		Play.tap("PanelExploreMain/Exit", 3);
 		Assert.Equal(GameMode.normal, GlVar.gameMode);
 		Assert.True(SIsland.self.gameObject.activeSelf);
